@@ -1,0 +1,7 @@
+/// <summary>
+/// Receives pause and resume notifications.
+/// </summary>
+public interface IPauseListener {
+	void OnPause();
+	void OnResume();
+}

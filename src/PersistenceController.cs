@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+
+public class PersistenceController : MonoBehaviour 
+{
+	private static string soundEnabled = "sound";
+	private static string musicEnabled = "music";
+	private static string qualitySettings = "qualitySettings";
+
+
+	public static bool SoundEnabled() 
+	{
+		bool soundMightBeEnabled = !Application.isEditor;
+		return PlayerPrefs.GetString(soundEnabled, soundMightBeEnabled.ToString()) == true.ToString();
+	}
+	
+	public static string GetQualitySettings()
+	{
+		return PlayerPrefs.GetString(qualitySettings, QualitySettingsManager.QualitySettingsUnset);
+	}
+	
+	public static bool MusicEnabled()
+	{
+		bool musicMightBeEnabled = !Application.isEditor;
+		return PlayerPrefs.GetString(musicEnabled, musicMightBeEnabled.ToString()) == true.ToString();
+	}
+
+	public static void SetSoundEnabled(bool enabled)
+	{
+		PlayerPrefs.SetString(soundEnabled, enabled.ToString());
+		PlayerPrefs.Save();
+	}
+
+	public static void SetMusicEnabled(bool enabled)
+	{
+		PlayerPrefs.SetString(musicEnabled, enabled.ToString());
+		PlayerPrefs.Save();
+	}
+	
+	public static void SetQualitySettings(string settings)
+	{
+		PlayerPrefs.SetString(qualitySettings, settings);
+		PlayerPrefs.Save();
+	}
+
+	public static void SetEnvironmentVariable() {
+		System.Environment.SetEnvironmentVariable ("MONO_REFLECTION_SERIALIZER", "yes");
+	}
+
+	public static object LoadAndDeserialize(string filePath) {
+		SetEnvironmentVariable();
+		object data = null;
+		if (File.Exists(filePath)) {
+			BinaryFormatter bf = new BinaryFormatter();
+			FileStream file = File.Open(filePath, FileMode.Open);
+			data = bf.Deserialize (file);
+			file.Close ();
+		}
+
+		return data;
+	}
+
+	public static void SaveData(string filePath, object data) {
+		SetEnvironmentVariable ();
+		BinaryFormatter bf = new BinaryFormatter();
+		FileStream file = File.Create(filePath);
+		bf.Serialize(file, data);
+		file.Close();
+	}
+
+	public static void DeleteFile(string filePath) {
+		if (File.Exists(filePath)) {
+			File.Delete(filePath);
+		}
+	}
+}

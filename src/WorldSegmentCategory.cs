@@ -1,0 +1,18 @@
+/// <summary>
+/// The Boost, GoldRush and MachineGun groups match the power-ups with the same names.
+/// </summary>
+public enum WorldSegmentCategory
+{
+	Rocks,
+	EasyNoPowers,
+	People,
+	Flatlands,
+	EasyAll,
+	MediumAll,
+	HardAll,
+	VeryHardAll,
+	BoostEasy,
+	BoostAll,
+	GoldRushAll,
+	MachineGunAll
+}
