@@ -13,6 +13,14 @@ public class DebugControls : Singleton<DebugControls>
 		/// </summary>
 		List<KeyCode> keyCodes = EnumHelper.GetEnumValues<KeyCode>();
 
+		void Update()
+		{
+			foreach (KeyCode key in keyCodes) {
+				if (Input.GetKeyDown(key))
+					KeyPressed(key);
+			}
+		}
+
 		void KeyPressed(KeyCode key)
 		{
 			switch (key) {

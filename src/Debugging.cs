@@ -143,6 +143,17 @@ public class Debugging : Singleton<Debugging>
     public delegate void DebuggingEventDelegate(Debugging debugging, DebuggingEvent debugEvent);
     public static event DebuggingEventDelegate OnDebuggingEvent;
 
+    void Update()
+    {
+        CheckTriggers();
+        UpdateCameraOptions();
+
+        if (logging.showFramesPerSecond != showingFPS)
+        {
+            ShowFramesPerSecondUI(logging.showFramesPerSecond);
+        }
+    }
+
     void CheckTriggers()
     {
         if (gameplayTriggers.startSuperSaw)

@@ -5,12 +5,10 @@ using UnityEngine.SceneManagement;
 public abstract class EditorBehavior : MonoBehaviour
 {
 
-#if UNITY_EDITOR
 	public virtual void EditorUpdate()
 	{
 	}
 
-#endif
 
 	public abstract void SetInitialProperties();
 

@@ -212,7 +212,7 @@ public class EnemyController : MonoBehaviour
             OnEnemyKilled.Invoke(this);
         }
 
-        if (killingState == PlayerKillingState.standard || killingState == PlayerKillingState.superSawMode ||
+        if (killingState == PlayerKillingState.sawMode || killingState == PlayerKillingState.superSawMode ||
             killingState == PlayerKillingState.speedBost)
         {
             //Play glory kill

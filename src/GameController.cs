@@ -100,6 +100,7 @@ public class GameController : MonoBehaviour
         CollectibleController.OnCollected += OnCollectibelCollected;
         MessageEventTrigger.OnMessageTriggerEvent += OnMessageTriggerEvent;
         EnterWorldSegmentTrigger.OnEnterWorldSegment += OnEnteredWorldSegment;
+        Debugging.OnDebuggingEvent += OnDebuggingEvent;
     }
 
     /// <summary>
@@ -130,6 +131,7 @@ public class GameController : MonoBehaviour
         CollectibleController.OnCollected -= OnCollectibelCollected;
         MessageEventTrigger.OnMessageTriggerEvent -= OnMessageTriggerEvent;
 		EnterWorldSegmentTrigger.OnEnterWorldSegment -= OnEnteredWorldSegment;
+        Debugging.OnDebuggingEvent -= OnDebuggingEvent;
 
     }
 
@@ -379,7 +381,7 @@ public class GameController : MonoBehaviour
 
     void OnDebuggingEvent (Debugging d, DebuggingEvent e)
     {
-        if (e == DebuggingEvent.PopupText)
+        if (e == DebuggingEvent.ShowTextPopup)
         {
             uiController.ShowTextPopup(d.gameplayTriggers.popupText);
         }

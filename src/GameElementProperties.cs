@@ -2,7 +2,7 @@ using UnityEngine;
 
 // wrapper file for everything needed in a game element prefab
 [System.Serializable]
-public class GameElementProperties {
+public class GameElementProperties : ISerializationCallbackReceiver {
 	/// <summary>
 	/// Legacy fields kept so old data can be turned into a nestedTag.
 	/// </summary>

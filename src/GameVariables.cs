@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Milatix.Datapath;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 [System.Serializable]
 public class RemoteGameVariables
@@ -209,7 +207,7 @@ public class HumanAppearanceController : EditorBehavior
     };
 
 
-    HumanAppearance lastAppearanceUpdate = HumanAppearance.Default;
+    HumanAppearance lastAppearanceUpdate = HumanAppearance.None;
 
     void LoadModelDict()
     {

@@ -5,7 +5,7 @@ using System;
 
 /// A heierarchical dropdown selector
 [Serializable]
-public class NestedTag
+public class NestedTag : ISerializationCallbackReceiver
 {
     /// <summary>
     /// Only the fields reached by walking ChildProperty from type are read; the rest keep whatever

@@ -2019,7 +2019,3 @@ public class PlayerController : MonoBehaviour, IPauseListener {
     #endregion
 
 }
-
-public enum DeathAnimation {
-    Normal, Explode
-}

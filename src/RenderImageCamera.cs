@@ -57,7 +57,7 @@ public class RenderImageCamera : MonoBehaviour
 
 		// Size follows the image's rect in pixels, e.g. a 256.7 x 128.2 rect gives 256 x 128, with
 		// a 24-bit depth buffer.
-		RenderTexture renderTexture = new RenderTexture(
+		renderTexture = new RenderTexture(
 			(int)image.GetComponent<RectTransform>().rect.width, (int)image.GetComponent<RectTransform>().rect.height, 24);
 
 		GraphicsQualitySettings settings = 

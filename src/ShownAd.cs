@@ -18,7 +18,7 @@ public class ShownAd
 		foreach (GameSession session in GameData.Instance.gameSessions)
 		{
 			// Strictly later: a session stamped at the very same instant as the ad is not counted.
-			if (session.dateTime.value > shownDate)
+			if (session.startTime.value > shownDate)
 			{
 				count++;
 			}

@@ -169,6 +169,8 @@ public class SoundEffectsManager : Singleton<SoundEffectsManager>
 
 	void Start()
 	{
+		soundEnabled = PersistenceController.SoundEnabled();
+		musicEnabled = PersistenceController.MusicEnabled();
 		StartCoroutine(UpdateVolumeValues());
 	}
 

@@ -247,7 +247,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
                     } else {
                         // First time - use the start segment dedicated for that level - or the normal starting segment
                         WorldSegmentTag.Value startingSegmentForLevel = WorldSegmentTransitions.StartSegmentForLevel(gameLevel.identifier);
-                        if (startingSegmentForLevel != WorldSegmentTag.Value.None) {
+                        if (startingSegmentForLevel != WorldSegmentTag.Value.None && System.Enum.IsDefined(typeof(WorldSegmentTag.Value), startingSegmentForLevel)) {
                             AddStartSegment(startingSegmentForLevel);
                         }
                     }

@@ -1,0 +1,79 @@
+// A small working stand-in for the DOTween tween library (DG.Tweening): the Ease, LoopType, RotateMode and UpdateType values.
+namespace DG.Tweening
+{
+    /// <summary>The easing curves. The order matters: serialized settings store the number.</summary>
+    public enum Ease
+    {
+        Unset,
+        Linear,
+        InSine,
+        OutSine,
+        InOutSine,
+        InQuad,
+        OutQuad,
+        InOutQuad,
+        InCubic,
+        OutCubic,
+        InOutCubic,
+        InQuart,
+        OutQuart,
+        InOutQuart,
+        InQuint,
+        OutQuint,
+        InOutQuint,
+        InExpo,
+        OutExpo,
+        InOutExpo,
+        InCirc,
+        OutCirc,
+        InOutCirc,
+        InElastic,
+        OutElastic,
+        InOutElastic,
+        InBack,
+        OutBack,
+        InOutBack,
+        InBounce,
+        OutBounce,
+        InOutBounce,
+        Flash,
+        InFlash,
+        OutFlash,
+        InOutFlash,
+        INTERNAL_Zero,
+        INTERNAL_Custom
+    }
+
+    /// <summary>How a looping tween starts its next loop.</summary>
+    public enum LoopType
+    {
+        /// <summary>Each loop starts again from the start value.</summary>
+        Restart,
+        /// <summary>Loops go forward and backward in turn.</summary>
+        Yoyo,
+        /// <summary>Each loop continues from where the last one ended, adding the same change again.</summary>
+        Incremental
+    }
+
+    /// <summary>How rotation tweens reach their end angles.</summary>
+    public enum RotateMode
+    {
+        /// <summary>The shortest way, never more than 360 degrees.</summary>
+        Fast,
+        /// <summary>Straight from the start angles to the given ones, even past 360 degrees.</summary>
+        FastBeyond360
+    }
+
+    /// <summary>Which engine step advances a tween.</summary>
+    public enum UpdateType
+    {
+        /// <summary>Every frame's Update.</summary>
+        Normal,
+        /// <summary>Every frame's LateUpdate.</summary>
+        Late,
+        /// <summary>Every fixed step.</summary>
+        Fixed,
+        /// <summary>Never advanced automatically.</summary>
+        Manual
+    }
+}

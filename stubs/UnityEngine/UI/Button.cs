@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.UI.Button: a button whose onClick the host invokes for a tap; nothing is drawn.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Button : Selectable
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [SerializeField]
+        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get => m_OnClick;
+            set => m_OnClick = value;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.CanvasGroup: holds the alpha of a group of UI elements; draws nothing.
+namespace UnityEngine
+{
+    public sealed class CanvasGroup : Behaviour
+    {
+        [SerializeField]
+        private float m_Alpha = 1f;
+
+        public float alpha
+        {
+            get => m_Alpha;
+            set => m_Alpha = value;
+        }
+    }
+}
