@@ -115,7 +115,9 @@ namespace Player
 
         public static IEnumerable<Button> VisibleButtons()
         {
-            return Object.FindObjectsOfType<Button>().Where(b => b.gameObject.activeInHierarchy && b.enabled && b.interactable);
+            // Front-most screen first, as a finger on the screen meets it first.
+            return Object.FindObjectsOfType<Button>().Where(b => b.gameObject.activeInHierarchy && b.enabled && b.interactable)
+                .OrderByDescending(b => b.GetComponentInParent<Canvas>() != null ? b.GetComponentInParent<Canvas>().sortingOrder : 0);
         }
 
         public static IEnumerable<Toggle> VisibleToggles()
@@ -157,7 +159,8 @@ namespace Player
                 }
                 foreach (Toggle toggle in screen.GetComponentsInChildren<Toggle>())
                 {
-                    output.AppendLine("  [" + (toggle.isOn ? "x" : " ") + "] " + toggle.gameObject.name);
+                    string label = string.Join(" ", Labels(toggle.transform.parent != null ? toggle.transform.parent.gameObject : toggle.gameObject));
+                    output.AppendLine("  [" + (toggle.isOn ? "x" : " ") + "] " + toggle.gameObject.name + (label.Length > 0 ? " " + label : ""));
                 }
             }
             UIController hud = Object.FindObjectOfType<UIController>();

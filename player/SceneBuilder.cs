@@ -163,10 +163,6 @@ namespace Player
                 {
                     field.SetValue(target, Activator.CreateInstance(type));
                 }
-                else if (type == typeof(string))
-                {
-                    field.SetValue(target, "");
-                }
                 else if (IsSerializableClass(type) && type.GetConstructor(Type.EmptyTypes) != null)
                 {
                     object created = Activator.CreateInstance(type);

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Player;
+using UnityEngine.Advertisements;
+using Xunit;
+
+// Issue 6: GameData and the classes it holds, as the screens and the run use them.
+public class SaveDataTests
+{
+    internal static string Boot()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        SceneBuilder.Boot(dir);
+        return dir;
+    }
+
+    // Opens the game past the tutorial, so home shows the shop and skinner-box buttons.
+    internal static void ReachHome()
+    {
+        GameData.Instance.HasShownTutorial = true;
+        Commands.Frames(2);
+        Assert.True(Commands.Tap("startButton"));
+        Commands.Frames(120);
+    }
+
+    static Checkpoint WoodsCheckpoint(int number)
+    {
+        return new Checkpoint { levelID = GameLevel.WoodsZone1.identifier, number = number, dateTime = PersistedDateTime.Now() };
+    }
+
+    [Fact]
+    public void SaveSurvivesAFreshLoad()
+    {
+        string dir = Boot();
+        GameData saved = GameData.Instance;
+        saved.HasShownTutorial = true;
+        GameSession session = new GameSession { coinsCollected = 30, gemsCollected = 2, startTime = PersistedDateTime.Now() };
+        session.checkPoints.Add(WoodsCheckpoint(2));
+        session.checkPoints.Add(WoodsCheckpoint(1));
+        saved.AppendGameSession(session);
+
+        Boot();
+        Assert.Equal(0, GameData.Instance.GetWallet().coins);
+        SceneBuilder.Boot(dir);
+        GameData loaded = GameData.Instance;
+        Assert.NotSame(saved, loaded);
+        Assert.True(loaded.HasShownTutorial);
+        Assert.Equal(30, loaded.GetWallet().coins);
+        Assert.Equal(2, loaded.GetWallet().gems);
+        Assert.Single(loaded.gameSessions);
+        Assert.Equal(2, loaded.LastCheckpointForLevel(GameLevel.WoodsZone1.identifier).number);
+        Assert.Null(loaded.LastCheckpointForLevel("elsewhere"));
+    }
+
+    [Fact]
+    public void PregamePowersArePaidOnceAndCarryIntoTheRun()
+    {
+        Boot();
+        GameData.Instance.UpdateWallet(300, 0);
+        ReachHome();
+        Assert.True(Commands.Tap("playButton"));
+        Commands.Frames(60);
+        Assert.True(Commands.Tap("bubbleButton"));
+        Assert.True(Commands.Tap("coinBoostButton"));
+        Assert.True(Commands.Tap("playButton"));
+        Commands.Frames(120);
+
+        Assert.Equal(0, GameData.Instance.GetWallet().coins);
+        Assert.Equal(1, PlayerController.Instance()._health.remainingHits);
+        Assert.True(LoadOutManager.IsPowerSelected(SpecialPower.CoinBoost));
+        Assert.False(LoadOutManager.IsPowerSelected(SpecialPower.Nuke));
+        // The run's start consumed them: the next run must buy them again.
+        Assert.False(GameData.Instance.HasPurchasedItem(GameCurrencyPurchasableItem.BubbleShield));
+    }
+
+    [Fact]
+    public void PowersCountAsSelectedUntilConsumed()
+    {
+        Boot();
+        GameData data = GameData.Instance;
+        data.UpdateWallet(500, 0);
+        data.PurchaseItems(new List<GameCurrencyPurchasableItem> { GameCurrencyPurchasableItem.Nuke, GameCurrencyPurchasableItem.PirateCostume });
+        Assert.Equal(200, data.GetWallet().coins);
+        Assert.True(LoadOutManager.IsPowerSelected(SpecialPower.Nuke));
+        Assert.False(LoadOutManager.IsPowerSelected(SpecialPower.BubbleShield));
+
+        data.MarkConsumablePurchasedItems();
+        Assert.False(LoadOutManager.IsPowerSelected(SpecialPower.Nuke));
+        Assert.True(data.HasPurchasedItem(GameCurrencyPurchasableItem.PirateCostume));
+        Assert.Equal(200, data.GetWallet().coins);
+    }
+
+    [Fact]
+    public void SkinnerBoxRefreshedByAnAdOpensAndPays()
+    {
+        Boot();
+        ReachHome();
+        SkinnerBoxHistory history = GameData.Instance.skinnerBoxHistory;
+        TimeSpan interval = SkinnerBox.TimeSpanBetweenBoxes();
+        Assert.Equal(GameData.Instance.dateInstalled.value + interval, history.DateNextBoxAvailable());
+
+        Assert.True(Commands.Tap("skinnerBoxButton"));
+        Advertisement.StandInAdReady = true;
+        Advertisement.StandInResult = ShowResult.Finished;
+        Assert.True(Commands.Tap("doneButton"));
+        Assert.True(history.DateNextBoxAvailable() <= DateTime.Now);
+        Assert.NotNull(ShownAd.MostRecentlyShownAd("adContenxtSkinnerBox"));
+
+        Commands.Frames(60);
+        Assert.True(Commands.Tap("skinnerBoxButton"));
+        Commands.Frames(60);
+        Assert.True(Commands.Tap("tapButton"));
+        SkinnerBox box = history.LastOpenedBox();
+        Assert.InRange(box.coinsReward, 20, 30);
+        Assert.Equal(box.coinsReward, GameData.Instance.GetWallet().coins);
+        Assert.Equal(box.dateOpened.value + interval, history.DateNextBoxAvailable());
+    }
+
+    static GameSession SquirrelKills(int kills)
+    {
+        GameSession session = new GameSession();
+        for (int i = 0; i < kills; i++)
+        {
+            session.AddEnemyKill("Squirrel");
+        }
+        return session;
+    }
+
+    [Fact]
+    public void SingleRunMissionCountsOneSessionWhileAdditiveSumsThem()
+    {
+        Boot();
+        MissionManager missions = GameData.Instance.missionManager;
+        MissionProgress single = new MissionProgress(Mission.KillSquirrelSinglePlaythrough5.identifier);
+        MissionProgress additive = new MissionProgress(Mission.KillSquirrelAdditive1.identifier);
+        List<GameSession> history = new List<GameSession> { SquirrelKills(6) };
+
+        Assert.Equal(new[] { additive }, missions.GetAndMarkCompleted(new List<MissionProgress> { single, additive }, SquirrelKills(6), history));
+        Assert.False(single.HasCompleted());
+        Assert.Equal(60f, single.percentComplete);
+
+        Assert.Equal(new[] { single }, missions.GetAndMarkCompleted(new List<MissionProgress> { single, additive }, SquirrelKills(10), history));
+    }
+
+    [Fact]
+    public void ReviveCostsMoreEachDeathAndNeedsTheGems()
+    {
+        Boot();
+        int first = GameRevive.GemCostOfRevive(1);
+        Assert.True(first > 0 && GameRevive.GemCostOfRevive(2) > first && GameRevive.GemCostOfRevive(3) > GameRevive.GemCostOfRevive(2));
+
+        GameRevive revive = new GameRevive { gemsCost = GameRevive.GemCostOfRevive(2) };
+        GameData.Instance.UpdateWallet(0, revive.gemsCost - 1);
+        Assert.False(revive.CanAfford());
+        GameData.Instance.UpdateWallet(0, 1);
+        Assert.True(revive.CanAfford());
+    }
+
+    [Fact]
+    public void EachCheckpointGetsItsSegmentsThenTheCheckpointSegment()
+    {
+        Boot();
+        GameLevel level = GameLevel.WoodsZone1;
+        List<WorldSegmentTag.Value> segments = WorldSegmentTransitions.GenerateSegments(level, 1, 5);
+        int at = 0;
+        for (int n = 1; n <= 5; n++)
+        {
+            WorldSegmentSequence sequence = level.SequenceForCheckpoint(n);
+            for (int i = 0; i < sequence.segmentsPerCheckpoint; i++, at++)
+            {
+                Assert.Contains(sequence.categoryWeights.Keys, c => WorldSegmentTransitions.segmentCategories[c].Contains(segments[at]));
+            }
+            Assert.Equal(WorldSegmentTag.Value.WooodsCheckpoint1, segments[at++]);
+        }
+        Assert.Equal(at, segments.Count);
+    }
+}

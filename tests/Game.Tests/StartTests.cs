@@ -1,0 +1,76 @@
+using System.IO;
+using Player;
+using UnityEngine;
+using Xunit;
+
+// Issue 11: the start's jobs that ScreenTests don't already take (they all open the game and reach home).
+public class StartTests
+{
+    static void StartRun()
+    {
+        Assert.True(Commands.Tap("playButton"));
+        Commands.Frames(30);
+        Assert.True(Commands.Tap("playButton"));
+        Commands.Frames(180);
+    }
+
+    [Fact]
+    public void FirstRunStartsTheTutorialWhoseIntroAdvancesWithNext()
+    {
+        ScreenTests.Home(tutorialShown: false);
+        StartRun();
+        TutorialViewController tutorial = Object.FindObjectOfType<TutorialViewController>();
+        Assert.Equal(TutorialStep.introStep1.text, tutorial.messageText.text);
+        Assert.Equal(0f, Time.timeScale);
+
+        Assert.True(Commands.Tap("nextButton"));
+        Assert.Equal(TutorialStep.introStep2.text, tutorial.messageText.text);
+        Commands.Frames(40);
+        Assert.True(Commands.Tap("nextButton"));
+        Assert.Equal(TutorialStep.introStep3.text, tutorial.messageText.text);
+        Commands.Frames(40);
+        Assert.True(Commands.Tap("nextButton"));
+        Commands.Frames(120);
+        float z = PlayerController.Instance().transform.position.z;
+        Commands.Frames(30);
+        Assert.True(Time.timeScale > 0f && PlayerController.Instance().transform.position.z > z);
+    }
+
+    // An enemy from PrefabFetcher placed in the running player's path kills the player.
+    static void DieOnAnEnemy()
+    {
+        GameObject enemy = Object.Instantiate(PrefabFetcher.Instance.enemies.moose);
+        enemy.transform.position = PlayerController.Instance().transform.position + new Vector3(0f, 0f, 2f);
+        Commands.Frames(180);
+        Assert.NotNull(Object.FindObjectOfType<ReviveViewController>());
+        Assert.Null(Object.FindObjectOfType<GameOverViewController>());
+    }
+
+    [Fact]
+    public void DeathOffersAReviveThenGameOverSavesTheSessionAndGoesHome()
+    {
+        string dir = ScreenTests.Home();
+        StartRun();
+        DieOnAnEnemy();
+        Assert.True(Commands.Tap("acceptDeathButton"));
+        Commands.Frames(60);
+        GameOverViewController gameOver = Object.FindObjectOfType<GameOverViewController>();
+        GameData saved = (GameData)PersistenceController.LoadAndDeserialize(Path.Combine(dir, "gamedata.dat"));
+        Assert.Single(saved.gameSessions);
+        Assert.Equal(saved.gameSessions[0].score.FormattedInt(), gameOver.scoreText.text);
+        Assert.Contains("Moose", saved.gameSessions[0].objectKilledTag);
+
+        Assert.True(Commands.Tap("homeButton"));
+        Commands.Frames(60);
+        Assert.Null(Object.FindObjectOfType<GameOverViewController>());
+        Assert.True(ScreenTests.Visible("settingsButton"));
+
+        // The next run's death, left to the revive countdown, ends the same way.
+        StartRun();
+        DieOnAnEnemy();
+        Commands.Frames(60 * (int)(GameRevive.secondsToRevive + 2));
+        Assert.Null(Object.FindObjectOfType<ReviveViewController>());
+        Assert.NotNull(Object.FindObjectOfType<GameOverViewController>());
+        Assert.Equal(2, GameData.Instance.gameSessions.Count);
+    }
+}
