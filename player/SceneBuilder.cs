@@ -33,6 +33,7 @@ namespace Player
         public static void Boot(string dataDir)
         {
             EngineLoop.Reset();
+            ClearStaticEvents();
             Directory.CreateDirectory(dataDir);
             Application.SetPersistentDataPath(dataDir);
             UnityEngine.Random.InitState(1);
@@ -41,6 +42,22 @@ namespace Player
             SceneManager.RegisterScene(StartScene, BuildStartScene);
             SceneManager.RegisterScene(GameScene, BuildGameScene);
             SceneManager.LoadScene(StartScene);
+        }
+
+        // A boot stands for a new process: the game's static events forget the last world's listeners.
+        static void ClearStaticEvents()
+        {
+            foreach (Type type in Game.GetTypes())
+            {
+                foreach (EventInfo e in type.IsGenericTypeDefinition ? new EventInfo[0] : type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    FieldInfo field = type.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic);
+                    if (field != null)
+                    {
+                        field.SetValue(null, null);
+                    }
+                }
+            }
         }
 
         #region Scenes
@@ -436,6 +453,8 @@ namespace Player
             FillGroup(fetcher.sideEnvironment, Asset);
             FillGroup(fetcher.checkpoint, Asset);
             FillGroup(fetcher.otherGameplayPrefabs, Asset);
+            fetcher.otherGameplayPrefabs.speedBoost.tag = Tags.speedBooster;
+            TriggerBox(fetcher.otherGameplayPrefabs.speedBoost, new Vector3(1f, 0.2f, 1f));
             FillGroup(fetcher.editorFabs, Asset);
             fetcher.userInterface.missionUIElement = UIPrefab(typeof(MissionUIElementController), "missionUIElement");
             fetcher.userInterface.missionUINoButtons = UIPrefab(typeof(MissionUIElementController), "missionUINoButtons");

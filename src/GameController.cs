@@ -141,12 +141,6 @@ public class GameController : MonoBehaviour
     {
     }
 
-    // The static events outlive this object: once its scene is gone it must not keep receiving them.
-    void OnDestroy()
-    {
-        StopListeningForEvents();
-    }
-
     /// <summary>
     /// Prepares a fresh session. Listening for events is deliberately left to OnFinishLoadingScreen
     /// so nothing scores during the transition. The completion runs once the world builder has
