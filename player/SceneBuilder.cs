@@ -21,7 +21,6 @@ namespace Player
         public const string GameScene = "GameScene";
 
         static readonly Assembly Game = typeof(GameController).Assembly;
-        static Transform prefabShelf;
 
         /// <summary>Folder of the scene values (player/scene/*.json, copied next to the assembly).</summary>
         public static string SceneDataFolder
@@ -37,7 +36,6 @@ namespace Player
             Directory.CreateDirectory(dataDir);
             Application.SetPersistentDataPath(dataDir);
             UnityEngine.Random.InitState(1);
-            prefabShelf = null;
             RegisterResources();
             SceneManager.RegisterScene(StartScene, BuildStartScene);
             SceneManager.RegisterScene(GameScene, BuildGameScene);
