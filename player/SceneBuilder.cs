@@ -107,6 +107,16 @@ namespace Player
 
             roots.Add(BuildDebugPanel());
 
+            // The home screen's stage: the ground the character stands on in the menus, before a run builds the track.
+            GameObject stage = new GameObject("HomeScreenStage");
+            stage.SetActive(false);
+            stage.layer = LayerMask.NameToLayer(Layers.floor);
+            stage.tag = Tags.floor;
+            BoxCollider ground = stage.AddComponent<BoxCollider>();
+            ground.center = new Vector3(1.5f, -0.5f, 0f);
+            ground.size = new Vector3(5f, 1f, 20f);
+            roots.Add(stage);
+
             foreach (GameObject root in roots)
             {
                 root.SetActive(true);
