@@ -283,13 +283,24 @@ namespace Player
             }
         }
 
-        // A segment: its bounding trigger box (20 long, on the lanes' x range 0..3) and a floor on the Floor layer.
+        // The tutorial segment's triggers, in the order the player meets them, one every TutorialStepLength.
+        static readonly string[] TutorialMessages = {
+            MessageEvent.tutorialRestartPoint, MessageEvent.tutorialSwipeLeft, MessageEvent.tutorialSwipeRight,
+            MessageEvent.tutorialSwipeJump, MessageEvent.tutorialSawModeHoldDown, MessageEvent.tutorialSawModeHoldDown2,
+            MessageEvent.tutorialPayGold, MessageEvent.tutorialLookOutForNuts, MessageEvent.tutorialUpgradeAbilities
+        };
+        const float TutorialStepLength = 20f;
+
+        // A segment: its bounding trigger box (20 long, the tutorial one step per message, on the lanes' x range 0..3)
+        // and a floor on the Floor layer.
         static GameObject SegmentPrefab(WorldSegmentTag.Value tag)
         {
+            bool tutorial = tag == WorldSegmentTag.Value.Tutorial;
+            float length = tutorial ? TutorialStepLength * TutorialMessages.Length : 20f;
             GameObject segment = Asset(tag.ToString());
             BoxCollider bounds = segment.AddComponent<BoxCollider>();
-            bounds.center = new Vector3(1.5f, 2.5f, 10f);
-            bounds.size = new Vector3(5f, 5f, 20f);
+            bounds.center = new Vector3(1.5f, 2.5f, length / 2);
+            bounds.size = new Vector3(5f, 5f, length);
             bounds.isTrigger = true;
             WorldSegment worldSegment = segment.AddComponent<WorldSegment>();
             Fill(worldSegment);
@@ -299,21 +310,32 @@ namespace Player
             floor.layer = LayerMask.NameToLayer(Layers.floor);
             floor.tag = Tags.floor;
             BoxCollider floorBox = floor.AddComponent<BoxCollider>();
-            floorBox.center = new Vector3(1.5f, -0.5f, 10f);
-            floorBox.size = new Vector3(5f, 1f, 20f);
+            floorBox.center = new Vector3(1.5f, -0.5f, length / 2);
+            floorBox.size = new Vector3(5f, 1f, length);
 
             if (tag == WorldSegmentTag.Value.WooodsCheckpoint1)
             {
-                GameObject checkpoint = Child(segment, "CheckpointTrigger");
-                BoxCollider box = checkpoint.AddComponent<BoxCollider>();
-                box.center = new Vector3(1.5f, 1f, 10f);
-                box.size = new Vector3(5f, 2f, 1f);
-                box.isTrigger = true;
-                MessageEventTrigger trigger = checkpoint.AddComponent<MessageEventTrigger>();
-                Fill(trigger);
-                trigger.messageEvent.messageTag = MessageEvent.tagCheckpoint;
+                MessageTrigger(segment, "CheckpointTrigger", 10f, MessageEvent.tagCheckpoint, null);
+            }
+            for (int i = 0; tutorial && i < TutorialMessages.Length; i++)
+            {
+                MessageTrigger(segment, TutorialMessages[i], (i + 0.5f) * TutorialStepLength, MessageEvent.tagTutorial, TutorialMessages[i]);
             }
             return segment;
+        }
+
+        // A thin trigger across the lanes at z that sends the message when the player passes it.
+        static void MessageTrigger(GameObject segment, string name, float z, string messageTag, string message)
+        {
+            GameObject child = Child(segment, name);
+            BoxCollider box = child.AddComponent<BoxCollider>();
+            box.center = new Vector3(1.5f, 1f, z);
+            box.size = new Vector3(5f, 2f, 1f);
+            box.isTrigger = true;
+            MessageEventTrigger trigger = child.AddComponent<MessageEventTrigger>();
+            Fill(trigger);
+            trigger.messageEvent.messageTag = messageTag;
+            trigger.messageEvent.message = message;
         }
 
         #endregion

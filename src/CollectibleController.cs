@@ -44,8 +44,8 @@ public class CollectibleController : MonoBehaviour
 
         TimeScaleManager.SleepFrame(Singleton<GameVariables>.Instance.coinPickUpSleepFrameDuration);
 
-        // Pooled collectibles (the gold rush coins) go back to their pool. The gold rush may free
-        // the coin again when it ends; that only deactivates it once more.
+        // Pooled collectibles (the gold rush coins) go back to their pool. The gold rush frees
+        // the coin again when it ends; the pool does not take a coin it already holds.
         PoolerInstance pooledInstance = GetComponent<PoolerInstance>();
         if (pooledInstance != null && pooledInstance.pooler != null)
         {

@@ -6,7 +6,10 @@ using System.Collections.Generic;
 /// </summary>
 public class GameLevel : EntityWithID<GameLevel>
 {
+    // WoodsZone1 has no start segment (WorldSegmentTransitions.StartSegmentForLevel): its first
+    // checkpoint is the tutorial segment, whose triggers lead a first run through the tutorial.
     public static GameLevel WoodsZone1 = new GameLevel("Woods Zone 1", "woodsZone1", new List<WorldSegmentSequence> {
+        new WorldSegmentSequence(new List<WorldSegmentTag.Value> { WorldSegmentTag.Value.Tutorial }),
         new WorldSegmentSequence(3, new Dictionary<WorldSegmentCategory, float> {
             {WorldSegmentCategory.FastStart, 1f}
         }),

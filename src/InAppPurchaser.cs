@@ -123,11 +123,6 @@ public class InAppPurchaser : Singleton<InAppPurchaser>, IStoreListener
             ClearPending();
             success();
         }
-        else if (productId == IAP.PayToWin.identifier)
-        {
-            // A purchase the store hands over on its own (e.g. restored at start-up).
-            GameData.Instance.UnlockEverything();
-        }
 
         return PurchaseProcessingResult.Complete;
     }

@@ -28,8 +28,6 @@ public class ModalViewController : ViewController
     public Text cancelButtonText;
     public Image coinIcon;
 
-    public ModalStyle style;
-
     ModalCompletion completion;
     ViewControllerCallBack tempCompletion;
     bool closed;
@@ -81,10 +79,8 @@ public class ModalViewController : ViewController
         return modal;
     }
 
-    public void SetStyle(ModalStyle style)
+    void SetStyle(ModalStyle style)
     {
-        this.style = style;
-
         doneButtonText.text = style == ModalStyle.watchAd ? "Watch" : style == ModalStyle.yesNo ? "Yes" : "OK";
         cancelButtonText.text = "No";
 

@@ -19,7 +19,6 @@ public class ViewController : MonoBehaviour
     /// </summary>
     protected bool isShowing;
 
-    bool hasStarted;
     Tweener fadeTween;
 
     /// <summary>
@@ -27,12 +26,6 @@ public class ViewController : MonoBehaviour
     /// </summary>
     protected virtual void Start()
     {
-        if (hasStarted)
-        {
-            return;
-        }
-
-        hasStarted = true;
         OnStartComplete();
     }
 

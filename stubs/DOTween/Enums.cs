@@ -69,11 +69,7 @@ namespace DG.Tweening
     {
         /// <summary>Every frame's Update.</summary>
         Normal,
-        /// <summary>Every frame's LateUpdate.</summary>
-        Late,
         /// <summary>Every fixed step.</summary>
-        Fixed,
-        /// <summary>Never advanced automatically.</summary>
-        Manual
+        Fixed
     }
 }

@@ -66,17 +66,12 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>The hidden component that advances the tweens in the engine's Update, LateUpdate and FixedUpdate.</summary>
+    /// <summary>The hidden component that advances the tweens in the engine's Update and FixedUpdate.</summary>
     internal sealed class TweenUpdater : MonoBehaviour
     {
         void Update()
         {
             TweenManager.Update(UpdateType.Normal, Time.deltaTime, Time.unscaledDeltaTime);
-        }
-
-        void LateUpdate()
-        {
-            TweenManager.Update(UpdateType.Late, Time.deltaTime, Time.unscaledDeltaTime);
         }
 
         void FixedUpdate()

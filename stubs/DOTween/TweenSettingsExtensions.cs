@@ -30,7 +30,7 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>Chooses the engine step that advances the tween (Normal, Late, Fixed or Manual).</summary>
+        /// <summary>Chooses the engine step that advances the tween (Normal or Fixed).</summary>
         public static T SetUpdate<T>(this T t, UpdateType updateType) where T : Tween
         {
             if (t != null) t.updateType = updateType;

@@ -28,9 +28,15 @@ public class DebugTests
     }
 
     [Fact]
-    public void KeyAStartsSuperSawAndKeyGTogglesGodMode()
+    public void KeysStartBoostGoldRushMachineGunAndSuperSawAndKeyGTogglesGodMode()
     {
         Debugging debugging = RunWithTutorialShown();
+        Commands.Key(KeyCode.S);
+        Assert.NotNull(PlayerController.Instance().GetComponent<BoostPadSpeedController>());
+        Commands.Key(KeyCode.R);
+        Assert.Contains("GOLD RUSH!", Commands.Screen());
+        Commands.Key(KeyCode.M);
+        Assert.True(PlayerController.Instance().GetMachineGun().activeSelf);
         Assert.False(PlayerController.Instance().superSawModeActive);
         Commands.Key(KeyCode.A);
         Assert.True(PlayerController.Instance().superSawModeActive);

@@ -163,8 +163,11 @@ public class SaveDataTests
     {
         Boot();
         GameLevel level = GameLevel.WoodsZone1;
-        List<WorldSegmentTag.Value> segments = WorldSegmentTransitions.GenerateSegments(level, 1, 5);
-        int at = 0;
+        List<WorldSegmentTag.Value> segments = WorldSegmentTransitions.GenerateSegments(level, 0, 6);
+        // The first checkpoint is a fixed sequence: the tutorial segment.
+        Assert.Equal(WorldSegmentTag.Value.Tutorial, segments[0]);
+        Assert.Equal(WorldSegmentTag.Value.WooodsCheckpoint1, segments[1]);
+        int at = 2;
         for (int n = 1; n <= 5; n++)
         {
             WorldSegmentSequence sequence = level.SequenceForCheckpoint(n);

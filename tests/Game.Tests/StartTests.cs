@@ -14,8 +14,19 @@ public class StartTests
         Commands.Frames(180);
     }
 
+    // Runs until the tutorial shows the step, then does what it asks.
+    static void OnStep(TutorialViewController tutorial, TutorialStep step, System.Action act)
+    {
+        for (int i = 0; i < 1200 && tutorial.messageText.text != step.text; i++)
+        {
+            Commands.Frames(1);
+        }
+        Assert.Equal(step.text, tutorial.messageText.text);
+        act();
+    }
+
     [Fact]
-    public void FirstRunStartsTheTutorialWhoseIntroAdvancesWithNext()
+    public void FirstRunLeadsThroughTheTutorialWhichIsThenShown()
     {
         ScreenTests.Home(tutorialShown: false);
         StartRun();
@@ -31,9 +42,25 @@ public class StartTests
         Commands.Frames(40);
         Assert.True(Commands.Tap("nextButton"));
         Commands.Frames(120);
-        float z = PlayerController.Instance().transform.position.z;
-        Commands.Frames(30);
-        Assert.True(Time.timeScale > 0f && PlayerController.Instance().transform.position.z > z);
+        Assert.True(Time.timeScale > 0f && PlayerController.Instance().IsPlaying);
+
+        // The tutorial segment's triggers bring each step; the player does what it asks.
+        OnStep(tutorial, TutorialStep.swipeLeft, () => Commands.Swipe("left"));
+        Assert.Equal(1, PlayerController.Instance().GetCurrentLane());
+        OnStep(tutorial, TutorialStep.swipeRight, () => Commands.Swipe("right"));
+        OnStep(tutorial, TutorialStep.swipeUp, () => Commands.Swipe("up"));
+        OnStep(tutorial, TutorialStep.sawMode, () => { Commands.Hold(); Commands.Release(); });
+        OnStep(tutorial, TutorialStep.sawMode2, () => { Commands.Hold(); Commands.Release(); });
+        foreach (TutorialStep step in new[] { TutorialStep.coins, TutorialStep.nuts, TutorialStep.upgradeAbilities, TutorialStep.final })
+        {
+            Assert.False(GameData.Instance.HasShownTutorial);
+            OnStep(tutorial, step, () => Assert.True(Commands.Tap("nextButton")));
+            Commands.Frames(40);
+        }
+        Assert.True(GameData.Instance.HasShownTutorial);
+        Commands.Frames(240);
+        Assert.Null(Object.FindObjectOfType<TutorialViewController>());
+        Assert.True(PlayerController.Instance().IsPlaying);
     }
 
     // An enemy from PrefabFetcher placed in the running player's path kills the player.

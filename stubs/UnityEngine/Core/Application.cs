@@ -6,21 +6,12 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13,
-        LinuxEditor = 16,
     }
 
     public enum DeviceType
     {
-        Unknown = 0,
         Handheld = 1,
-        Console = 2,
         Desktop = 3,
     }
 

@@ -78,11 +78,6 @@ namespace UnityEngine
             get { return m_IsDone; }
         }
 
-        public float progress
-        {
-            get { return m_IsDone ? 1f : 0f; }
-        }
-
         internal void Finish()
         {
             m_IsDone = true;

@@ -21,22 +21,7 @@ namespace UnityEngine
     // Unity's numbering.
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
-        Return = 13,
-        Escape = 27,
         Space = 32,
-        Alpha0 = 48,
-        Alpha1 = 49,
-        Alpha2 = 50,
-        Alpha3 = 51,
-        Alpha4 = 52,
-        Alpha5 = 53,
-        Alpha6 = 54,
-        Alpha7 = 55,
-        Alpha8 = 56,
-        Alpha9 = 57,
         A = 97,
         B = 98,
         C = 99,
@@ -63,11 +48,8 @@ namespace UnityEngine
         X = 120,
         Y = 121,
         Z = 122,
-        Delete = 127,
         UpArrow = 273,
         DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
     }
 
     public static class Input
@@ -159,11 +141,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key)
         {
             return keys.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return lastKeys.Contains(key) && !keys.Contains(key);
         }
     }
 

@@ -46,20 +46,10 @@ namespace UnityEngine
             return (T)Cloner.Instantiate(original, null);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Instantiate(original, parent);
-        }
-
-        // Removed at the end of the frame (after t seconds of scaled time, if given).
+        // Removed at the end of the frame.
         public static void Destroy(Object obj)
         {
             World.QueueDestroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            World.QueueDestroy(obj, t);
         }
 
         public static void DestroyImmediate(Object obj)

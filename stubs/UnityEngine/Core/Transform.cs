@@ -192,21 +192,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * new Vector3(0f, 0f, 1f); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * new Vector3(1f, 0f, 0f); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * new Vector3(0f, 1f, 0f); }
-        }
-
         // Rotates in local space by the given Euler angles.
         public void Rotate(Vector3 eulers)
         {

@@ -20,8 +20,6 @@ namespace UnityEngine
         }
 
         public Vector3 center { get => m_Center; set => m_Center = value; }
-        public Vector3 size { get => m_Extents * 2f; set => m_Extents = value * 0.5f; }
-        public Vector3 extents { get => m_Extents; set => m_Extents = value; }
 
         public Vector3 min
         {
@@ -39,15 +37,6 @@ namespace UnityEngine
         {
             m_Extents = (newMax - newMin) * 0.5f;
             m_Center = newMin + m_Extents;
-        }
-
-        // Touching boxes count as intersecting, as in the engine.
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 aMin = min, aMax = max, bMin = bounds.min, bMax = bounds.max;
-            return aMin.x <= bMax.x && aMax.x >= bMin.x
-                && aMin.y <= bMax.y && aMax.y >= bMin.y
-                && aMin.z <= bMax.z && aMax.z >= bMin.z;
         }
 
         public override string ToString() =>
