@@ -7,12 +7,8 @@ public class DebugTests
 {
     static Debugging RunWithTutorialShown()
     {
-        ScreenTests.Home();
-        Commands.Tap("playButton");
-        Commands.Frames(30);
-        Commands.Tap("playButton");
-        Commands.Frames(180);
-        Assert.True(PlayerController.Instance().IsPlaying);
+        TestScene.Home();
+        Assert.True(TestScene.Play().IsPlaying);
         return Debugging.Instance;
     }
 
@@ -51,7 +47,7 @@ public class DebugTests
     [Fact]
     public void DebugPanelTogglesGodModeAndTheFpsDisplay()
     {
-        ScreenTests.Home();
+        TestScene.Home();
         Assert.True(Commands.Tap("God Mode"));
         Assert.True(Debugging.Instance.gameplayModifiers.godMode);
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -9,11 +7,7 @@ public class EnginePartsTests
     [Fact]
     public void CoinPoolerHandsOutAndTakesBackInstances()
     {
-        SceneBuilder.Boot(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
-        Commands.ResetInput();
-        Commands.Frames(1);
-        Assert.True(Commands.Tap("startButton"));
-        Commands.Frames(2);
+        TestScene.Home();
         Pooler pooler = PrefabFetcher.Instance.GetCoinPooler();
 
         GameObject coin = pooler.Get(new Vector3(1f, 2f, 3f), Quaternion.identity);
@@ -38,7 +32,7 @@ public class EnginePartsTests
     [Fact]
     public void SetLayerMovesOnlyThatObjectIntoTheLayerRaysMaskFor()
     {
-        SceneBuilder.Boot(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+        TestScene.Boot();
         GameObject floor = new GameObject("floor");
         floor.AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
         GameObject child = new GameObject("detail");

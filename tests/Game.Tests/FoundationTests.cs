@@ -1,22 +1,13 @@
 using System;
-using System.IO;
-using Player;
 using UnityEngine;
 using Xunit;
 
 public class FoundationTests
 {
-    static string Boot()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-        SceneBuilder.Boot(dir);
-        return dir;
-    }
-
     [Fact]
     public void SafePlayerPrefsReadsOnlyAStoredOneAsTrueAndDefaultsMissingKeys()
     {
-        Boot();
+        TestScene.Boot();
         PlayerPrefs.SetInt("flag", 1);
         Assert.True(SafePlayerPrefs.GetBool("flag", false));
         foreach (int other in new[] { 0, 2, -1 })
@@ -33,12 +24,12 @@ public class FoundationTests
     [Fact]
     public void SafePlayerPrefsSavedValuesSurviveANewProcess()
     {
-        string dir = Boot();
+        string dir = TestScene.Boot();
         DateTime when = new DateTime(2021, 3, 4, 17, 5, 6);
         SafePlayerPrefs.SetBool("sound", true);
         SafePlayerPrefs.SetDateTime("lastPlayed", when);
 
-        SceneBuilder.Boot(dir);
+        TestScene.Boot(dir);
         Assert.True(SafePlayerPrefs.GetBool("sound", false));
         Assert.Equal(when, SafePlayerPrefs.SafePlayerPrefsGetDateTime("lastPlayed", null));
     }
@@ -46,7 +37,7 @@ public class FoundationTests
     [Fact]
     public void DateTimeExtensionRoundTripsAndGivesMinValueForBadText()
     {
-        Boot();
+        TestScene.Boot();
         DateTime when = new DateTime(2020, 12, 31, 23, 59, 58);
         Assert.Equal(when, when.FormattedString().DateFromString());
         Assert.Equal(DateTime.MinValue, "not a date".DateFromString());

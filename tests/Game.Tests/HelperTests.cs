@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Player;
 using UnityEngine;
 using Xunit;
 
@@ -21,7 +19,7 @@ public class HelperTests
     [Fact]
     public void NestedTagLoadedThroughJsonUtilityNamesItsDeepestLevel()
     {
-        SceneBuilder.Boot(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+        TestScene.Boot();
         Assert.Equal("TreeTypeValue.WoodsTreeVariantB", JsonUtility.FromJson<NestedTag>(Tag("Enemy", "enemyType", "Tree", "treeType", "WoodsTreeVariantB")).fullStringValue);
         Assert.Equal("PickupTypeValue.Coin", JsonUtility.FromJson<NestedTag>(Tag("Pickup", "pickUpType", "Coin")).fullStringValue);
         Assert.Equal("EnemyTypeValue.Squirrel", JsonUtility.FromJson<NestedTag>(Tag("Enemy", "enemyType", "Squirrel", "treeType", "WoodsTreeVariantB")).fullStringValue);
@@ -30,7 +28,7 @@ public class HelperTests
     [Fact]
     public void GameElementPropertiesMigratesItsLegacyFieldsOnce()
     {
-        SceneBuilder.Boot(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+        TestScene.Boot();
         string legacy = Tag("Pickup", "pickUpType", "Coin").Replace("}}", "},\"hasMigrated\":false}");
         GameElementProperties properties = JsonUtility.FromJson<GameElementProperties>(legacy);
         Assert.True(properties.hasMigrated);
@@ -44,7 +42,7 @@ public class HelperTests
     [Fact]
     public void MissionsAreFoundByTheirOwnIdentifiersAndKillMissionsNameTheEnemyTag()
     {
-        SceneBuilder.Boot(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+        TestScene.Boot();
         List<Mission> missions = Mission.AllMissions();
         Assert.Equal(missions.Count, missions.Select(m => m.identifier).Distinct().Count());
         foreach (Mission mission in missions)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Player;
@@ -10,24 +9,10 @@ using Xunit;
 public class RunTests
 {
     // Boots and starts a run as the player does (start, home, pre-game play), tutorial already seen.
-    static PlayerController StartRun(Action beforeStart = null)
+    static PlayerController StartRun(string dataDir = null)
     {
-        SceneBuilder.Boot(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
-        Commands.ResetInput();
-        Commands.Frames(2);
-        GameData.Instance.HasShownTutorial = true;
-        beforeStart?.Invoke();
-        GameData.Instance.Save();
-        Assert.True(Commands.Tap("startButton"));
-        Commands.Frames(60);
-        Assert.True(Commands.Tap("playButton"));
-        Commands.Frames(30);
-        Assert.True(Commands.Tap("playButton"));
-        PlayerController player = PlayerController.Instance();
-        for (int i = 0; i < 600 && !player.IsPlaying; i++)
-        {
-            Commands.Frames(1);
-        }
+        TestScene.Home(dataDir);
+        PlayerController player = TestScene.Play();
         Assert.True(player.IsPlaying);
         return player;
     }
@@ -69,12 +54,13 @@ public class RunTests
     [Fact]
     public void CrossingCheckpointsNumbersThemAfterTheLevelsLastSavedOne()
     {
-        PlayerController player = StartRun(() =>
-        {
-            GameSession earlier = new GameSession();
-            earlier.checkPoints.Add(new Checkpoint { levelID = GameData.Instance.selectedLevel, number = 4 });
-            GameData.Instance.gameSessions.Add(earlier);
-        });
+        // A session of an earlier process saved checkpoint 4.
+        string dir = TestScene.Boot();
+        GameSession earlier = new GameSession();
+        earlier.checkPoints.Add(new Checkpoint { levelID = GameData.Instance.selectedLevel, number = 4 });
+        GameData.Instance.gameSessions.Add(earlier);
+        GameData.Instance.Save();
+        PlayerController player = StartRun(dir);
         FieldInfo field = typeof(GameController).GetField("sessionCheckpoints", BindingFlags.NonPublic | BindingFlags.Instance);
         List<Checkpoint> crossed = (List<Checkpoint>)field.GetValue(UnityEngine.Object.FindObjectOfType<GameController>());
         List<float> crossedAt = new List<float>();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Player;
 using UnityEngine.Advertisements;
@@ -9,22 +8,6 @@ using Xunit;
 // Issue 6: GameData and the classes it holds, as the screens and the run use them.
 public class SaveDataTests
 {
-    internal static string Boot()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-        SceneBuilder.Boot(dir);
-        return dir;
-    }
-
-    // Opens the game past the tutorial, so home shows the shop and skinner-box buttons.
-    internal static void ReachHome()
-    {
-        GameData.Instance.HasShownTutorial = true;
-        Commands.Frames(2);
-        Assert.True(Commands.Tap("startButton"));
-        Commands.Frames(120);
-    }
-
     static Checkpoint WoodsCheckpoint(int number)
     {
         return new Checkpoint { levelID = GameLevel.WoodsZone1.identifier, number = number, dateTime = PersistedDateTime.Now() };
@@ -33,7 +16,7 @@ public class SaveDataTests
     [Fact]
     public void SaveSurvivesAFreshLoad()
     {
-        string dir = Boot();
+        string dir = TestScene.Boot();
         GameData saved = GameData.Instance;
         saved.HasShownTutorial = true;
         GameSession session = new GameSession { coinsCollected = 30, gemsCollected = 2, startTime = PersistedDateTime.Now() };
@@ -41,9 +24,9 @@ public class SaveDataTests
         session.checkPoints.Add(WoodsCheckpoint(1));
         saved.AppendGameSession(session);
 
-        Boot();
+        TestScene.Boot();
         Assert.Equal(0, GameData.Instance.GetWallet().coins);
-        SceneBuilder.Boot(dir);
+        TestScene.Boot(dir);
         GameData loaded = GameData.Instance;
         Assert.NotSame(saved, loaded);
         Assert.True(loaded.HasShownTutorial);
@@ -57,9 +40,7 @@ public class SaveDataTests
     [Fact]
     public void PregamePowersArePaidOnceAndCarryIntoTheRun()
     {
-        Boot();
-        GameData.Instance.UpdateWallet(300, 0);
-        ReachHome();
+        TestScene.Home(coins: 300);
         Assert.True(Commands.Tap("playButton"));
         Commands.Frames(60);
         Assert.True(Commands.Tap("bubbleButton"));
@@ -78,7 +59,7 @@ public class SaveDataTests
     [Fact]
     public void PowersCountAsSelectedUntilConsumed()
     {
-        Boot();
+        TestScene.Boot();
         GameData data = GameData.Instance;
         data.UpdateWallet(500, 0);
         data.PurchaseItems(new List<GameCurrencyPurchasableItem> { GameCurrencyPurchasableItem.Nuke, GameCurrencyPurchasableItem.PirateCostume });
@@ -95,8 +76,7 @@ public class SaveDataTests
     [Fact]
     public void SkinnerBoxRefreshedByAnAdOpensAndPays()
     {
-        Boot();
-        ReachHome();
+        TestScene.Home();
         SkinnerBoxHistory history = GameData.Instance.skinnerBoxHistory;
         TimeSpan interval = SkinnerBox.TimeSpanBetweenBoxes();
         Assert.Equal(GameData.Instance.dateInstalled.value + interval, history.DateNextBoxAvailable());
@@ -131,7 +111,7 @@ public class SaveDataTests
     [Fact]
     public void SingleRunMissionCountsOneSessionWhileAdditiveSumsThem()
     {
-        Boot();
+        TestScene.Boot();
         MissionManager missions = GameData.Instance.missionManager;
         MissionProgress single = new MissionProgress(Mission.KillSquirrelSinglePlaythrough5.identifier);
         MissionProgress additive = new MissionProgress(Mission.KillSquirrelAdditive1.identifier);
@@ -147,7 +127,7 @@ public class SaveDataTests
     [Fact]
     public void ReviveCostsMoreEachDeathAndNeedsTheGems()
     {
-        Boot();
+        TestScene.Boot();
         int first = GameRevive.GemCostOfRevive(1);
         Assert.True(first > 0 && GameRevive.GemCostOfRevive(2) > first && GameRevive.GemCostOfRevive(3) > GameRevive.GemCostOfRevive(2));
 
@@ -161,7 +141,7 @@ public class SaveDataTests
     [Fact]
     public void EachCheckpointGetsItsSegmentsThenTheCheckpointSegment()
     {
-        Boot();
+        TestScene.Boot();
         GameLevel level = GameLevel.WoodsZone1;
         List<WorldSegmentTag.Value> segments = WorldSegmentTransitions.GenerateSegments(level, 0, 6);
         // The first checkpoint is a fixed sequence: the tutorial segment.

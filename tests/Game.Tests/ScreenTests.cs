@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using Player;
 using UnityEngine;
@@ -9,23 +7,6 @@ using Xunit;
 // Issue 10: one short test a screen job, through the scene SceneBuilder builds.
 public class ScreenTests
 {
-    // Boots on dataDir (a fresh one if null), presses start and waits on the home screen.
-    internal static string Home(string dataDir = null, bool tutorialShown = true, int coins = 0)
-    {
-        dataDir = dataDir ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-        Commands.ResetInput();
-        SceneBuilder.Boot(dataDir);
-        if (tutorialShown)
-        {
-            GameData.Instance.HasShownTutorial = true;
-        }
-        GameData.Instance.UpdateWallet(coins, 0);
-        Commands.Frames(2);
-        Assert.True(Commands.Tap("startButton"));
-        Commands.Frames(60);
-        return dataDir;
-    }
-
     internal static bool Visible(string name)
     {
         return Commands.VisibleButtons().Any(b => b.name == name);
@@ -34,20 +15,20 @@ public class ScreenTests
     [Fact]
     public void HomeShowsShopSettingsAndBoxOnlyAfterTheTutorial()
     {
-        string dir = Home(tutorialShown: false);
+        string dir = TestScene.Home(tutorialShown: false);
         Assert.True(Visible("playButton"));
         Assert.False(Visible("settingsButton") || Visible("coinsButton") || Visible("skinnerBoxButton"));
 
         GameData.Instance.HasShownTutorial = true;
         GameData.Instance.Save();
-        Home(dir, false);
+        TestScene.Home(dir, false);
         Assert.True(Visible("settingsButton") && Visible("coinsButton") && Visible("skinnerBoxButton"));
     }
 
     [Fact]
     public void PregameSelectsAffordablePowersAndPlaySpendsThem()
     {
-        Home(coins: 250);
+        TestScene.Home(coins: 250);
         Assert.True(Commands.Tap("playButton"));
         Commands.Frames(30);
         Assert.True(Commands.Tap("bubbleButton"));
@@ -65,20 +46,20 @@ public class ScreenTests
     [Fact]
     public void SettingsSoundToggleSurvivesARestart()
     {
-        string dir = Home();
+        string dir = TestScene.Home();
         Assert.True(Commands.Tap("settingsButton"));
         Commands.Frames(30);
         Assert.True(Commands.Tap("audioButton"));
         Assert.False(SoundEffectsManager.Instance.soundEnabled);
 
-        Home(dir);
+        TestScene.Home(dir);
         Assert.False(SoundEffectsManager.Instance.soundEnabled);
     }
 
     [Fact]
     public void CreditsOpenAndGoBack()
     {
-        Home();
+        TestScene.Home();
         Commands.Tap("settingsButton");
         Commands.Frames(30);
         Assert.True(Commands.Tap("creditsButton"));
@@ -94,9 +75,9 @@ public class ScreenTests
     [Fact]
     public void SkinnerBoxOpensAndPays()
     {
-        string dir = Home();
+        string dir = TestScene.Home();
         GameData.Instance.ResetSkinnerBox(); // as a rewarded ad does; a new install waits for its first box
-        Home(dir);
+        TestScene.Home(dir);
         Assert.True(Commands.Tap("skinnerBoxButton"));
         Commands.Frames(30);
         Assert.True(Commands.Tap("tapButton"));
@@ -112,7 +93,7 @@ public class ScreenTests
     [Fact]
     public void ShopCoinPackFailsUnpaidWithAMessage()
     {
-        Home();
+        TestScene.Home();
         Assert.True(Commands.Tap("coinsButton"));
         Commands.Frames(30);
         Assert.True(Commands.Tap("coin1Button"));
@@ -124,7 +105,7 @@ public class ScreenTests
     [Fact]
     public void GameOverShowsTheTallyAndAClaimedMissionPays()
     {
-        Home();
+        TestScene.Home();
         MissionProgress mission = GameData.Instance.missionManager.ActiveMissions()[0];
         mission.completed = true;
         Debugging.Instance.skipRevive = true;
@@ -147,7 +128,7 @@ public class ScreenTests
     [Fact]
     public void ComicPagesThroughItsPanelsThenCompletes()
     {
-        Home();
+        TestScene.Home();
         Comic comic = Comic.ComicA();
         bool done = false;
         ComicViewController vc = ComicViewController.ShowComic(comic, false, () => done = true);

@@ -6,14 +6,6 @@ using Xunit;
 // Issue 11: the start's jobs that ScreenTests don't already take (they all open the game and reach home).
 public class StartTests
 {
-    static void StartRun()
-    {
-        Assert.True(Commands.Tap("playButton"));
-        Commands.Frames(30);
-        Assert.True(Commands.Tap("playButton"));
-        Commands.Frames(180);
-    }
-
     // Runs until the tutorial shows the step, then does what it asks.
     static void OnStep(TutorialViewController tutorial, TutorialStep step, System.Action act)
     {
@@ -28,8 +20,8 @@ public class StartTests
     [Fact]
     public void FirstRunLeadsThroughTheTutorialWhichIsThenShown()
     {
-        ScreenTests.Home(tutorialShown: false);
-        StartRun();
+        TestScene.Home(tutorialShown: false);
+        TestScene.Play();
         TutorialViewController tutorial = Object.FindObjectOfType<TutorialViewController>();
         Assert.Equal(TutorialStep.introStep1.text, tutorial.messageText.text);
         Assert.Equal(0f, Time.timeScale);
@@ -63,9 +55,10 @@ public class StartTests
         Assert.True(PlayerController.Instance().IsPlaying);
     }
 
-    // An enemy from PrefabFetcher placed in the running player's path kills the player.
+    // An enemy from PrefabFetcher placed in the running player's path, a little way into the run, kills the player.
     static void DieOnAnEnemy()
     {
+        Commands.Frames(60);
         GameObject enemy = Object.Instantiate(PrefabFetcher.Instance.enemies.moose);
         enemy.transform.position = PlayerController.Instance().transform.position + new Vector3(0f, 0f, 2f);
         Commands.Frames(180);
@@ -76,8 +69,8 @@ public class StartTests
     [Fact]
     public void DeathOffersAReviveThenGameOverSavesTheSessionAndGoesHome()
     {
-        string dir = ScreenTests.Home();
-        StartRun();
+        string dir = TestScene.Home();
+        TestScene.Play();
         DieOnAnEnemy();
         Assert.True(Commands.Tap("acceptDeathButton"));
         Commands.Frames(60);
@@ -93,7 +86,7 @@ public class StartTests
         Assert.True(ScreenTests.Visible("settingsButton"));
 
         // The next run's death, left to the revive countdown, ends the same way.
-        StartRun();
+        TestScene.Play();
         DieOnAnEnemy();
         Commands.Frames(60 * (int)(GameRevive.secondsToRevive + 2));
         Assert.Null(Object.FindObjectOfType<ReviveViewController>());

@@ -13,8 +13,7 @@ public class StoreAndAdsTests
     // Home's coins button opens the shop.
     static void OpenShop()
     {
-        SaveDataTests.Boot();
-        SaveDataTests.ReachHome();
+        TestScene.Home();
         Assert.True(Commands.Tap("coinsButton"));
         Commands.Frames(30);
     }
@@ -61,7 +60,7 @@ public class StoreAndAdsTests
     [Fact]
     public void WithNoAdReadyTheCallerHearsNotReadyAndNothingIsRecorded()
     {
-        SaveDataTests.Boot();
+        TestScene.Boot();
         bool heardNotReady = false, heardSuccess = true;
         AdManager.ShowFullRewardedAd(WatchForCoins, (context, result, success, notReady) =>
         {

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using DG.Tweening;
 using Player;
 using UnityEngine;
@@ -8,19 +6,10 @@ using Xunit;
 
 public class TweenTests
 {
-    static void BootGameScene()
-    {
-        SceneBuilder.Boot(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
-        Commands.ResetInput();
-        Commands.Frames(1);
-        Assert.True(Commands.Tap("startButton"));
-        Commands.Frames(2);
-    }
-
     [Fact]
     public void SpeedUpRampsFromOneToMaxSpeedAfterStartTimeAndRestartsFromOne()
     {
-        BootGameScene();
+        TestScene.Home();
         GameVariables.Instance.runSpeedVariables = new RunSpeedVariables { startTime = 1f, duration = 1f, maxSpeed = 1.5f, ease = Ease.Linear };
         PlayerController player = PlayerController.Instance();
         SpeedUpController speedUp = player.GetSpeedUpController();
@@ -44,7 +33,7 @@ public class TweenTests
     [Fact]
     public void TimeScaleManagerAnimatesOnRealTimeAndASetCancelsTheAnimation()
     {
-        BootGameScene();
+        TestScene.Home();
         TimeScaleManager.SetGameplayTimeScale(0f);
         Commands.Frames(1);
         Assert.Equal(0f, Time.timeScale);
@@ -65,7 +54,7 @@ public class TweenTests
     [Fact]
     public void TextCounterCountsToTheEndAndANewCountReplacesTheRunningOne()
     {
-        SceneBuilder.Boot(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+        TestScene.Boot();
         Text text = new GameObject("points").AddComponent<Text>();
         TextCounter counter = new TextCounter(text);
 
