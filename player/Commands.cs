@@ -58,6 +58,7 @@ namespace Player
 
         /// <summary>
         /// A swipe: pressed at the centre for a frame, moved 200 px over two frames, released, then a few frames.
+        /// During a hold, left and right move the held finger 200 px over two frames and keep it down.
         /// </summary>
         public static bool Swipe(string direction)
         {
@@ -69,6 +70,14 @@ namespace Player
                 case "up": step = new Vector3(0f, 100f, 0f); break;
                 case "down": step = new Vector3(0f, -100f, 0f); break;
                 default: return false;
+            }
+            if (mouseHeld && step.y == 0f)
+            {
+                mousePosition += step;
+                Frames(1);
+                mousePosition += step;
+                Frames(1);
+                return true;
             }
             mouseHeld = true;
             mousePosition = ScreenCenter;
@@ -88,8 +97,7 @@ namespace Player
         {
             mouseHeld = true;
             mousePosition = ScreenCenter;
-            float longPress = Singleton<GameVariables>.Instance != null ? Singleton<GameVariables>.Instance.touchControls.longPressTime : 0.5f;
-            Frames((int)System.Math.Ceiling(longPress / FrameSeconds) + 3);
+            Frames((int)System.Math.Ceiling(Singleton<GameVariables>.Instance.touchControls.longPressTime / FrameSeconds) + 3);
         }
 
         public static void Release()
@@ -116,13 +124,27 @@ namespace Player
         public static IEnumerable<Button> VisibleButtons()
         {
             // Front-most screen first, as a finger on the screen meets it first.
-            return Object.FindObjectsOfType<Button>().Where(b => b.gameObject.activeInHierarchy && b.enabled && b.interactable)
+            return Object.FindObjectsOfType<Button>().Where(b => Shown(b.gameObject) && b.enabled && b.interactable)
                 .OrderByDescending(b => b.GetComponentInParent<Canvas>() != null ? b.GetComponentInParent<Canvas>().sortingOrder : 0);
         }
 
         public static IEnumerable<Toggle> VisibleToggles()
         {
-            return Object.FindObjectsOfType<Toggle>().Where(t => t.gameObject.activeInHierarchy && t.enabled && t.interactable);
+            return Object.FindObjectsOfType<Toggle>().Where(t => Shown(t.gameObject) && t.enabled && t.interactable);
+        }
+
+        // What a finger can see: active, and under no zero scale and no canvas group faded to zero.
+        static bool Shown(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (t.localScale.x == 0f || t.localScale.y == 0f || (group != null && group.alpha == 0f))
+                {
+                    return false;
+                }
+            }
+            return go.activeInHierarchy;
         }
 
         // The texts under an object, without rich-text tags.
@@ -141,23 +163,23 @@ namespace Player
         {
             StringBuilder output = new StringBuilder();
             output.AppendLine(string.Format(CultureInfo.InvariantCulture, "-- t={0:0.00}s timeScale={1:0.##}", Time.realtimeSinceStartup, Time.timeScale));
-            foreach (Canvas canvas in Object.FindObjectsOfType<Canvas>().OrderBy(c => c.sortingOrder))
+            foreach (Canvas canvas in Object.FindObjectsOfType<Canvas>().Where(c => Shown(c.gameObject)).OrderBy(c => c.sortingOrder))
             {
                 GameObject screen = canvas.gameObject;
                 output.AppendLine("[" + screen.name + "]");
-                foreach (Text text in screen.GetComponentsInChildren<Text>())
+                foreach (Text text in screen.GetComponentsInChildren<Text>().Where(t => Shown(t.gameObject)))
                 {
                     if (Plain(text.text).Length > 0 && text.GetComponentInParent<Button>() == null)
                     {
                         output.AppendLine("  " + text.gameObject.name + ": " + Plain(text.text).Replace("\n", " | "));
                     }
                 }
-                foreach (Button button in screen.GetComponentsInChildren<Button>())
+                foreach (Button button in screen.GetComponentsInChildren<Button>().Where(b => Shown(b.gameObject)))
                 {
                     string label = string.Join(" ", Labels(button.gameObject));
                     output.AppendLine("  (" + button.gameObject.name + ")" + (label.Length > 0 ? " " + label : "") + (button.interactable ? "" : " [disabled]"));
                 }
-                foreach (Toggle toggle in screen.GetComponentsInChildren<Toggle>())
+                foreach (Toggle toggle in screen.GetComponentsInChildren<Toggle>().Where(t => Shown(t.gameObject)))
                 {
                     string label = string.Join(" ", Labels(toggle.transform.parent != null ? toggle.transform.parent.gameObject : toggle.gameObject));
                     output.AppendLine("  [" + (toggle.isOn ? "x" : " ") + "] " + toggle.gameObject.name + (label.Length > 0 ? " " + label : ""));
@@ -166,7 +188,8 @@ namespace Player
             UIController hud = Object.FindObjectOfType<UIController>();
             if (hud != null)
             {
-                output.AppendLine(string.Format("HUD: points {0}, coins {1}, gems {2}, combo {3}", Plain(hud.pointsText.text), Plain(hud.coinsText.text), Plain(hud.gemsText.text), Plain(hud.comboText.text)));
+                output.AppendLine(string.Format("HUD: points {0}, coins {1}, gems {2}", Plain(hud.pointsText.text), Plain(hud.coinsText.text), Plain(hud.gemsText.text))
+                    + (Shown(hud.comboText.gameObject) && Plain(hud.comboText.text).Length > 0 ? ", combo " + Plain(hud.comboText.text) : ""));
             }
             PlayerController player = Object.FindObjectOfType<PlayerController>();
             if (player != null)

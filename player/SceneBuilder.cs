@@ -137,7 +137,8 @@ namespace Player
             return component;
         }
 
-        // The debug panel the scene holds (issue 12): its Start builds one row per setting from the row prefab.
+        // The debug panel the scene holds: its Start builds one row per setting from the row prefab; the scene
+        // wires its done button to hide it.
         static GameObject BuildDebugPanel()
         {
             GameObject panel = new GameObject("DebugUIViewController");
@@ -146,6 +147,7 @@ namespace Player
             DebugUIViewController debugUI = panel.AddComponent<DebugUIViewController>();
             BuildFields(panel, debugUI);
             debugUI.debugVariableElement = UIPrefab(typeof(DebugVariableUIElelement), "DebugVariableUIElelement");
+            debugUI.doneButton.onClick.AddListener(() => panel.SetActive(false));
             return panel;
         }
 
@@ -286,8 +288,8 @@ namespace Player
         // The tutorial segment's triggers, in the order the player meets them, one every TutorialStepLength.
         static readonly string[] TutorialMessages = {
             MessageEvent.tutorialRestartPoint, MessageEvent.tutorialSwipeLeft, MessageEvent.tutorialSwipeRight,
-            MessageEvent.tutorialSwipeJump, MessageEvent.tutorialSawModeHoldDown, MessageEvent.tutorialSawModeHoldDown2,
-            MessageEvent.tutorialPayGold, MessageEvent.tutorialLookOutForNuts, MessageEvent.tutorialUpgradeAbilities
+            MessageEvent.tutorialSwipeJump, MessageEvent.tutorialSawModeHoldDown, MessageEvent.tutorialPayGold,
+            MessageEvent.tutorialSawModeHoldDown2, MessageEvent.tutorialLookOutForNuts, MessageEvent.tutorialUpgradeAbilities
         };
         const float TutorialStepLength = 20f;
 
@@ -352,6 +354,12 @@ namespace Player
             Component screen = root.AddComponent(screenType);
             Fill(screen);
             BuildFields(root, screen);
+            if (screen is TutorialViewController tutorial)
+            {
+                // The popup's message and button sit in the container that the tutorial shrinks and fades.
+                tutorial.messageText.transform.SetParent(tutorial.upperContainer.transform, false);
+                tutorial.nextButton.transform.SetParent(tutorial.upperContainer.transform, false);
+            }
             return root;
         }
 
@@ -376,6 +384,10 @@ namespace Player
             if (Regex.IsMatch(fieldName, "^(coin|gem)[0-9]Button$"))
             {
                 return typeof(PurchaseItemButton);
+            }
+            if (fieldName == "coinsButton" || fieldName == "coinsGemsButton" || fieldName == "currencyButton")
+            {
+                return typeof(CurrencyButton);
             }
             if (fieldName == "upperContainer")
             {
@@ -451,6 +463,10 @@ namespace Player
                 Child(child, "Image").AddComponent<Image>();
             }
             Component widget = child.AddComponent(type);
+            if (widget is CurrencyButton currency)
+            {
+                currency.button = child.GetComponent<Button>();
+            }
             if (type.Assembly == Game)
             {
                 Fill(widget);

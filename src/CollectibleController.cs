@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// On coin, coin box and gem prefabs. Collect announces the pickup, plays its sound and particles,
-/// sleeps a frame and puts the collectible back in its pool, or destroys it when it has none.
+/// sleeps a frame and destroys the collectible.
 /// </summary>
 public class CollectibleController : MonoBehaviour
 {
@@ -44,17 +44,8 @@ public class CollectibleController : MonoBehaviour
 
         TimeScaleManager.SleepFrame(Singleton<GameVariables>.Instance.coinPickUpSleepFrameDuration);
 
-        // Pooled collectibles (the gold rush coins) go back to their pool. The gold rush frees
-        // the coin again when it ends; the pool does not take a coin it already holds.
-        PoolerInstance pooledInstance = GetComponent<PoolerInstance>();
-        if (pooledInstance != null && pooledInstance.pooler != null)
-        {
-            pooledInstance.Free();
-        }
-        else
-        {
-            Destroy(gameObject);
-        }
+        // Gold rush coins too: PowerUpController drops collected coins as destroyed (null).
+        Destroy(gameObject);
     }
 
     private void PlayPickupSound(PickupTypeValue pickupType)

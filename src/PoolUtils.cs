@@ -66,11 +66,10 @@ public class Pooler {
     }
     /// <summary>
     /// Unparents before deactivating so the object is not destroyed along with a former parent
-    /// while sitting in the pool. An object already in the pool is not pushed again, so it is never
-    /// handed out twice.
+    /// while sitting in the pool. Freeing the same object twice pushes it twice.
     /// </summary>
     public void Free(GameObject obj) {
-        if (obj != null && !m_FreeInstances.Contains(obj)) {
+        if (obj != null) {
             obj.transform.SetParent(null);
             obj.SetActive(false);
             UpdateHideFlag(obj, obj.activeSelf);

@@ -136,9 +136,8 @@ public class PurchasePopUpViewController : ViewController
 		ShownAd adToWatchForCoins = ShownAd.MostRecentlyShownAd("adContenxtWatchForCoins");
 		if (adToWatchForCoins != null)
 		{
-			// Hours is the hour component, greater than 1, so a wait of about two hours is needed
-			// and it resets each day, e.g. 1 day 0 hours shows 0.
-			if (adToWatchForCoins.TimeSinceShown().Hours > 1)	
+			// More than one hour in all since the last showing turns the button back on.
+			if (adToWatchForCoins.TimeSinceShown().TotalHours > 1)	
 			{
 				enableAdButton = true;
 			}

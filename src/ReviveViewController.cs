@@ -56,6 +56,18 @@ public class ReviveViewController : ViewController {
         image.color = c;
     }
 
+    void OnEnable() {
+        GameData.OnWalletValueChanged += OnWalletValueChanged;
+    }
+
+    void OnDisable() {
+        GameData.OnWalletValueChanged -= OnWalletValueChanged;
+    }
+
+    void OnWalletValueChanged(GameCurrencyWallet wallet) {
+        Reload();
+    }
+
     private void OnTimeout() {
         Finish(
             reviveTouched: false,

@@ -1,5 +1,20 @@
+/// <summary>
+/// The Boost, GoldRush and MachineGun groups match the power-ups with the same names.
+/// </summary>
 public enum WorldSegmentCategory
 {
+	Rocks,
+	EasyNoPowers,
+	People,
+	Flatlands,
+	EasyAll,
+	MediumAll,
+	HardAll,
+	VeryHardAll,
+	BoostEasy,
+	BoostAll,
+	GoldRushAll,
+	MachineGunAll,
 	FastStart,
 	WallsForest1,
 	Barriers,
@@ -10,6 +25,5 @@ public enum WorldSegmentCategory
 	Runnables1,
 	Runnables2,
 	GoldRush,
-	MachineGun,
-	People
+	MachineGun
 }

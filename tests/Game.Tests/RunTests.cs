@@ -36,22 +36,6 @@ public class RunTests
     }
 
     [Fact]
-    public void AGoldRushCoinCollectedAndFreedAgainAtTheRushEndIsHandedOutOnlyOnce()
-    {
-        PlayerController player = StartRun();
-        PlaceAhead(PrefabFetcher.Instance.enemies.humans.lumberJack, player);
-        PowerUpController.Instance.StartGoldRush();
-        Commands.Frames(60);
-        Assert.Equal("1", UnityEngine.Object.FindObjectOfType<UIController>().coinsText.text);
-        PowerUpController.Instance.SetGoldRushEnabled(false);
-        PlaceAhead(PrefabFetcher.Instance.enemies.humans.lumberJack, player);
-        PlaceAhead(PrefabFetcher.Instance.enemies.humans.lumberJack, player);
-        int enemies = UnityEngine.Object.FindObjectsOfType<EnemyController>().Length;
-        PowerUpController.Instance.StartGoldRush();
-        Assert.Equal(enemies, UnityEngine.Object.FindObjectsOfType<CollectibleController>().Length);
-    }
-
-    [Fact]
     public void CrossingCheckpointsNumbersThemAfterTheLevelsLastSavedOne()
     {
         // A session of an earlier process saved checkpoint 4.

@@ -56,7 +56,14 @@ namespace UnityEngine
         public static float timeScale
         {
             get { return m_TimeScale; }
-            set { m_TimeScale = value; }
+            // A negative scale is ignored, as the engine does.
+            set
+            {
+                if (value >= 0f)
+                {
+                    m_TimeScale = value;
+                }
+            }
         }
 
         public static int frameCount
