@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 
 namespace Player
@@ -12,7 +11,7 @@ namespace Player
     {
         public static int Main(string[] args)
         {
-            string dataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "runner-game");
+            string dataDir = Application.persistentDataPath;
             for (int i = 0; i + 1 < args.Length; i++)
             {
                 if (args[i] == "--data")

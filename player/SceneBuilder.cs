@@ -32,7 +32,7 @@ namespace Player
         public static void Boot(string dataDir)
         {
             EngineLoop.Reset();
-            ClearStaticEvents();
+            ForgetStaticState();
             Directory.CreateDirectory(dataDir);
             Application.SetPersistentDataPath(dataDir);
             UnityEngine.Random.InitState(1);
@@ -42,9 +42,12 @@ namespace Player
             SceneManager.LoadScene(StartScene);
         }
 
-        // A boot stands for a new process: the game's static events forget the last world's listeners.
-        static void ClearStaticEvents()
+        // A boot stands for a new process: the game's static events forget the last world's listeners, and the
+        // cached save and the loaded pre-game powers are read again.
+        static void ForgetStaticState()
         {
+            typeof(GameData).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            typeof(LoadOutManager).GetField("loadedPowers", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, new List<string>());
             foreach (Type type in Game.GetTypes())
             {
                 foreach (EventInfo e in type.IsGenericTypeDefinition ? new EventInfo[0] : type.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -271,7 +274,7 @@ namespace Player
                 environment.AddComponent<WorldEnvironment>();
                 Resources.Register(ResourcePaths.PathForEnvironment(tag, false).Replace(".prefab", ""), environment);
             }
-            for (int i = 0; i <= 20; i++)
+            for (int i = 1; i <= LoadingScreenViewController.numberOfPaintings; i++)
             {
                 Sprite painting = new Sprite();
                 painting.name = "LOADINGPAINTING" + i;

@@ -202,7 +202,7 @@ public class EnemyController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only standard, super saw and speed boost kills play glory effects. Other states get only the
+    /// Only saw mode, super saw and speed boost kills play glory effects. Other states get only the
     /// splat or tree effects.
     /// </summary>
     public void KillEnemy(PlayerKillingState killingState)

@@ -21,10 +21,6 @@ public class GameData
     private static string fileName = "gamedata.dat";
 
     private static GameData _instance;
-    /// <summary>
-    /// The file the cached instance was loaded from; a different persistentDataPath loads again.
-    /// </summary>
-    private static string _instancePath;
 
     public PersistedDateTime dateInstalled;
     public string selectedLevel;
@@ -48,11 +44,9 @@ public class GameData
     {
         get
         {
-            string path = FilePath();
-            if (_instance == null || _instancePath != path)
+            if (_instance == null)
             {
-                _instance = Load(path);
-                _instancePath = path;
+                _instance = Load(FilePath());
             }
             return _instance;
         }

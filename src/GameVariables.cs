@@ -232,7 +232,7 @@ public class HumanAppearanceController : EditorBehavior
         if (modelDict == null)
             LoadModelDict();
 
-        // Hides every model first, so exactly one appearance stays visible. Default leaves
+        // Hides every model first, so exactly one appearance stays visible. None leaves
         // everything hidden, because no branch below handles it.
         foreach (GameObject obj in modelDict.Values)
             obj.SetActive(false);

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// A banner shown briefly over a run (BOOST!, CHECKPOINT!, ...). One at a time: a new banner
+/// A banner shown briefly over a run; its text, the word art's name, stands in for the art. One at a time: a new banner
 /// replaces the one still up.
 /// </summary>
 public class GameplayWordArtViewController : ViewController
@@ -24,7 +24,7 @@ public class GameplayWordArtViewController : ViewController
 
         var vc = ViewControllerManager.GetVC<GameplayWordArtViewController>();
         current = vc;
-        vc.wordArtText.text = TextForWordArt(wordArt);
+        vc.wordArtText.text = wordArt.ToString();
         vc.Show(false);
 
         // Real time, so a banner shown in slow motion or while paused still goes away.
@@ -38,25 +38,5 @@ public class GameplayWordArtViewController : ViewController
                 });
             }
         });
-    }
-
-    static string TextForWordArt(WordArt wordArt)
-    {
-        switch (wordArt)
-        {
-            case WordArt.Boost:
-                return "BOOST!";
-            case WordArt.Checkpoint:
-                return "CHECKPOINT!";
-            case WordArt.GoldRush:
-                return "GOLD RUSH!";
-            case WordArt.MachineGun:
-                return "MACHINE GUN!";
-            case WordArt.SuperSaw:
-                return "SUPER SAW!";
-            case WordArt.Nut:
-                return "NUT!";
-        }
-        return wordArt.ToString();
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -45,13 +44,4 @@ class IAP
     /// Non-consumable, so the store tracks it as a one-time purchase.
     /// </summary>
     public static IAP PayToWin = new IAP("unlockeverything", 0, 0, ProductType.NonConsumable);
-
-    /// <summary>
-    /// Every product the store is set up with. Must stay below the fields it lists.
-    /// </summary>
-    public static List<IAP> AllProducts = new List<IAP> {
-        CoinBox1, CoinBox2, CoinBox3, CoinBox4,
-        GemsBox1, GemsBox2, GemsBox3, GemsBox4,
-        PayToWin
-    };
 }

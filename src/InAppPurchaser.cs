@@ -24,7 +24,12 @@ public class InAppPurchaser : Singleton<InAppPurchaser>, IStoreListener
     void Start()
     {
         ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
-        foreach (IAP product in IAP.AllProducts)
+        IAP[] products = {
+            IAP.CoinBox1, IAP.CoinBox2, IAP.CoinBox3, IAP.CoinBox4,
+            IAP.GemsBox1, IAP.GemsBox2, IAP.GemsBox3, IAP.GemsBox4,
+            IAP.PayToWin
+        };
+        foreach (IAP product in products)
         {
             product.AddToBuilder(builder);
         }

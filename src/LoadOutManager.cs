@@ -7,10 +7,9 @@ using System.Collections.Generic;
 public static class LoadOutManager
 {
     /// <summary>
-    /// Powers read by LoadPurchasedPowers, and the save they were read from.
+    /// Powers read by LoadPurchasedPowers.
     /// </summary>
     private static List<string> loadedPowers = new List<string>();
-    private static GameData loadedFrom;
 
     public static SawBlade SelectedBlade()
     {
@@ -29,7 +28,6 @@ public static class LoadOutManager
     public static void LoadPurchasedPowers()
     {
         loadedPowers = new List<string>();
-        loadedFrom = GameData.Instance;
 
         foreach (SpecialPower power in SpecialPower.AllPowers)
         {
@@ -45,7 +43,7 @@ public static class LoadOutManager
     /// </summary>
     public static bool IsPowerSelected(SpecialPower power)
     {
-        if (loadedFrom == GameData.Instance && loadedPowers.Contains(power.identifier))
+        if (loadedPowers.Contains(power.identifier))
         {
             return true;
         }

@@ -30,7 +30,7 @@ public class WaynesawMaterials {
     /// Null for an unknown identifier.
     /// </summary>
     public Material CostumeMaterial(string costumeIdentifier) {
-        Dictionary<string, Material> costumeMaterials = new Dictionary<string, Material> {
+        return Lookup(costumeIdentifier, new Dictionary<string, Material> {
             {CharacterCostume.Default.identifier, defaultCostume},
             {CharacterCostume.Pirate.identifier, pirateCostume},
             {CharacterCostume.Cyborg.identifier, cyborgCostume},
@@ -38,18 +38,14 @@ public class WaynesawMaterials {
             {CharacterCostume.Nude.identifier, nudeCostume},
             {CharacterCostume.SadClown.identifier, sadClownCostume},
             {CharacterCostume.StegoSawRus.identifier, stegoSawRusCostume}
-        };
-
-        Material material;
-        costumeMaterials.TryGetValue(costumeIdentifier, out material);
-        return material;
+        });
     }
 
     /// <summary>
     /// Null for an unknown identifier.
     /// </summary>
     public Material SawMaterial(string sawIdentifier) {
-        Dictionary<string, Material> sawMaterials = new Dictionary<string, Material> {
+        return Lookup(sawIdentifier, new Dictionary<string, Material> {
             {SawBlade.Default.identifier, defaultSaw},
             {SawBlade.WoodChipper.identifier, woodChipperSaw},
             {SawBlade.DoubleBlade.identifier, doubleBladeSaw},
@@ -58,10 +54,12 @@ public class WaynesawMaterials {
             {SawBlade.JackHammer.identifier, jackHammerSaw},
             {SawBlade.Electric.identifier, electricSaw},
             {SawBlade.GoldSaw.identifier, goldSaw}
-        };
+        });
+    }
 
+    static Material Lookup(string identifier, Dictionary<string, Material> materials) {
         Material material;
-        sawMaterials.TryGetValue(sawIdentifier, out material);
+        materials.TryGetValue(identifier, out material);
         return material;
     }
 }

@@ -9,7 +9,7 @@ namespace DG.Tweening
         /// <summary>Tweens a value from startValue to endValue over duration seconds, handing each new value to the setter.</summary>
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
         {
-            var tweener = new TweenerCore<float>(null, () => startValue, x => setter(x), Lerp.Float, endValue, duration);
+            var tweener = new ValueTween<float>(null, () => startValue, x => setter(x), Lerp.Float, endValue, duration);
             tweener.startValue = startValue;
             tweener.startGiven = true;
             return tweener;

@@ -9,12 +9,12 @@ namespace DG.Tweening
     {
         public static Tweener DOColor(this Image target, Color endValue, float duration)
         {
-            return new TweenerCore<Color>(target, () => target.color, c => target.color = c, Lerp.Colour, endValue, duration);
+            return new ValueTween<Color>(target, () => target.color, c => target.color = c, Lerp.Colour, endValue, duration);
         }
 
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
-            return new TweenerCore<float>(target, () => target.alpha, a => target.alpha = a, Lerp.Float, endValue, duration);
+            return new ValueTween<float>(target, () => target.alpha, a => target.alpha = a, Lerp.Float, endValue, duration);
         }
     }
 }

@@ -8,5 +8,5 @@ namespace DG.Tweening
 namespace DG.Tweening.Core
 {
     /// <summary>Receives each new value of a DOTween.To tween.</summary>
-    public delegate void DOSetter<in T>(T pNewValue);
+    public delegate void DOSetter<in T>(T value);
 }

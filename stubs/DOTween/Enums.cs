@@ -1,47 +1,16 @@
 // A small working stand-in for the DOTween tween library (DG.Tweening): the Ease, LoopType, RotateMode and UpdateType values.
 namespace DG.Tweening
 {
-    /// <summary>The easing curves. The order matters: serialized settings store the number.</summary>
+    /// <summary>The easing curves. OutQuad comes first: a tween or setting given no ease uses it.</summary>
     public enum Ease
     {
-        Unset,
-        Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
         OutQuad,
-        InOutQuad,
+        Linear,
+        InQuad,
         InCubic,
         OutCubic,
         InOutCubic,
-        InQuart,
-        OutQuart,
-        InOutQuart,
-        InQuint,
-        OutQuint,
-        InOutQuint,
-        InExpo,
-        OutExpo,
-        InOutExpo,
-        InCirc,
-        OutCirc,
-        InOutCirc,
-        InElastic,
-        OutElastic,
-        InOutElastic,
-        InBack,
-        OutBack,
-        InOutBack,
-        InBounce,
-        OutBounce,
-        InOutBounce,
-        Flash,
-        InFlash,
-        OutFlash,
-        InOutFlash,
-        INTERNAL_Zero,
-        INTERNAL_Custom
+        InExpo
     }
 
     /// <summary>How a looping tween starts its next loop.</summary>

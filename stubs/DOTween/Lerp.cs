@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    /// <summary>Straight-line interpolation without clamping, so overshooting eases (back, elastic) overshoot.</summary>
+    /// <summary>Straight-line interpolation without clamping, so Incremental loops go on past the end value.</summary>
     internal static class Lerp
     {
         internal static float Float(float a, float b, float t) => a + (b - a) * t;

@@ -19,34 +19,32 @@ namespace DG.Tweening
         }
 
         readonly List<Item> items = new List<Item>();
-        float lastTweenTime;                    // where the last appended or joined tween starts (for Join)
+        float joinTime;                         // where the last appended or joined tween starts
 
-        internal Sequence() : base(Ease.Linear)
+        internal Sequence()
         {
+            ease = Ease.Linear;
         }
 
-        internal void AddTween(float time, Tween tween)
+        /// <summary>Adds a tween at the end, or with join at the start of the last added one.</summary>
+        internal void Add(Tween tween, bool join)
         {
-            tween.isSequenced = true;
-            tween.isPlaying = false;
+            if (tween == null || !active || !tween.active || tween.inSequence || started) return;
+            float time = join ? joinTime : duration;
+            tween.inSequence = true;
+            tween.playing = false;
             if (tween.loops < 0) tween.loops = 1;
             items.Add(new Item { time = time, tween = tween });
             duration = Math.Max(duration, time + tween.delay + tween.FullDuration);
-            lastTweenTime = time;
+            joinTime = time;
         }
 
-        internal void Append(Tween tween) => AddTween(duration, tween);
-
-        internal void Join(Tween tween) => AddTween(lastTweenTime, tween);
-
-        internal void AppendInterval(float interval) => duration += interval;
-
-        internal void AppendCallback(TweenCallback callback)
+        internal void AddCallback(TweenCallback callback)
         {
             items.Add(new Item { time = duration, callback = callback });
         }
 
-        internal override void Startup()
+        internal override void Begin()
         {
         }
 
@@ -90,7 +88,7 @@ namespace DG.Tweening
                 t = duration - t;
                 forward = !forward;
             }
-            if (easeType != Ease.Linear && duration > 0f) t = duration * EaseCurves.Evaluate(easeType, t / duration);
+            if (ease != Ease.Linear && duration > 0f) t = duration * EaseCurves.Evaluate(ease, t / duration);
 
             if (forward)
             {
@@ -109,7 +107,7 @@ namespace DG.Tweening
                 if (forward && !item.fired && item.time <= t + Epsilon)
                 {
                     item.fired = true;
-                    TweenManager.Invoke(item.callback);
+                    TweenRunner.Invoke(item.callback);
                 }
                 else if (!forward && item.fired && item.time >= t)
                 {
@@ -121,24 +119,23 @@ namespace DG.Tweening
             Tween tween = item.tween;
             if (!tween.active || tween.TargetDestroyed) return;
             double childPosition = t - item.time - tween.delay;
-            if (!tween.startupDone && childPosition < -Epsilon) return;
+            if (!tween.started && childPosition < -Epsilon) return;
             if (childPosition < 0) childPosition = 0;
             float childTotal = tween.FullDuration;
             if (childPosition > childTotal - Epsilon) childPosition = childTotal;
-            if (childPosition > childTotal) childPosition = childTotal;
-            bool unchanged = tween.startupDone && childPosition == tween.position
-                && (tween.isComplete || childPosition < childTotal);
+            bool unchanged = tween.started && childPosition == tween.position
+                && (tween.complete || childPosition < childTotal);
             if (unchanged) return;
-            tween.isBackwards = childPosition < tween.position;
+            tween.backwards = childPosition < tween.position;
             tween.MoveTo(childPosition);
         }
 
-        internal override void DoKill()
+        internal override void Stop()
         {
-            base.DoKill();
+            base.Stop();
             foreach (Item item in items)
             {
-                if (item.tween != null) item.tween.DoKill();
+                if (item.tween != null) item.tween.Stop();
             }
         }
     }

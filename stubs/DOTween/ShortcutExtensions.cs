@@ -7,49 +7,49 @@ namespace DG.Tweening
     /// <summary>Tweens that change a Transform or a Material. Each reads its start value when it starts (after its delay).</summary>
     public static class ShortcutExtensions
     {
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            return new TweenerCore<float>(target, () => target.position.x, x =>
+            return new ValueTween<float>(target, () => target.position.x, x =>
             {
                 Vector3 p = target.position;
-                p.x = Snap(x, snapping);
+                p.x = x;
                 target.position = p;
             }, Lerp.Float, endValue, duration);
         }
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
-            return new TweenerCore<float>(target, () => target.position.y, y =>
+            return new ValueTween<float>(target, () => target.position.y, y =>
             {
                 Vector3 p = target.position;
-                p.y = Snap(y, snapping);
+                p.y = y;
                 target.position = p;
             }, Lerp.Float, endValue, duration);
         }
 
-        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return new TweenerCore<float>(target, () => target.localPosition.y, y =>
+            return new ValueTween<float>(target, () => target.localPosition.y, y =>
             {
                 Vector3 p = target.localPosition;
-                p.y = Snap(y, snapping);
+                p.y = y;
                 target.localPosition = p;
             }, Lerp.Float, endValue, duration);
         }
 
-        /// <summary>Rotates to the given world euler angles.</summary>
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        /// <summary>Rotates the shortest way to the given world euler angles.</summary>
+        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            var tweener = new TweenerCore<Vector3>(target, () => target.rotation.eulerAngles,
+            var tweener = new ValueTween<Vector3>(target, () => target.rotation.eulerAngles,
                 v => target.rotation = Quaternion.Euler(v), Lerp.Vector, endValue, duration);
-            if (mode == RotateMode.Fast) tweener.fixEnd = ShortestAngles;
+            tweener.fixEnd = ShortestAngles;
             return tweener;
         }
 
         /// <summary>Rotates to the given local euler angles; FastBeyond360 turns the full way (e.g. 360 = one whole turn).</summary>
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
-            var tweener = new TweenerCore<Vector3>(target, () => target.localEulerAngles,
+            var tweener = new ValueTween<Vector3>(target, () => target.localEulerAngles,
                 v => target.localRotation = Quaternion.Euler(v), Lerp.Vector, endValue, duration);
             if (mode == RotateMode.Fast) tweener.fixEnd = ShortestAngles;
             return tweener;
@@ -57,7 +57,7 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return new TweenerCore<Vector3>(target, () => target.localScale, v => target.localScale = v, Lerp.Vector, endValue, duration);
+            return new ValueTween<Vector3>(target, () => target.localScale, v => target.localScale = v, Lerp.Vector, endValue, duration);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -67,29 +67,26 @@ namespace DG.Tweening
 
         /// <summary>
         /// Shakes the local scale by random offsets of up to 'strength', 'vibrato' times a second, each drawn within
-        /// 'randomness' degrees of the opposite of the last; with fadeOut they shrink to nothing. Ends on the start scale.
+        /// 'randomness' degrees of the opposite of the last, shrinking to nothing. Ends on the start scale.
         /// </summary>
-        public static Tweener DOShakeScale(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool fadeOut = true)
+        public static Tweener DOShakeScale(this Transform target, float duration, float strength, int vibrato, float randomness)
         {
             Vector3[] points = null;
-            var tweener = new TweenerCore<Vector3>(target, () => target.localScale, v => target.localScale = v, Lerp.Vector, Vector3.zero, duration);
-            tweener.onStartup = start => points = ShakePoints(duration, strength, vibrato, randomness, fadeOut);
+            var tweener = new ValueTween<Vector3>(target, () => target.localScale, v => target.localScale = v, Lerp.Vector, Vector3.zero, duration);
+            tweener.onBegin = start => points = ShakePoints(duration, strength, vibrato, randomness);
             tweener.evaluate = (start, end, t) => Add(start, AlongPoints(points, t));
-            tweener.easeType = Ease.Linear;
+            tweener.ease = Ease.Linear;
             return tweener;
         }
 
         /// <summary>
         /// Jumps to endValue in 'numJumps' arcs 'jumpPower' high. Returns a Sequence holding the move.
         /// </summary>
-        public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration)
         {
             int jumps = Math.Max(numJumps, 1);
-            var move = new TweenerCore<Vector3>(target, () => target.position, v =>
-            {
-                target.position = snapping ? new Vector3(Snap(v.x, true), Snap(v.y, true), Snap(v.z, true)) : v;
-            }, Lerp.Vector, endValue, duration);
-            move.easeType = Ease.Linear;
+            var move = new ValueTween<Vector3>(target, () => target.position, v => target.position = v, Lerp.Vector, endValue, duration);
+            move.ease = Ease.Linear;
             move.evaluate = (start, end, t) =>
             {
                 Vector3 p = Lerp.Vector(start, end, t);
@@ -105,10 +102,8 @@ namespace DG.Tweening
 
         public static Tweener DOColor(this Material target, Color endValue, float duration)
         {
-            return new TweenerCore<Color>(target, () => target.color, c => target.color = c, Lerp.Colour, endValue, duration);
+            return new ValueTween<Color>(target, () => target.color, c => target.color = c, Lerp.Colour, endValue, duration);
         }
-
-        static float Snap(float value, bool snapping) => snapping ? (float)Math.Round(value) : value;
 
         static Vector3 Add(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
@@ -127,7 +122,7 @@ namespace DG.Tweening
         }
 
         // Offsets from the start: zero, the shake points, zero again.
-        static Vector3[] ShakePoints(float duration, float strength, int vibrato, float randomness, bool fadeOut)
+        static Vector3[] ShakePoints(float duration, float strength, int vibrato, float randomness)
         {
             int count = Math.Max(2, (int)Math.Round(vibrato * duration));
             var points = new Vector3[count + 1];
@@ -137,17 +132,14 @@ namespace DG.Tweening
             {
                 Vector3 opposite = new Vector3(-direction.x, -direction.y, -direction.z);
                 direction = Normalize(Lerp.Vector(opposite, RandomDirection(), mix), opposite);
-                float size = fadeOut ? strength * (count - i) / count : strength;
+                float size = strength * (count - i) / count;
                 points[i] = new Vector3(direction.x * size, direction.y * size, direction.z * size);
             }
-            points[0] = Vector3.zero;
-            points[count] = Vector3.zero;
             return points;
         }
 
         static Vector3 AlongPoints(Vector3[] points, float t)
         {
-            if (points == null) return Vector3.zero;
             int segments = points.Length - 1;
             float at = Math.Min(Math.Max(t, 0f), 1f) * segments;
             int i = Math.Min((int)at, segments - 1);

@@ -16,30 +16,29 @@ namespace DG.Tweening
         internal int loops = 1;                  // -1 = for ever
         internal LoopType loopType = LoopType.Restart;
         internal float delay;
-        internal double delayElapsed;
-        internal Ease easeType;
+        internal double waited;
+        internal Ease ease;
         internal UpdateType updateType = UpdateType.Normal;
-        internal bool isIndependentUpdate;
+        internal bool ignoresTimeScale;
         internal bool autoKill = true;
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
 
         internal bool active = true;             // false once killed
-        internal bool isPlaying = true;
-        internal bool isBackwards;
-        internal bool isComplete;
-        internal bool startupDone;
-        internal bool isSequenced;               // owned and moved by a Sequence
+        internal bool playing = true;
+        internal bool backwards;
+        internal bool complete;
+        internal bool started;
+        internal bool inSequence;                // owned and moved by a Sequence
         internal double position;                // on the whole timeline (all loops), delay excluded; double so frame sums don't drift
 
         // Positions this close to the end (or to the end of a delay) count as there, so a 1 s tween run by
         // sixty 1/60 s frames is complete on the sixtieth.
         internal const double Epsilon = 1e-5;
 
-        internal Tween(Ease defaultEase)
+        internal Tween()
         {
-            easeType = defaultEase;
-            TweenManager.Add(this);
+            TweenRunner.Add(this);
         }
 
         /// <summary>The engine object the tween changes; once it is destroyed the tween is killed silently.</summary>
@@ -48,7 +47,7 @@ namespace DG.Tweening
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * Math.Max(loops, 1);
 
         /// <summary>Runs once, when the tween first moves (after its delay): shortcut tweens read their start value here.</summary>
-        internal abstract void Startup();
+        internal abstract void Begin();
 
         /// <summary>Moves the timeline from 'from' to 'to' (both whole-timeline positions) and applies the result.</summary>
         internal abstract void Apply(double from, double to);
@@ -88,10 +87,10 @@ namespace DG.Tweening
         /// <summary>Moves to a whole-timeline position, applies it and fires OnUpdate and (once at the end) OnComplete.</summary>
         internal void MoveTo(double newPosition)
         {
-            if (!startupDone)
+            if (!started)
             {
-                startupDone = true;
-                Startup();
+                started = true;
+                Begin();
             }
             float total = FullDuration;
             if (newPosition < Epsilon) newPosition = 0;
@@ -100,36 +99,36 @@ namespace DG.Tweening
             position = newPosition;
             Apply(previous, newPosition);
             if (!active) return;
-            if (position < total) isComplete = false;
-            TweenManager.Invoke(onUpdate);
+            if (position < total) complete = false;
+            TweenRunner.Invoke(onUpdate);
             if (!active) return;
-            if (!isComplete && position >= total)
+            if (!complete && position >= total)
             {
-                isComplete = true;
-                if (!isSequenced) isPlaying = false;
-                TweenManager.Invoke(onComplete);
-                if (active && autoKill && !isSequenced) DoKill();
+                complete = true;
+                if (!inSequence) playing = false;
+                TweenRunner.Invoke(onComplete);
+                if (active && autoKill && !inSequence) Stop();
             }
         }
 
         /// <summary>One step of the updater, 'deltaTime' already chosen (scaled, unscaled or fixed).</summary>
         internal void Tick(float deltaTime)
         {
-            if (!active || !isPlaying || isSequenced) return;
+            if (!active || !playing || inSequence) return;
             if (TargetDestroyed)
             {
-                DoKill();
+                Stop();
                 return;
             }
             deltaTime *= timeScale;
-            if (!isBackwards)
+            if (!backwards)
             {
-                if (delayElapsed < delay)
+                if (waited < delay)
                 {
-                    delayElapsed += deltaTime;
-                    if (delayElapsed < delay - Epsilon) return;
-                    double rest = Math.Max(0.0, delayElapsed - delay);
-                    delayElapsed = delay;
+                    waited += deltaTime;
+                    if (waited < delay - Epsilon) return;
+                    double rest = Math.Max(0.0, waited - delay);
+                    waited = delay;
                     MoveTo(position + rest);
                     return;
                 }
@@ -138,30 +137,26 @@ namespace DG.Tweening
             else
             {
                 MoveTo(position - deltaTime);
-                if (active && position <= 0f) isPlaying = false;
+                if (active && position <= 0f) playing = false;
             }
         }
 
-        internal virtual void DoKill()
+        internal virtual void Stop()
         {
             active = false;
-            isPlaying = false;
+            playing = false;
         }
     }
 
     /// <summary>A tween that changes one value from a start to an end.</summary>
     public abstract class Tweener : Tween
     {
-        internal Tweener() : base(EaseCurves.DefaultTweenerEase)
-        {
-        }
-
         /// <summary>Turns the tween around: the given value becomes the start (applied at once), the current one the end.</summary>
         internal abstract void MakeFrom();
     }
 
     /// <summary>The one kind of Tweener: a value of type T read by a getter and written by a setter.</summary>
-    internal sealed class TweenerCore<T> : Tweener
+    internal sealed class ValueTween<T> : Tweener
     {
         readonly Func<T> getter;
         readonly Action<T> setter;
@@ -170,16 +165,16 @@ namespace DG.Tweening
 
         internal T startValue;
         internal T endValue;
-        internal bool startGiven;                // DOTween.To and From() fix the start; shortcuts read it at startup
+        internal bool startGiven;                // DOTween.To and From() fix the start; shortcuts read it when they begin
 
         /// <summary>Optional: adjusts the end once the start is known (shortest-way rotations).</summary>
         internal Func<T, T, T> fixEnd;
         /// <summary>Optional: replaces the plain lerp, e.g. shakes and jumps (start, end, eased progress).</summary>
         internal Func<T, T, float, T> evaluate;
-        /// <summary>Optional: called at startup after the start value is known (shakes draw their offsets here).</summary>
-        internal Action<T> onStartup;
+        /// <summary>Optional: called on beginning, once the start value is known (shakes draw their offsets here).</summary>
+        internal Action<T> onBegin;
 
-        internal TweenerCore(UnityEngine.Object target, Func<T> getter, Action<T> setter, Func<T, T, float, T> lerp, T endValue, float duration)
+        internal ValueTween(UnityEngine.Object target, Func<T> getter, Action<T> setter, Func<T, T, float, T> lerp, T endValue, float duration)
         {
             this.target = target;
             this.getter = getter;
@@ -191,11 +186,11 @@ namespace DG.Tweening
 
         internal override UnityEngine.Object Target => target;
 
-        internal override void Startup()
+        internal override void Begin()
         {
             if (!startGiven) startValue = getter();
             if (fixEnd != null) endValue = fixEnd(startValue, endValue);
-            onStartup?.Invoke(startValue);
+            onBegin?.Invoke(startValue);
         }
 
         internal override void MakeFrom()
@@ -220,7 +215,7 @@ namespace DG.Tweening
             Split(to, out int loop, out float local);
             float progress = duration > 0f ? local / duration : 1f;
             if (loopType == LoopType.Yoyo && loop % 2 == 1) progress = 1f - progress;
-            float eased = duration > 0f ? EaseCurves.Evaluate(easeType, progress) : progress;
+            float eased = duration > 0f ? EaseCurves.Evaluate(ease, progress) : progress;
             if (loopType == LoopType.Incremental) eased += loop;
             T value = evaluate != null ? evaluate(startValue, endValue, eased) : lerp(startValue, endValue, eased);
             setter(value);

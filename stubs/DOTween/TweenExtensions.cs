@@ -1,22 +1,13 @@
 // A small working stand-in for the DOTween tween library (DG.Tweening): control and queries on a tween (Kill, IsActive, PlayForward, ...).
-using System;
-
 namespace DG.Tweening
 {
     /// <summary>Controls a created tween. A tween inside a Sequence is controlled through the sequence.</summary>
     public static class TweenExtensions
     {
-        /// <summary>Stops the tween for good. With complete, it first jumps to its end and fires OnComplete.</summary>
-        public static void Kill(this Tween t, bool complete = false)
+        /// <summary>Stops the tween for good, without firing OnComplete.</summary>
+        public static void Kill(this Tween t)
         {
-            if (t == null || !t.active || t.isSequenced) return;
-            if (complete && t.loops >= 0 && !t.isComplete)
-            {
-                t.isBackwards = false;
-                t.delayElapsed = t.delay;
-                t.MoveTo(t.FullDuration);
-            }
-            t.DoKill();
+            if (t != null && t.active && !t.inSequence) t.Stop();
         }
 
         /// <summary>False once the tween was killed (also by completing with auto-kill on).</summary>
@@ -28,36 +19,35 @@ namespace DG.Tweening
         /// <summary>True while the tween runs (its delay included), false when paused, finished or killed.</summary>
         public static bool IsPlaying(this Tween t)
         {
-            return t != null && t.active && t.isPlaying;
+            return t != null && t.active && t.playing;
         }
 
         /// <summary>True once the tween reached its end going forward, until it moves back from it.</summary>
         public static bool IsComplete(this Tween t)
         {
-            return t != null && t.active && t.isComplete;
+            return t != null && t.active && t.complete;
         }
 
-        /// <summary>Length of one loop, or of all loops (infinity for endless ones); the delay is not counted.</summary>
-        public static float Duration(this Tween t, bool includeLoops = true)
+        /// <summary>Length of all loops (infinity for endless ones); the delay is not counted.</summary>
+        public static float Duration(this Tween t)
         {
-            if (t == null || !t.active) return 0f;
-            return includeLoops ? t.FullDuration : t.duration;
+            return t != null && t.active ? t.FullDuration : 0f;
         }
 
         /// <summary>Plays the tween forward from where it is; does nothing once it is complete.</summary>
         public static void PlayForward(this Tween t)
         {
-            if (t == null || !t.active || t.isSequenced) return;
-            t.isBackwards = false;
-            if (!t.isComplete) t.isPlaying = true;
+            if (t == null || !t.active || t.inSequence) return;
+            t.backwards = false;
+            if (!t.complete) t.playing = true;
         }
 
         /// <summary>Plays the tween backward from where it is to its start, where it pauses.</summary>
         public static void PlayBackwards(this Tween t)
         {
-            if (t == null || !t.active || t.isSequenced) return;
-            t.isBackwards = true;
-            if (t.position > 0f) t.isPlaying = true;
+            if (t == null || !t.active || t.inSequence) return;
+            t.backwards = true;
+            if (t.position > 0f) t.playing = true;
         }
     }
 }

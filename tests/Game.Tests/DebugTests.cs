@@ -2,7 +2,7 @@ using Player;
 using UnityEngine;
 using Xunit;
 
-// Issue 12: the debug tools, joined, through the scene SceneBuilder builds.
+// The debug tools, joined, through the scene SceneBuilder builds.
 public class DebugTests
 {
     static Debugging RunWithTutorialShown()
@@ -30,7 +30,7 @@ public class DebugTests
         Commands.Key(KeyCode.S);
         Assert.NotNull(PlayerController.Instance().GetComponent<BoostPadSpeedController>());
         Commands.Key(KeyCode.R);
-        Assert.Contains("GOLD RUSH!", Commands.Screen());
+        Assert.Contains(WordArt.GoldRush.ToString(), Commands.Screen());
         Commands.Key(KeyCode.M);
         Assert.True(PlayerController.Instance().GetMachineGun().activeSelf);
         Assert.False(PlayerController.Instance().superSawModeActive);

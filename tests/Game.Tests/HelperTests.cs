@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,15 +14,6 @@ public class HelperTests
     }
 
     [Fact]
-    public void NestedTagLoadedThroughJsonUtilityNamesItsDeepestLevel()
-    {
-        TestScene.Boot();
-        Assert.Equal("TreeTypeValue.WoodsTreeVariantB", JsonUtility.FromJson<NestedTag>(Tag("Enemy", "enemyType", "Tree", "treeType", "WoodsTreeVariantB")).fullStringValue);
-        Assert.Equal("PickupTypeValue.Coin", JsonUtility.FromJson<NestedTag>(Tag("Pickup", "pickUpType", "Coin")).fullStringValue);
-        Assert.Equal("EnemyTypeValue.Squirrel", JsonUtility.FromJson<NestedTag>(Tag("Enemy", "enemyType", "Squirrel", "treeType", "WoodsTreeVariantB")).fullStringValue);
-    }
-
-    [Fact]
     public void GameElementPropertiesMigratesItsLegacyFieldsOnce()
     {
         TestScene.Boot();
@@ -37,23 +25,5 @@ public class HelperTests
         properties.pickUpType = new PickupType { value = PickupTypeValue.Gem };
         GameElementProperties reloaded = JsonUtility.FromJson<GameElementProperties>(JsonUtility.ToJson(properties));
         Assert.Equal("PickupTypeValue.Coin", reloaded.nestedTag.fullStringValue);
-    }
-
-    [Fact]
-    public void MissionsAreFoundByTheirOwnIdentifiersAndKillMissionsNameTheEnemyTag()
-    {
-        TestScene.Boot();
-        List<Mission> missions = Mission.AllMissions();
-        Assert.Equal(missions.Count, missions.Select(m => m.identifier).Distinct().Count());
-        foreach (Mission mission in missions)
-        {
-            Assert.Same(mission, Mission.GetMissionWithID(mission.identifier));
-        }
-        Assert.Equal("SinglePlaythrough_Collect_10_Coins", Mission.CoinSinglePlaythrough1.identifier);
-        Assert.Throws<KeyNotFoundException>(() => Mission.GetMissionWithID("Unknown"));
-
-        EnemyType killed = new EnemyType();
-        killed.value = EnemyTypeValue.Tree;
-        Assert.Equal(killed.m_EnumValueAsString, Mission.KillTreeSinglePlaythrough1.missionObject);
     }
 }

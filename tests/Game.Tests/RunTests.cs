@@ -151,4 +151,23 @@ public class RunTests
         Assert.Equal(PlayerGameplayMode.Normal, player.GetCurrentMode());
         Assert.Equal(normal, player.RunningSpeed());
     }
+
+    [Fact]
+    public void InSawModeEnemiesInThePathDieAndTheThirdKillInARowScoresTheCombo()
+    {
+        PlayerController player = StartRun();
+        Commands.Hold();
+        Assert.True(player.sawModeActive);
+        for (int i = 0; i < 3; i++)
+        {
+            UnityEngine.Object.Instantiate(PrefabFetcher.Instance.enemies.squirrel).transform.position = player.transform.position + new Vector3(0f, 0f, 3f + 2f * i);
+        }
+        Commands.Frames(60);
+        Commands.Release();
+        Commands.Frames(60);
+        UIController hud = UnityEngine.Object.FindObjectOfType<UIController>();
+        Assert.Equal("x3", hud.comboText.text);
+        Assert.Equal("40", hud.pointsText.text); // 10 and 10, then 10 doubled by the combo
+        Assert.True(player.IsPlaying);
+    }
 }

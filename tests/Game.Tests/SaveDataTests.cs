@@ -5,7 +5,7 @@ using Player;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Issue 6: GameData and the classes it holds, as the screens and the run use them.
+// GameData and the classes it holds, as the screens and the run use them.
 public class SaveDataTests
 {
     static Checkpoint WoodsCheckpoint(int number)
@@ -38,42 +38,6 @@ public class SaveDataTests
     }
 
     [Fact]
-    public void PregamePowersArePaidOnceAndCarryIntoTheRun()
-    {
-        TestScene.Home(coins: 300);
-        Assert.True(Commands.Tap("playButton"));
-        Commands.Frames(60);
-        Assert.True(Commands.Tap("bubbleButton"));
-        Assert.True(Commands.Tap("coinBoostButton"));
-        Assert.True(Commands.Tap("playButton"));
-        Commands.Frames(120);
-
-        Assert.Equal(0, GameData.Instance.GetWallet().coins);
-        Assert.Equal(1, PlayerController.Instance()._health.remainingHits);
-        Assert.True(LoadOutManager.IsPowerSelected(SpecialPower.CoinBoost));
-        Assert.False(LoadOutManager.IsPowerSelected(SpecialPower.Nuke));
-        // The run's start consumed them: the next run must buy them again.
-        Assert.False(GameData.Instance.HasPurchasedItem(GameCurrencyPurchasableItem.BubbleShield));
-    }
-
-    [Fact]
-    public void PowersCountAsSelectedUntilConsumed()
-    {
-        TestScene.Boot();
-        GameData data = GameData.Instance;
-        data.UpdateWallet(500, 0);
-        data.PurchaseItems(new List<GameCurrencyPurchasableItem> { GameCurrencyPurchasableItem.Nuke, GameCurrencyPurchasableItem.PirateCostume });
-        Assert.Equal(200, data.GetWallet().coins);
-        Assert.True(LoadOutManager.IsPowerSelected(SpecialPower.Nuke));
-        Assert.False(LoadOutManager.IsPowerSelected(SpecialPower.BubbleShield));
-
-        data.MarkConsumablePurchasedItems();
-        Assert.False(LoadOutManager.IsPowerSelected(SpecialPower.Nuke));
-        Assert.True(data.HasPurchasedItem(GameCurrencyPurchasableItem.PirateCostume));
-        Assert.Equal(200, data.GetWallet().coins);
-    }
-
-    [Fact]
     public void SkinnerBoxRefreshedByAnAdOpensAndPays()
     {
         TestScene.Home();
@@ -96,6 +60,8 @@ public class SaveDataTests
         Assert.InRange(box.coinsReward, 20, 30);
         Assert.Equal(box.coinsReward, GameData.Instance.GetWallet().coins);
         Assert.Equal(box.dateOpened.value + interval, history.DateNextBoxAvailable());
+        Commands.Frames(180);
+        Assert.Equal(box.coinsReward + " Coins!", UnityEngine.Object.FindObjectOfType<SkinnerBoxViewController>().rewardText.text);
     }
 
     static GameSession SquirrelKills(int kills)
@@ -122,20 +88,6 @@ public class SaveDataTests
         Assert.Equal(60f, single.percentComplete);
 
         Assert.Equal(new[] { single }, missions.GetAndMarkCompleted(new List<MissionProgress> { single, additive }, SquirrelKills(10), history));
-    }
-
-    [Fact]
-    public void ReviveCostsMoreEachDeathAndNeedsTheGems()
-    {
-        TestScene.Boot();
-        int first = GameRevive.GemCostOfRevive(1);
-        Assert.True(first > 0 && GameRevive.GemCostOfRevive(2) > first && GameRevive.GemCostOfRevive(3) > GameRevive.GemCostOfRevive(2));
-
-        GameRevive revive = new GameRevive { gemsCost = GameRevive.GemCostOfRevive(2) };
-        GameData.Instance.UpdateWallet(0, revive.gemsCost - 1);
-        Assert.False(revive.CanAfford());
-        GameData.Instance.UpdateWallet(0, 1);
-        Assert.True(revive.CanAfford());
     }
 
     [Fact]

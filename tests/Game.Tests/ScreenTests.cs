@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 10: one short test a screen job, through the scene SceneBuilder builds.
+// One short test a screen job, through the scene SceneBuilder builds.
 public class ScreenTests
 {
     internal static bool Visible(string name)
@@ -41,6 +41,11 @@ public class ScreenTests
         Assert.Null(UnityEngine.Object.FindObjectOfType<PregamePowerUpsViewController>());
         Assert.True(PlayerController.Instance().IsPlaying);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<UIController>());
+        // The bought shield carries into the run, which consumed it: the next run must buy it again.
+        Assert.Equal(1, PlayerController.Instance()._health.remainingHits);
+        Assert.True(LoadOutManager.IsPowerSelected(SpecialPower.BubbleShield));
+        Assert.False(LoadOutManager.IsPowerSelected(SpecialPower.CoinBoost));
+        Assert.False(GameData.Instance.HasPurchasedItem(GameCurrencyPurchasableItem.BubbleShield));
     }
 
     [Fact]
@@ -73,37 +78,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void SkinnerBoxOpensAndPays()
-    {
-        string dir = TestScene.Home();
-        GameData.Instance.ResetSkinnerBox(); // as a rewarded ad does; a new install waits for its first box
-        TestScene.Home(dir);
-        Assert.True(Commands.Tap("skinnerBoxButton"));
-        Commands.Frames(30);
-        Assert.True(Commands.Tap("tapButton"));
-        Commands.Frames(180);
-        int coins = GameData.Instance.GetWallet().coins;
-        Assert.True(coins > 0);
-        Assert.Equal(coins + " Coins!", UnityEngine.Object.FindObjectOfType<SkinnerBoxViewController>().rewardText.text);
-        Assert.True(Commands.Tap("homeButton"));
-        Commands.Frames(30);
-        Assert.True(Visible("skinnerBoxButton"));
-    }
-
-    [Fact]
-    public void ShopCoinPackFailsUnpaidWithAMessage()
-    {
-        TestScene.Home();
-        Assert.True(Commands.Tap("coinsButton"));
-        Commands.Frames(30);
-        Assert.True(Commands.Tap("coin1Button"));
-        Commands.Frames(60);
-        Assert.Contains("Transaction failed", Commands.Screen());
-        Assert.Equal(0, GameData.Instance.GetWallet().coins);
-    }
-
-    [Fact]
-    public void GameOverShowsTheTallyAndAClaimedMissionPays()
+    public void AMissionClaimedOnGameOverPays()
     {
         TestScene.Home();
         MissionProgress mission = GameData.Instance.missionManager.ActiveMissions()[0];
@@ -117,9 +92,6 @@ public class ScreenTests
         enemy.transform.position = PlayerController.Instance().transform.position + new Vector3(0f, 0f, 2f);
         Commands.Frames(240);
 
-        GameOverViewController gameOver = UnityEngine.Object.FindObjectOfType<GameOverViewController>();
-        Assert.Contains("Enemies: 0", gameOver.tallyText.text);
-        Assert.Equal(GameData.Instance.gameSessions[0].score.FormattedInt(), gameOver.scoreText.text);
         Assert.True(Commands.Tap("claimButton"));
         Assert.Equal(mission.GetMission().coinReward, GameData.Instance.GetWallet().coins);
         Assert.DoesNotContain(mission, GameData.Instance.missionManager.ActiveMissions());

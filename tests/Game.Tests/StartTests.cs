@@ -1,9 +1,10 @@
 using System.IO;
 using Player;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Xunit;
 
-// Issue 11: the start's jobs that ScreenTests don't already take (they all open the game and reach home).
+// The start's jobs that ScreenTests don't already take (they all open the game and reach home).
 public class StartTests
 {
     // Runs until the tutorial shows the step, then does what it asks.
@@ -42,8 +43,9 @@ public class StartTests
         OnStep(tutorial, TutorialStep.swipeRight, () => Commands.Swipe("right"));
         OnStep(tutorial, TutorialStep.swipeUp, () => Commands.Swipe("up"));
         OnStep(tutorial, TutorialStep.sawMode, () => { Commands.Hold(); Commands.Release(); });
+        OnStep(tutorial, TutorialStep.coins, () => Assert.True(Commands.Tap("nextButton")));
         OnStep(tutorial, TutorialStep.sawMode2, () => { Commands.Hold(); Commands.Release(); });
-        foreach (TutorialStep step in new[] { TutorialStep.coins, TutorialStep.nuts, TutorialStep.upgradeAbilities, TutorialStep.final })
+        foreach (TutorialStep step in new[] { TutorialStep.nuts, TutorialStep.upgradeAbilities, TutorialStep.final })
         {
             Assert.False(GameData.Instance.HasShownTutorial);
             OnStep(tutorial, step, () => Assert.True(Commands.Tap("nextButton")));
@@ -92,5 +94,37 @@ public class StartTests
         Assert.Null(Object.FindObjectOfType<ReviveViewController>());
         Assert.NotNull(Object.FindObjectOfType<GameOverViewController>());
         Assert.Equal(2, GameData.Instance.gameSessions.Count);
+    }
+
+    [Fact]
+    public void ReviveSpendsTheGemsAndTheRunGoesOnAndGemsBoughtOnTheReviveScreenPayForTheDearerSecond()
+    {
+        TestScene.Home();
+        int firstCost = GameRevive.GemCostOfRevive(1);
+        GameData.Instance.UpdateWallet(0, firstCost);
+        TestScene.Play();
+        DieOnAnEnemy();
+        Assert.True(Commands.Tap("reviveButton"));
+        Commands.Frames(120);
+        Assert.True(PlayerController.Instance().IsPlaying);
+        Assert.Equal(0, GameData.Instance.GetWallet().gems);
+
+        // A revive runs on in super saw; once it ends, the second death costs more, and with an empty wallet the
+        // revive can't be pressed until gems are bought.
+        for (int i = 0; i < 1800 && PlayerController.Instance().superSawModeActive; i++)
+        {
+            Commands.Frames(1);
+        }
+        DieOnAnEnemy();
+        Assert.True(int.Parse(Object.FindObjectOfType<ReviveViewController>().reviveCostText.text) > firstCost);
+        Assert.False(ScreenTests.Visible("reviveButton"));
+        Assert.True(Commands.Tap("currencyButton"));
+        Commands.Frames(30);
+        StandInStore.AcceptPurchases = true;
+        Assert.True(Commands.Tap("gem1Button"));
+        Commands.Frames(60);
+        Assert.True(Commands.Tap("reviveButton"));
+        Commands.Frames(120);
+        Assert.True(PlayerController.Instance().IsPlaying);
     }
 }

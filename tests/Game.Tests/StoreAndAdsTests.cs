@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Issue 7: the shop's purchases over the billing stand-in and rewarded ads over the ads stand-in.
+// The shop's purchases over the billing stand-in and rewarded ads over the ads stand-in.
 public class StoreAndAdsTests
 {
     const string WatchForCoins = "adContenxtWatchForCoins";
@@ -70,5 +70,18 @@ public class StoreAndAdsTests
         Assert.True(heardNotReady);
         Assert.False(heardSuccess);
         Assert.Empty(GameData.Instance.GetShownAds());
+    }
+
+    [Fact]
+    public void RestoringThePayToWinPurchaseFromSettingsUnlocksEverything()
+    {
+        TestScene.Home();
+        StandInStore.RestorablePurchases.Add("unlockeverything");
+        Assert.True(Commands.Tap("settingsButton"));
+        Commands.Frames(30);
+        Assert.True(Commands.Tap("restorePurchasesButton"));
+        Commands.Frames(60);
+        Assert.True(GameData.Instance.hasPayedToUnlockEverything);
+        Assert.True(ModalSays("Restore success"));
     }
 }

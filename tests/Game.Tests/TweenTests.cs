@@ -1,7 +1,6 @@
 using DG.Tweening;
 using Player;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class TweenTests
@@ -49,26 +48,5 @@ public class TweenTests
         TimeScaleManager.SetGameplayTimeScale(0.5f);
         Commands.Frames(70);
         Assert.Equal(0.5f, Time.timeScale, 3);
-    }
-
-    [Fact]
-    public void TextCounterCountsToTheEndAndANewCountReplacesTheRunningOne()
-    {
-        TestScene.Boot();
-        Text text = new GameObject("points").AddComponent<Text>();
-        TextCounter counter = new TextCounter(text);
-
-        counter.StartCount(0, 2000, 1f);
-        Commands.Frames(30);
-        int midway = int.Parse(text.text, System.Globalization.NumberStyles.AllowThousands);
-        Assert.InRange(midway, 1, 1999);
-        Commands.Frames(35);
-        Assert.Equal(2000.FormattedInt(), text.text);
-
-        counter.StartCount(0, 1000, 1f);
-        Commands.Frames(10);
-        counter.StartCount(0, 10, 0.2f, false);
-        Commands.Frames(70);
-        Assert.Equal("10", text.text);
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace DG.Tweening
 {
     /// <summary>Keeps the running top-level tweens and advances them from the hidden updater.</summary>
-    internal static class TweenManager
+    internal static class TweenRunner
     {
         static readonly List<Tween> tweens = new List<Tween>();
         static TweenUpdater updater;
@@ -28,7 +28,7 @@ namespace DG.Tweening
             updater = holder.AddComponent<TweenUpdater>();
         }
 
-        /// <summary>Advances the tweens of one update type; independent ones on unscaled time.</summary>
+        /// <summary>Advances the tweens of one update type; those ignoring the time scale on unscaled time.</summary>
         internal static void Update(UpdateType updateType, float deltaTime, float unscaledDeltaTime)
         {
             // Tweens created during this pass (e.g. in an OnComplete) start with the next one.
@@ -36,22 +36,22 @@ namespace DG.Tweening
             for (int i = 0; i < count && i < tweens.Count; i++)
             {
                 Tween tween = tweens[i];
-                if (!tween.active || tween.isSequenced || tween.updateType != updateType) continue;
+                if (!tween.active || tween.inSequence || tween.updateType != updateType) continue;
                 try
                 {
-                    tween.Tick(tween.isIndependentUpdate ? unscaledDeltaTime : deltaTime);
+                    tween.Tick(tween.ignoresTimeScale ? unscaledDeltaTime : deltaTime);
                 }
                 catch (Exception e)
                 {
-                    // A tween whose setter fails (its target is gone) is dropped, as the library's safe mode does.
+                    // A tween whose setter fails (its target is gone) is dropped.
                     Debug.LogWarning("DOTween: a tween failed and was killed: " + e);
-                    tween.DoKill();
+                    tween.Stop();
                 }
             }
-            tweens.RemoveAll(t => !t.active || t.isSequenced);
+            tweens.RemoveAll(t => !t.active || t.inSequence);
         }
 
-        /// <summary>Runs a tween callback; an exception in it is logged and the tween goes on, as in the library's safe mode.</summary>
+        /// <summary>Runs a tween callback; an exception in it is logged and the tween goes on.</summary>
         internal static void Invoke(TweenCallback callback)
         {
             if (callback == null) return;
@@ -71,13 +71,13 @@ namespace DG.Tweening
     {
         void Update()
         {
-            TweenManager.Update(UpdateType.Normal, Time.deltaTime, Time.unscaledDeltaTime);
+            TweenRunner.Update(UpdateType.Normal, Time.deltaTime, Time.unscaledDeltaTime);
         }
 
         void FixedUpdate()
         {
             // Inside FixedUpdate the engine reports the fixed step as deltaTime.
-            TweenManager.Update(UpdateType.Fixed, Time.deltaTime, Time.deltaTime);
+            TweenRunner.Update(UpdateType.Fixed, Time.deltaTime, Time.deltaTime);
         }
     }
 }
