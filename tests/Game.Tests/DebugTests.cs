@@ -45,7 +45,7 @@ public class DebugTests
     }
 
     [Fact]
-    public void DebugPanelTogglesGodModeAndTheFpsDisplay()
+    public void DebugPanelTogglesGodModeAndTheFpsDisplayAndItsDoneButtonHidesIt()
     {
         TestScene.Home();
         Assert.True(Commands.Tap("God Mode"));
@@ -58,5 +58,8 @@ public class DebugTests
         Assert.False(string.IsNullOrEmpty(fps.text.text));
         Assert.True(Commands.Tap("Show FPS"));
         Assert.Null(Object.FindObjectOfType<FramesPerSecondUI>());
+
+        Assert.True(Commands.Tap("doneButton"));
+        Assert.False(Commands.Tap("God Mode"));
     }
 }

@@ -99,6 +99,9 @@ public class RunTests
         {
             Commands.Hold();
             Assert.True(player.sawModeActive);
+            float x = player.transform.position.x;
+            Commands.Swipe("left"); // a drag while holding steers
+            Assert.True(player.transform.position.x < x);
             Commands.Frames(30);
             float drained = meter;
             Assert.InRange(drained, 0.5f, 0.95f);

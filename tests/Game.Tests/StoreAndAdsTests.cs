@@ -35,8 +35,11 @@ public class StoreAndAdsTests
         StandInStore.AcceptPurchases = true;
         Assert.True(Commands.Tap("coin1Button"));
         Commands.Frames(60);
-        Assert.Equal(Singleton<GameVariables>.Instance.shopItems.coinBox1, GameData.Instance.GetWallet().coins);
+        int coins = Singleton<GameVariables>.Instance.shopItems.coinBox1;
+        Assert.Equal(coins, GameData.Instance.GetWallet().coins);
         Assert.True(ModalSays("Transaction success"));
+        // Home's wallet display follows the change.
+        Assert.Equal(CurrencyButton.FormatCount(coins), Object.FindObjectOfType<HomeViewController>().coinsButton.GetComponent<CurrencyButton>().coinsText.text);
     }
 
     [Fact]
