@@ -115,7 +115,7 @@ namespace UnityEngine
         {
             if (ReferenceEquals(original, null) || original.destroyed)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate needs a live object to copy.");
             }
             GameObject originalObject = original as GameObject;
             if (originalObject == null && original is Component)

@@ -51,9 +51,21 @@ namespace UnityEngine
             return owner.GetComponentsInChildren<T>();
         }
 
+        // The object itself, then its parents; active objects only.
         public T GetComponentInParent<T>()
         {
-            return owner.GetComponentInParent<T>();
+            for (Transform t = transform; t != null; t = t.parentTransform)
+            {
+                if (t.gameObject.activeInHierarchy)
+                {
+                    T found = t.gameObject.GetComponent<T>();
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                }
+            }
+            return default(T);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -108,11 +120,11 @@ namespace UnityEngine
         {
             if (routine == null)
             {
-                throw new NullReferenceException("routine is null");
+                throw new NullReferenceException("StartCoroutine was given no routine.");
             }
             if (destroyed || owner.isAsset || !owner.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                Debug.LogError("No coroutine runs on '" + name + "': its object is inactive, destroyed or an asset.");
                 return null;
             }
             return Coroutines.Start(this, routine);

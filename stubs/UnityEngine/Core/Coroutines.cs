@@ -1,16 +1,12 @@
-// Stand-in for Unity's coroutines and what they can wait on: Coroutine, YieldInstruction, WaitForSeconds, WaitForSecondsRealtime, WaitForEndOfFrame, AsyncOperation.
+// Stand-in for Unity's coroutines and what they can wait on: Coroutine, WaitForSeconds, WaitForSecondsRealtime, AsyncOperation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
     // Waits the given seconds of scaled time.
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -20,33 +16,8 @@ namespace UnityEngine
         }
     }
 
-    // Resumes at the end of the frame, after LateUpdate.
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    // A wait the coroutine checks once per frame until keepWaiting turns false.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    // Waits the given seconds of real (unscaled) time.
-    public class WaitForSecondsRealtime : CustomYieldInstruction
+    // Waits the given seconds of real (unscaled) time: a nested routine that goes on once per frame until then.
+    public class WaitForSecondsRealtime : IEnumerator
     {
         private readonly double waitUntil;
 
@@ -55,51 +26,50 @@ namespace UnityEngine
             waitUntil = Time.realtimeValue + time;
         }
 
-        public override bool keepWaiting
+        object IEnumerator.Current
         {
-            get { return Time.realtimeValue + 1e-6 < waitUntil; }
+            get { return null; }
+        }
+
+        bool IEnumerator.MoveNext()
+        {
+            return Time.realtimeValue + 1e-6 < waitUntil;
+        }
+
+        void IEnumerator.Reset()
+        {
         }
     }
 
     // Something the engine finishes later; here on the frame after it was started.
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal int doneOnFrame;
-        private bool m_IsDone;
+        internal bool isDone;
 
         internal AsyncOperation()
         {
             doneOnFrame = Time.frameCount + 1;
             Coroutines.pendingOperations.Add(this);
         }
-
-        public bool isDone
-        {
-            get { return m_IsDone; }
-        }
-
-        internal void Finish()
-        {
-            m_IsDone = true;
-        }
     }
 
     public class ResourceRequest : AsyncOperation
     {
-        private readonly Object m_Asset;
+        private readonly Object assetValue;
 
         internal ResourceRequest(Object asset)
         {
-            m_Asset = asset;
+            assetValue = asset;
         }
 
         public Object asset
         {
-            get { return m_Asset; }
+            get { return assetValue; }
         }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
@@ -107,7 +77,6 @@ namespace UnityEngine
         private readonly List<IEnumerator> stack = new List<IEnumerator>();
         private object waitingFor;
         private int yieldedOnFrame;
-        private bool yieldedAtEndOfFrame;
         private double resumeAtTime;
         internal bool done;
 
@@ -123,17 +92,9 @@ namespace UnityEngine
             done = true;
         }
 
-        // Whether the thing it waits for is over, in this part of the frame.
-        internal bool IsReady(bool endOfFrame)
+        // Whether the thing it waits for is over.
+        internal bool IsReady()
         {
-            if (waitingFor is WaitForEndOfFrame)
-            {
-                return endOfFrame && (Time.frameCount > yieldedOnFrame || !yieldedAtEndOfFrame);
-            }
-            if (endOfFrame)
-            {
-                return false;
-            }
             if (waitingFor is Coroutine)
             {
                 return ((Coroutine)waitingFor).done;
@@ -154,7 +115,7 @@ namespace UnityEngine
         }
 
         // Runs the routine up to its next yield.
-        internal void Step(bool endOfFrame)
+        internal void Step()
         {
             while (!done && stack.Count > 0)
             {
@@ -188,7 +149,6 @@ namespace UnityEngine
                 }
                 waitingFor = current;
                 yieldedOnFrame = Time.frameCount;
-                yieldedAtEndOfFrame = endOfFrame;
                 if (current is WaitForSeconds)
                 {
                     resumeAtTime = Time.timeValue + ((WaitForSeconds)current).seconds;
@@ -207,7 +167,7 @@ namespace UnityEngine
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine coroutine = new Coroutine(owner, routine);
-            coroutine.Step(false);
+            coroutine.Step();
             if (!coroutine.done)
             {
                 running.Add(coroutine);
@@ -237,8 +197,8 @@ namespace UnityEngine
             }
         }
 
-        // After Update (endOfFrame false) or after LateUpdate (endOfFrame true).
-        internal static void Run(bool endOfFrame)
+        // After Update.
+        internal static void Run()
         {
             foreach (Coroutine coroutine in running.ToArray())
             {
@@ -251,9 +211,9 @@ namespace UnityEngine
                     coroutine.Stop();
                     continue;
                 }
-                if (coroutine.IsReady(endOfFrame))
+                if (coroutine.IsReady())
                 {
-                    coroutine.Step(endOfFrame);
+                    coroutine.Step();
                 }
             }
             running.RemoveAll(c => c.done);
@@ -266,7 +226,7 @@ namespace UnityEngine
             {
                 if (Time.frameCount >= operation.doneOnFrame)
                 {
-                    operation.Finish();
+                    operation.isDone = true;
                     pendingOperations.Remove(operation);
                 }
             }

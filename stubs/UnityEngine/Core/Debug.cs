@@ -15,12 +15,12 @@ namespace UnityEngine
             Console.Error.WriteLine("Warning: " + message);
         }
 
-        public static void LogError(object message)
+        internal static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
         }
 
-        public static void LogException(Exception exception)
+        internal static void LogException(Exception exception)
         {
             Console.Error.WriteLine("Exception: " + exception);
         }

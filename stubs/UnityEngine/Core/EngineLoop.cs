@@ -10,7 +10,7 @@ namespace UnityEngine
         internal static bool inFrame;
 
         // One frame: Start for new scripts, FixedUpdate in fixed steps (each followed by the trigger check), Update,
-        // coroutines, LateUpdate, end-of-frame coroutines, then the destroys and a scene load asked for in the frame.
+        // coroutines, LateUpdate, then the destroys and a scene load asked for in the frame.
         public static void Frame(float seconds)
         {
             inFrame = true;
@@ -20,7 +20,7 @@ namespace UnityEngine
                 Input.AdvanceFrame();
                 Coroutines.FinishOperations();
                 RunStarts();
-                while (Time.fixedDeltaTime > 0f && Time.fixedTimeValue + Time.fixedDeltaTime <= Time.timeValue + 1e-9)
+                while (Time.fixedTimeValue + Time.fixedDeltaTime <= Time.timeValue + 1e-9)
                 {
                     Time.fixedTimeValue += Time.fixedDeltaTime;
                     Time.inFixedUpdate = true;
@@ -36,9 +36,8 @@ namespace UnityEngine
                 }
                 RunStarts();
                 Call(Phase.Update);
-                Coroutines.Run(false);
+                Coroutines.Run();
                 Call(Phase.LateUpdate);
-                Coroutines.Run(true);
                 World.RunDestroyQueue();
                 SceneManager.RunPendingLoad();
                 World.Compact();

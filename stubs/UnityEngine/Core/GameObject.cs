@@ -12,8 +12,6 @@ namespace UnityEngine
         // An asset (prefab) is in no scene: it gets no messages and is not found.
         internal bool isAsset;
         internal bool dontDestroyOnLoad;
-        private string m_Tag = "Untagged";
-        private int m_Layer;
 
         public GameObject() : this("New Game Object")
         {
@@ -55,17 +53,9 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return m_Tag; }
-            set { m_Tag = value; }
-        }
+        public string tag { get; set; } = "Untagged";
 
-        public int layer
-        {
-            get { return m_Layer; }
-            set { m_Layer = value; }
-        }
+        public int layer { get; set; }
 
         public void SetActive(bool value)
         {
@@ -139,23 +129,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // The object itself, then its parents; active objects only.
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parentTransform)
-            {
-                if (t.gameObject.activeInHierarchy)
-                {
-                    T found = t.gameObject.GetComponent<T>();
-                    if (found != null)
-                    {
-                        return found;
-                    }
-                }
-            }
-            return default(T);
-        }
-
         // Depth first, the object itself first; inactive objects only when asked for.
         private static bool Collect<T>(GameObject go, List<T> found, bool includeInactive, bool firstOnly)
         {
@@ -182,19 +155,6 @@ namespace UnityEngine
                 }
             }
             return false;
-        }
-
-        // The first active scene object with that name.
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in World.objects)
-            {
-                if (!go.destroyed && go.name == name && go.activeInHierarchy)
-                {
-                    return go;
-                }
-            }
-            return null;
         }
 
         // Stand-in only: makes this tree an asset (a prefab): in no scene, no messages, not found by FindObjectOfType;

@@ -1,15 +1,15 @@
-// Stand-in for UnityEngine.Input, Touch, TouchPhase, KeyCode and Screen: input the host sets for the next frame, and a fixed screen size.
+// Stand-in for UnityEngine.Input, Touch, TouchPhase, KeyCode and Screen: input the host sets for the next frame, and a fixed screen width.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum TouchPhase
     {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4,
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled,
     }
 
     public struct Touch
@@ -18,38 +18,38 @@ namespace UnityEngine
         public Vector2 position { get; set; }
     }
 
-    // Unity's numbering.
+    // The keys the debug controls read.
     public enum KeyCode
     {
-        Space = 32,
-        A = 97,
-        B = 98,
-        C = 99,
-        D = 100,
-        E = 101,
-        F = 102,
-        G = 103,
-        H = 104,
-        I = 105,
-        J = 106,
-        K = 107,
-        L = 108,
-        M = 109,
-        N = 110,
-        O = 111,
-        P = 112,
-        Q = 113,
-        R = 114,
-        S = 115,
-        T = 116,
-        U = 117,
-        V = 118,
-        W = 119,
-        X = 120,
-        Y = 121,
-        Z = 122,
-        UpArrow = 273,
-        DownArrow = 274,
+        Space,
+        A,
+        B,
+        C,
+        D,
+        E,
+        F,
+        G,
+        H,
+        I,
+        J,
+        K,
+        L,
+        M,
+        N,
+        O,
+        P,
+        Q,
+        R,
+        S,
+        T,
+        U,
+        V,
+        W,
+        X,
+        Y,
+        Z,
+        UpArrow,
+        DownArrow,
     }
 
     public static class Input
@@ -61,10 +61,10 @@ namespace UnityEngine
 
         private static bool mouseHeld;
         private static bool lastMouseHeld;
-        private static Vector3 m_MousePosition;
+        private static Vector3 mousePositionValue;
         private static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> lastKeys = new HashSet<KeyCode>();
-        private static Touch[] m_Touches = new Touch[0];
+        private static Touch[] touchesValue = new Touch[0];
 
         // Stand-in only: the input of the next frame. The mouse button stays as given until set again;
         // down/up come from the previous frame's state. Keys and touches count for that one frame.
@@ -80,7 +80,7 @@ namespace UnityEngine
         {
             lastMouseHeld = mouseHeld;
             mouseHeld = nextMouseHeld;
-            m_MousePosition = nextMousePosition;
+            mousePositionValue = nextMousePosition;
             lastKeys.Clear();
             lastKeys.UnionWith(keys);
             keys.Clear();
@@ -88,7 +88,7 @@ namespace UnityEngine
             {
                 keys.UnionWith(nextKeys);
             }
-            m_Touches = nextTouches != null ? (Touch[])nextTouches.Clone() : new Touch[0];
+            touchesValue = nextTouches != null ? (Touch[])nextTouches.Clone() : new Touch[0];
             nextKeys = null;
             nextTouches = null;
         }
@@ -101,20 +101,20 @@ namespace UnityEngine
             nextTouches = null;
             mouseHeld = false;
             lastMouseHeld = false;
-            m_MousePosition = Vector3.zero;
+            mousePositionValue = Vector3.zero;
             keys.Clear();
             lastKeys.Clear();
-            m_Touches = new Touch[0];
+            touchesValue = new Touch[0];
         }
 
         public static Touch[] touches
         {
-            get { return (Touch[])m_Touches.Clone(); }
+            get { return (Touch[])touchesValue.Clone(); }
         }
 
         public static Vector3 mousePosition
         {
-            get { return m_MousePosition; }
+            get { return mousePositionValue; }
         }
 
         // Only the left button (0) is simulated.
@@ -137,24 +137,14 @@ namespace UnityEngine
         {
             return keys.Contains(key) && !lastKeys.Contains(key);
         }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return keys.Contains(key);
-        }
     }
 
-    // A fixed portrait phone screen.
+    // A fixed portrait phone screen's width.
     public static class Screen
     {
         public static int width
         {
             get { return 1080; }
-        }
-
-        public static int height
-        {
-            get { return 1920; }
         }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
 
     public class Object
     {
-        private string m_Name = "";
+        private string nameValue = "";
 
         // Set once the object is destroyed; from then on it compares equal to null.
         [NonSerialized]
@@ -30,12 +30,12 @@ namespace UnityEngine
 
         internal virtual string GetName()
         {
-            return m_Name;
+            return nameValue;
         }
 
         internal virtual void SetName(string value)
         {
-            m_Name = value;
+            nameValue = value;
         }
 
         public HideFlags hideFlags { get; set; }

@@ -12,21 +12,21 @@ namespace UnityEngine
         internal readonly int id = ++nextId;
 
         [SerializeField]
-        private bool m_Enabled = true;
+        private bool enabledValue = true;
         [SerializeField]
-        private bool m_IsTrigger;
+        private bool isTriggerValue;
 
         // A disabled collider is not hit by rays and sends no triggers.
         public bool enabled
         {
-            get { return m_Enabled; }
-            set { m_Enabled = value; }
+            get { return enabledValue; }
+            set { enabledValue = value; }
         }
 
         public bool isTrigger
         {
-            get { return m_IsTrigger; }
-            set { m_IsTrigger = value; }
+            get { return isTriggerValue; }
+            set { isTriggerValue = value; }
         }
 
         // The world-space box around the collider.
@@ -58,33 +58,33 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         [SerializeField]
-        private Vector3 m_Center = Vector3.zero;
+        private Vector3 centerValue = Vector3.zero;
         [SerializeField]
-        private Vector3 m_Size = Vector3.one;
+        private Vector3 sizeValue = Vector3.one;
 
         // In the object's local space.
         public Vector3 center
         {
-            get { return m_Center; }
-            set { m_Center = value; }
+            get { return centerValue; }
+            set { centerValue = value; }
         }
 
         public Vector3 size
         {
-            get { return m_Size; }
-            set { m_Size = value; }
+            get { return sizeValue; }
+            set { sizeValue = value; }
         }
 
         // The box's centre and half-axes through the transform, and the axis-aligned box around them.
         internal override Bounds WorldBounds()
         {
             Transform t = transform;
-            Vector3 worldCenter = t.TransformPoint(m_Center);
+            Vector3 worldCenter = t.TransformPoint(centerValue);
             Quaternion rotation = t.rotation;
             Vector3 scale = t.lossyScale;
-            Vector3 ax = rotation * new Vector3(m_Size.x * scale.x * 0.5f, 0f, 0f);
-            Vector3 ay = rotation * new Vector3(0f, m_Size.y * scale.y * 0.5f, 0f);
-            Vector3 az = rotation * new Vector3(0f, 0f, m_Size.z * scale.z * 0.5f);
+            Vector3 ax = rotation * new Vector3(sizeValue.x * scale.x * 0.5f, 0f, 0f);
+            Vector3 ay = rotation * new Vector3(0f, sizeValue.y * scale.y * 0.5f, 0f);
+            Vector3 az = rotation * new Vector3(0f, 0f, sizeValue.z * scale.z * 0.5f);
             Vector3 extents = new Vector3(
                 Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x),
                 Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y),
@@ -97,20 +97,20 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         [SerializeField]
-        private bool m_IsKinematic;
+        private bool isKinematicValue;
         [SerializeField]
-        private bool m_UseGravity = true;
+        private bool useGravityValue = true;
 
         public bool isKinematic
         {
-            get { return m_IsKinematic; }
-            set { m_IsKinematic = value; }
+            get { return isKinematicValue; }
+            set { isKinematicValue = value; }
         }
 
         public bool useGravity
         {
-            get { return m_UseGravity; }
-            set { m_UseGravity = value; }
+            get { return useGravityValue; }
+            set { useGravityValue = value; }
         }
     }
 
@@ -213,91 +213,35 @@ namespace UnityEngine
             return true;
         }
 
-        private sealed class Entry
-        {
-            public Collider collider;
-            public GameObject gameObject;
-            public bool isTrigger;
-            public Vector3 min;
-            public Vector3 max;
-            public Rigidbody body;
-            public float sweepMin;
-            public float sweepMax;
-        }
-
-        // After each fixed step: OnTriggerEnter for each pair of live colliders, one of them a trigger,
-        // whose boxes overlap now and did not at the last check. Sent to the scripts on both objects
-        // (and on an attached Rigidbody's object), disabled scripts included, as in Unity.
+        // After each fixed step: OnTriggerEnter for each pair of live colliders on different objects (and not on one
+        // Rigidbody), one of them a trigger, whose boxes overlap now and did not at the last check. Sent to the scripts
+        // on both objects (and on an attached Rigidbody's object), disabled scripts included, as in Unity.
         internal static void RunTriggers()
         {
-            List<Entry> entries = new List<Entry>();
-            Vector3 low = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
-            Vector3 high = new Vector3(float.MinValue, float.MinValue, float.MinValue);
-            foreach (Collider collider in World.colliders)
-            {
-                if (!IsLive(collider))
-                {
-                    continue;
-                }
-                Bounds b = collider.bounds;
-                Entry entry = new Entry();
-                entry.collider = collider;
-                entry.gameObject = collider.gameObject;
-                entry.isTrigger = collider.isTrigger;
-                entry.min = b.min;
-                entry.max = b.max;
-                entry.body = collider.AttachedRigidbody();
-                entries.Add(entry);
-                low = new Vector3(Math.Min(low.x, entry.min.x), Math.Min(low.y, entry.min.y), Math.Min(low.z, entry.min.z));
-                high = new Vector3(Math.Max(high.x, entry.max.x), Math.Max(high.y, entry.max.y), Math.Max(high.z, entry.max.z));
-            }
-
-            // Sweep along the axis the colliders spread most on (the running direction, mostly).
-            int axis = 0;
-            if (high.y - low.y > high.x - low.x)
-            {
-                axis = 1;
-            }
-            if (high.z - low.z > Math.Max(high.x - low.x, high.y - low.y))
-            {
-                axis = 2;
-            }
-            foreach (Entry entry in entries)
-            {
-                entry.sweepMin = axis == 0 ? entry.min.x : axis == 1 ? entry.min.y : entry.min.z;
-                entry.sweepMax = axis == 0 ? entry.max.x : axis == 1 ? entry.max.y : entry.max.z;
-            }
-            entries.Sort((a, b) => a.sweepMin.CompareTo(b.sweepMin));
-
+            List<Collider> live = World.colliders.FindAll(IsLive);
+            List<Bounds> boxes = live.ConvertAll(c => c.bounds);
             HashSet<long> now = new HashSet<long>();
             List<KeyValuePair<Collider, Collider>> entered = new List<KeyValuePair<Collider, Collider>>();
-            for (int i = 0; i < entries.Count; i++)
+            for (int i = 0; i < live.Count; i++)
             {
-                Entry a = entries[i];
-                for (int j = i + 1; j < entries.Count; j++)
+                for (int j = i + 1; j < live.Count; j++)
                 {
-                    Entry b = entries[j];
-                    if (b.sweepMin >= a.sweepMax)
-                    {
-                        break;
-                    }
-                    if (!a.isTrigger && !b.isTrigger)
+                    Collider a = live[i];
+                    Collider b = live[j];
+                    if ((!a.isTrigger && !b.isTrigger) || !Overlap(boxes[i], boxes[j]) || ReferenceEquals(a.gameObject, b.gameObject))
                     {
                         continue;
                     }
-                    if (!(a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z))
+                    Rigidbody body = a.AttachedRigidbody();
+                    if (!ReferenceEquals(body, null) && ReferenceEquals(body, b.AttachedRigidbody()))
                     {
                         continue;
                     }
-                    if (ReferenceEquals(a.gameObject, b.gameObject) || (!ReferenceEquals(a.body, null) && ReferenceEquals(a.body, b.body)))
-                    {
-                        continue;
-                    }
-                    long key = PairKey(a.collider, b.collider);
+                    long key = PairKey(a, b);
                     now.Add(key);
                     if (!overlapping.Contains(key))
                     {
-                        entered.Add(new KeyValuePair<Collider, Collider>(a.collider, b.collider));
+                        entered.Add(new KeyValuePair<Collider, Collider>(a, b));
                     }
                 }
             }
@@ -308,6 +252,12 @@ namespace UnityEngine
                 SendTriggerEnter(pair.Key, pair.Value);
                 SendTriggerEnter(pair.Value, pair.Key);
             }
+        }
+
+        private static bool Overlap(Bounds a, Bounds b)
+        {
+            Vector3 aMin = a.min, aMax = a.max, bMin = b.min, bMax = b.max;
+            return aMin.x < bMax.x && bMin.x < aMax.x && aMin.y < bMax.y && bMin.y < aMax.y && aMin.z < bMax.z && bMin.z < aMax.z;
         }
 
         private static long PairKey(Collider a, Collider b)
@@ -349,55 +299,35 @@ namespace UnityEngine
         }
     }
 
-    // Layers by number (0..31), with names: Unity's built-in ones, and each new name gets the next free layer.
+    // Layers by number (0..31), with names: "Default" is layer 0, and each new name takes the next free layer.
     public struct LayerMask
     {
-        private static readonly string[] names = NewNames();
+        private static readonly List<string> names = new List<string> { "Default" };
 
-        private int m_Mask;
+        private int maskValue;
 
         public static implicit operator int(LayerMask mask)
         {
-            return mask.m_Mask;
+            return mask.maskValue;
         }
 
         public static implicit operator LayerMask(int intVal)
         {
             LayerMask mask = new LayerMask();
-            mask.m_Mask = intVal;
+            mask.maskValue = intVal;
             return mask;
         }
 
-        private static string[] NewNames()
-        {
-            string[] list = new string[32];
-            list[0] = "Default";
-            list[1] = "TransparentFX";
-            list[2] = "Ignore Raycast";
-            list[4] = "Water";
-            list[5] = "UI";
-            return list;
-        }
-
-        // Stand-in: there is no project layer list, so a name not seen before takes the next free user layer (8 up).
+        // Stand-in: there is no project layer list, so a name not seen before takes the next free layer (-1 once all 32 are taken).
         public static int NameToLayer(string layerName)
         {
-            for (int i = 0; i < names.Length; i++)
+            int layer = names.IndexOf(layerName);
+            if (layer < 0 && names.Count < 32)
             {
-                if (names[i] == layerName)
-                {
-                    return i;
-                }
+                names.Add(layerName);
+                layer = names.Count - 1;
             }
-            for (int i = 8; i < names.Length; i++)
-            {
-                if (names[i] == null)
-                {
-                    names[i] = layerName;
-                    return i;
-                }
-            }
-            return -1;
+            return layer;
         }
 
         public static int GetMask(params string[] layerNames)

@@ -21,7 +21,7 @@ namespace UnityEngine.SceneManagement
         {
             if (!builders.ContainsKey(sceneName))
             {
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been registered.");
+                Debug.LogError("No scene named '" + sceneName + "' was registered.");
                 return;
             }
             pendingScene = sceneName;

@@ -12,9 +12,9 @@ namespace UnityEngine
         internal static float deltaTimeValue;
         internal static float unscaledDeltaTimeValue;
         internal static bool inFixedUpdate;
-        private static float m_TimeScale = 1f;
-        private static float m_FixedDeltaTime = 0.02f;
-        private static int m_FrameCount;
+        internal static int frameCount;
+        internal const float fixedDeltaTime = 0.02f;
+        private static float timeScaleValue = 1f;
 
         // During FixedUpdate, the fixed step's time and length, as in Unity.
         public static float time
@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public static float deltaTime
         {
-            get { return inFixedUpdate ? m_FixedDeltaTime : deltaTimeValue; }
+            get { return inFixedUpdate ? fixedDeltaTime : deltaTimeValue; }
         }
 
         public static float unscaledTime
@@ -47,35 +47,24 @@ namespace UnityEngine
             get { return (float)(timeValue - levelLoadTimeValue); }
         }
 
-        public static float fixedDeltaTime
-        {
-            get { return m_FixedDeltaTime; }
-            set { m_FixedDeltaTime = value; }
-        }
-
         public static float timeScale
         {
-            get { return m_TimeScale; }
+            get { return timeScaleValue; }
             // A negative scale is ignored, as the engine does.
             set
             {
                 if (value >= 0f)
                 {
-                    m_TimeScale = value;
+                    timeScaleValue = value;
                 }
             }
         }
 
-        public static int frameCount
-        {
-            get { return m_FrameCount; }
-        }
-
         internal static void Advance(float seconds)
         {
-            m_FrameCount++;
+            frameCount++;
             unscaledDeltaTimeValue = seconds;
-            deltaTimeValue = seconds * m_TimeScale;
+            deltaTimeValue = seconds * timeScaleValue;
             timeValue += deltaTimeValue;
             unscaledTimeValue += seconds;
             realtimeValue += seconds;
@@ -91,9 +80,8 @@ namespace UnityEngine
             deltaTimeValue = 0f;
             unscaledDeltaTimeValue = 0f;
             inFixedUpdate = false;
-            m_TimeScale = 1f;
-            m_FixedDeltaTime = 0.02f;
-            m_FrameCount = 0;
+            timeScaleValue = 1f;
+            frameCount = 0;
         }
     }
 }

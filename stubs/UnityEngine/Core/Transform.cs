@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Transform and RectTransform: an object's place in the hierarchy and its local and world pose.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized]
         internal Transform parentTransform;
@@ -25,10 +24,9 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
-        public Transform root
+        internal Transform root
         {
             get
             {
@@ -57,7 +55,7 @@ namespace UnityEngine
             {
                 if (ReferenceEquals(t, this))
                 {
-                    Debug.LogError("A transform can't be its own ancestor: " + name);
+                    Debug.LogError("SetParent would put " + name + " under itself; ignored.");
                     return;
                 }
             }
@@ -107,35 +105,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        // A direct child by name, or a path of names such as "a/b".
-        public Transform Find(string n)
-        {
-            Transform current = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in current.children)
-                {
-                    if (child.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
-                if (next == null)
-                {
-                    return null;
-                }
-                current = next;
-            }
-            return current;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
-        }
-
         public Vector3 localPosition
         {
             get { return localPositionValue; }
@@ -166,20 +135,13 @@ namespace UnityEngine
             set { localRotationValue = parentTransform != null ? Quaternion.Inverse(parentTransform.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 localEulerAngles
         {
             get { return localRotationValue.eulerAngles; }
-            set { localRotationValue = Quaternion.Euler(value); }
         }
 
         // The product of the scales up the hierarchy (rotations between them ignored).
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get
             {
@@ -198,7 +160,7 @@ namespace UnityEngine
             localRotationValue = localRotationValue * Quaternion.Euler(eulers);
         }
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             for (Transform t = this; t != null; t = t.parentTransform)
             {
@@ -248,9 +210,9 @@ namespace UnityEngine
     public sealed class RectTransform : Transform
     {
         [SerializeField]
-        private Vector2 m_AnchoredPosition;
+        private Vector2 anchoredPositionValue;
         [SerializeField]
-        private Vector2 m_SizeDelta = new Vector2(100f, 100f);
+        private Vector2 sizeDeltaValue = new Vector2(100f, 100f);
 
         internal RectTransform()
         {
@@ -258,20 +220,20 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition
         {
-            get { return m_AnchoredPosition; }
-            set { m_AnchoredPosition = value; }
+            get { return anchoredPositionValue; }
+            set { anchoredPositionValue = value; }
         }
 
         public Vector2 sizeDelta
         {
-            get { return m_SizeDelta; }
-            set { m_SizeDelta = value; }
+            get { return sizeDeltaValue; }
+            set { sizeDeltaValue = value; }
         }
 
         // The rectangle around the pivot (its centre), sized by sizeDelta.
         public Rect rect
         {
-            get { return new Rect(-m_SizeDelta.x * 0.5f, -m_SizeDelta.y * 0.5f, m_SizeDelta.x, m_SizeDelta.y); }
+            get { return new Rect(-sizeDeltaValue.y * 0.5f, sizeDeltaValue.x, sizeDeltaValue.y); }
         }
     }
 }

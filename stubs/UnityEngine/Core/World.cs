@@ -247,7 +247,7 @@ namespace UnityEngine
             }
             else if (target is Transform)
             {
-                Debug.LogError("Destroying the transform component is not permitted; destroy the GameObject instead.");
+                Debug.LogError("A Transform goes only with its GameObject; destroy that instead.");
             }
             else if (target is Component)
             {

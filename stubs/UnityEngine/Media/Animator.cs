@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator, AnimatorUpdateMode and RuntimeAnimatorController: records the state played; animates nothing.
+// Stand-in for UnityEngine.Animator, AnimatorUpdateMode and RuntimeAnimatorController: holds its controller and update mode; animates nothing.
 namespace UnityEngine
 {
     public class RuntimeAnimatorController : Object
@@ -7,37 +7,30 @@ namespace UnityEngine
 
     public enum AnimatorUpdateMode
     {
-        Normal = 0,
-        AnimatePhysics = 1,
-        UnscaledTime = 2
+        UnscaledTime
     }
 
     public class Animator : Behaviour
     {
         [SerializeField]
-        private RuntimeAnimatorController m_Controller;
+        private RuntimeAnimatorController controllerValue;
 
         [SerializeField]
-        private AnimatorUpdateMode m_UpdateMode;
-
-        // The state last given to Play.
-        private string m_State;
+        private AnimatorUpdateMode updateModeValue;
 
         public RuntimeAnimatorController runtimeAnimatorController
         {
-            get => m_Controller;
-            set => m_Controller = value;
+            get => controllerValue;
         }
 
         public AnimatorUpdateMode updateMode
         {
-            get => m_UpdateMode;
-            set => m_UpdateMode = value;
+            get => updateModeValue;
+            set => updateModeValue = value;
         }
 
         public void Play(string stateName)
         {
-            m_State = stateName;
         }
     }
 }

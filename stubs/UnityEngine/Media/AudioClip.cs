@@ -4,21 +4,21 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         [SerializeField]
-        private float m_Length;
+        private float lengthValue;
 
         private AudioClip()
         {
         }
 
         // Seconds.
-        public float length => m_Length;
+        public float length => lengthValue;
 
         // How the host makes a clip: the length is lengthSamples / frequency seconds.
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             var clip = new AudioClip();
             clip.name = name;
-            clip.m_Length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
+            clip.lengthValue = frequency > 0 ? (float)lengthSamples / frequency : 0f;
             return clip;
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioSource: holds its clip, settings and playing state; sounds nothing.
+// Stand-in for UnityEngine.AudioSource: holds its clip and settings; sounds nothing.
 using UnityEngine.Audio;
 
 namespace UnityEngine
@@ -6,73 +6,64 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [SerializeField]
-        private AudioClip m_Clip;
+        private AudioClip clipValue;
 
         [SerializeField]
-        private bool m_Loop;
+        private bool loopValue;
 
         [SerializeField]
-        private float m_Volume = 1f;
+        private float volumeValue = 1f;
 
         [SerializeField]
-        private float m_SpatialBlend;
+        private float spatialBlendValue;
 
         [SerializeField]
-        private AudioMixerGroup m_OutputAudioMixerGroup;
-
-        private bool m_IsPlaying;
+        private AudioMixerGroup outputValue;
 
         public AudioClip clip
         {
-            get => m_Clip;
-            set => m_Clip = value;
+            get => clipValue;
+            set => clipValue = value;
         }
 
         public bool loop
         {
-            get => m_Loop;
-            set => m_Loop = value;
+            get => loopValue;
+            set => loopValue = value;
         }
 
         public float volume
         {
-            get => m_Volume;
-            set => m_Volume = value;
+            get => volumeValue;
+            set => volumeValue = value;
         }
 
         public float spatialBlend
         {
-            get => m_SpatialBlend;
-            set => m_SpatialBlend = value;
+            get => spatialBlendValue;
+            set => spatialBlendValue = value;
         }
 
         public AudioMixerGroup outputAudioMixerGroup
         {
-            get => m_OutputAudioMixerGroup;
-            set => m_OutputAudioMixerGroup = value;
+            get => outputValue;
+            set => outputValue = value;
         }
-
-        // True from Play, PlayDelayed or PlayOneShot until Stop; nothing ends on its own here.
-        public bool isPlaying => m_IsPlaying;
 
         public void Play()
         {
-            m_IsPlaying = true;
         }
 
         public void PlayDelayed(float delay)
         {
-            m_IsPlaying = true;
         }
 
         public void PlayOneShot(AudioClip clip)
         {
-            m_IsPlaying = true;
         }
 
         public void Stop()
         {
-            m_IsPlaying = false;
         }
     }
 }

@@ -4,23 +4,23 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         [SerializeField]
-        private int m_CullingMask = -1;
+        private int cullingMaskValue = -1;
 
         [SerializeField]
-        private RenderTexture m_TargetTexture;
+        private RenderTexture targetTextureValue;
 
         public int cullingMask
         {
-            get => m_CullingMask;
-            set => m_CullingMask = value;
+            get => cullingMaskValue;
+            set => cullingMaskValue = value;
         }
 
         public float fieldOfView { get; set; } = 60f;
 
         public RenderTexture targetTexture
         {
-            get => m_TargetTexture;
-            set => m_TargetTexture = value;
+            get => targetTextureValue;
+            set => targetTextureValue = value;
         }
 
         // The first enabled camera on an active GameObject tagged "MainCamera", else null.

@@ -4,19 +4,19 @@ namespace UnityEngine
     public class Material : Object
     {
         [SerializeField]
-        private Color m_Color = Color.white;
+        private Color colorValue = Color.white;
 
         // A copy of the source material, as the engine makes one.
         public Material(Material source)
         {
-            m_Color = source.m_Color;
+            colorValue = source.colorValue;
             name = source.name;
         }
 
         public Color color
         {
-            get => m_Color;
-            set => m_Color = value;
+            get => colorValue;
+            set => colorValue = value;
         }
     }
 }

@@ -4,33 +4,33 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
         [SerializeField]
-        private MinMaxGradient m_StartColor = new MinMaxGradient(Color.white);
+        private MinMaxGradient startColorValue = new MinMaxGradient(Color.white);
 
         [SerializeField]
-        private bool m_UseUnscaledTime;
+        private bool useUnscaledTimeValue;
 
         public MainModule main => new MainModule(this);
 
         // Like the engine's modules: a struct that writes through to its particle system.
         public struct MainModule
         {
-            private readonly ParticleSystem m_ParticleSystem;
+            private readonly ParticleSystem system;
 
             internal MainModule(ParticleSystem particleSystem)
             {
-                m_ParticleSystem = particleSystem;
+                system = particleSystem;
             }
 
             public MinMaxGradient startColor
             {
-                get => m_ParticleSystem.m_StartColor;
-                set => m_ParticleSystem.m_StartColor = value;
+                get => system.startColorValue;
+                set => system.startColorValue = value;
             }
 
             public bool useUnscaledTime
             {
-                get => m_ParticleSystem.m_UseUnscaledTime;
-                set => m_ParticleSystem.m_UseUnscaledTime = value;
+                get => system.useUnscaledTimeValue;
+                set => system.useUnscaledTimeValue = value;
             }
         }
 
@@ -38,11 +38,11 @@ namespace UnityEngine
         public struct MinMaxGradient
         {
             [SerializeField]
-            private Color m_Color;
+            private Color colorValue;
 
-            public MinMaxGradient(Color color)
+            internal MinMaxGradient(Color color)
             {
-                m_Color = color;
+                colorValue = color;
             }
 
             public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);

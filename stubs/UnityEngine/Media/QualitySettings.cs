@@ -4,24 +4,24 @@ namespace UnityEngine
     public sealed class QualitySettings : Object
     {
         // The project's quality levels, in order.
-        private static readonly string[] s_Names = { "Fastest", "Medium", "Good", "Best" };
+        private static readonly string[] levelNames = { "Fastest", "Medium", "Good", "Best" };
 
-        private static int s_Level = 1;
+        private static int level = 1;
 
         private QualitySettings()
         {
         }
 
-        public static string[] names => (string[])s_Names.Clone();
+        public static string[] names => (string[])levelNames.Clone();
 
-        public static int GetQualityLevel() => s_Level;
+        public static int GetQualityLevel() => level;
 
         // An index outside the levels is ignored.
         public static void SetQualityLevel(int index)
         {
-            if (index >= 0 && index < s_Names.Length)
+            if (index >= 0 && index < levelNames.Length)
             {
-                s_Level = index;
+                level = index;
             }
         }
     }

@@ -6,39 +6,39 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField]
-        private bool m_Enabled = true;
+        private bool enabledValue = true;
 
         [SerializeField]
-        private bool m_ReceiveShadows = true;
+        private bool receiveShadowsValue = true;
 
         [SerializeField]
-        private ShadowCastingMode m_ShadowCastingMode = ShadowCastingMode.On;
+        private ShadowCastingMode shadowCastingModeValue;
 
         [SerializeField]
-        private Material m_SharedMaterial;
+        private Material sharedMaterialValue;
 
         public bool enabled
         {
-            get => m_Enabled;
-            set => m_Enabled = value;
+            get => enabledValue;
+            set => enabledValue = value;
         }
 
         public bool receiveShadows
         {
-            get => m_ReceiveShadows;
-            set => m_ReceiveShadows = value;
+            get => receiveShadowsValue;
+            set => receiveShadowsValue = value;
         }
 
         public ShadowCastingMode shadowCastingMode
         {
-            get => m_ShadowCastingMode;
-            set => m_ShadowCastingMode = value;
+            get => shadowCastingModeValue;
+            set => shadowCastingModeValue = value;
         }
 
         public Material sharedMaterial
         {
-            get => m_SharedMaterial;
-            set => m_SharedMaterial = value;
+            get => sharedMaterialValue;
+            set => sharedMaterialValue = value;
         }
     }
 
@@ -49,19 +49,16 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         [SerializeField]
-        private bool m_UpdateWhenOffscreen;
+        private bool updateWhenOffscreenValue;
 
         public bool updateWhenOffscreen
         {
-            get => m_UpdateWhenOffscreen;
-            set => m_UpdateWhenOffscreen = value;
+            get => updateWhenOffscreenValue;
+            set => updateWhenOffscreenValue = value;
         }
-
-        private readonly System.Collections.Generic.Dictionary<int, float> blendShapeWeights = new System.Collections.Generic.Dictionary<int, float>();
 
         public void SetBlendShapeWeight(int index, float value)
         {
-            blendShapeWeights[index] = value;
         }
     }
 }

@@ -4,32 +4,27 @@ using System;
 namespace UnityEngine.PostProcessing
 {
     [Serializable]
-    public abstract class PostProcessingModel
+    public class AntialiasingModel
     {
     }
 
     [Serializable]
-    public class AntialiasingModel : PostProcessingModel
+    public class BloomModel
     {
     }
 
     [Serializable]
-    public class BloomModel : PostProcessingModel
+    public class ColorGradingModel
     {
     }
 
     [Serializable]
-    public class ColorGradingModel : PostProcessingModel
+    public class DepthOfFieldModel
     {
     }
 
     [Serializable]
-    public class DepthOfFieldModel : PostProcessingModel
-    {
-    }
-
-    [Serializable]
-    public class MotionBlurModel : PostProcessingModel
+    public class MotionBlurModel
     {
     }
 }

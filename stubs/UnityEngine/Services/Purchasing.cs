@@ -7,33 +7,23 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
         PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        ProductUnavailable
     }
 
+    // Never reported: the stand-in's store always initializes.
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     // Stand-in only: what the store answers. Only tests set it; EngineLoop.Reset() calls Reset().
@@ -54,13 +44,13 @@ namespace UnityEngine.Purchasing
 
     public class StandardPurchasingModule
     {
-        private static readonly StandardPurchasingModule s_Instance = new StandardPurchasingModule();
+        private static readonly StandardPurchasingModule instance = new StandardPurchasingModule();
 
         private StandardPurchasingModule()
         {
         }
 
-        public static StandardPurchasingModule Instance() => s_Instance;
+        public static StandardPurchasingModule Instance() => instance;
     }
 
     public class ConfigurationBuilder
@@ -76,22 +66,20 @@ namespace UnityEngine.Purchasing
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
             products.RemoveAll(p => p.id == id);
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
 
     public class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
         public string storeSpecificId => id;
-        public ProductType type { get; }
     }
 
     public class ProductMetadata
@@ -114,17 +102,15 @@ namespace UnityEngine.Purchasing
 
     public class ProductCollection
     {
-        private readonly Product[] m_Products;
+        private readonly Product[] products;
 
         internal ProductCollection(Product[] products)
         {
-            m_Products = products;
+            this.products = products;
         }
 
         // Null for an id the store was not set up with.
-        public Product WithID(string id) => Array.Find(m_Products, p => p.definition.id == id);
-
-        public Product[] all => m_Products;
+        public Product WithID(string id) => Array.Find(products, p => p.definition.id == id);
     }
 
     public class PurchaseEventArgs
@@ -143,18 +129,14 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(string productId);
     }
 
-    public interface IStoreExtension
-    {
-    }
-
-    public interface IAppleExtensions : IStoreExtension
+    public interface IAppleExtensions
     {
         void RestoreTransactions(Action<bool> callback);
     }
 
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
+        T GetExtension<T>();
     }
 
     public interface IStoreListener
@@ -178,11 +160,11 @@ namespace UnityEngine.Purchasing
     // The one store object: controller and Apple extensions over the builder's products.
     internal class StandInStoreController : IStoreController, IExtensionProvider, IAppleExtensions
     {
-        private readonly IStoreListener m_Listener;
+        private readonly IStoreListener listener;
 
         internal StandInStoreController(IStoreListener listener, List<ProductDefinition> definitions)
         {
-            m_Listener = listener;
+            this.listener = listener;
             products = new ProductCollection(definitions.ConvertAll(d => new Product(d)).ToArray());
         }
 
@@ -194,20 +176,20 @@ namespace UnityEngine.Purchasing
             Product product = products.WithID(productId);
             if (product == null)
             {
-                m_Listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, ProductType.Consumable)),
+                listener.OnPurchaseFailed(new Product(new ProductDefinition(productId)),
                     PurchaseFailureReason.ProductUnavailable);
             }
             else if (StandInStore.AcceptPurchases)
             {
-                m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
+                listener.ProcessPurchase(new PurchaseEventArgs(product));
             }
             else
             {
-                m_Listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable);
+                listener.OnPurchaseFailed(product, PurchaseFailureReason.PurchasingUnavailable);
             }
         }
 
-        public T GetExtension<T>() where T : IStoreExtension => this is T extension ? extension : default(T);
+        public T GetExtension<T>() => this is T extension ? extension : default(T);
 
         // Hands back the restorable purchases this store was set up with, then reports success.
         public void RestoreTransactions(Action<bool> callback)
@@ -217,7 +199,7 @@ namespace UnityEngine.Purchasing
                 Product product = products.WithID(id);
                 if (product != null)
                 {
-                    m_Listener.ProcessPurchase(new PurchaseEventArgs(product));
+                    listener.ProcessPurchase(new PurchaseEventArgs(product));
                 }
             }
             callback(true);

@@ -12,12 +12,11 @@ namespace UnityEngine.UI
         }
 
         [SerializeField]
-        private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        private ButtonClickedEvent onClickValue = new ButtonClickedEvent();
 
         public ButtonClickedEvent onClick
         {
-            get => m_OnClick;
-            set => m_OnClick = value;
+            get => onClickValue;
         }
     }
 }

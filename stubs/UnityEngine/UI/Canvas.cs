@@ -4,12 +4,12 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour
     {
         [SerializeField]
-        private int m_SortingOrder;
+        private int sortingOrderValue;
 
         public int sortingOrder
         {
-            get => m_SortingOrder;
-            set => m_SortingOrder = value;
+            get => sortingOrderValue;
+            set => sortingOrderValue = value;
         }
     }
 }

@@ -4,12 +4,12 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         [SerializeField]
-        private float m_Alpha = 1f;
+        private float alphaValue = 1f;
 
         public float alpha
         {
-            get => m_Alpha;
-            set => m_Alpha = value;
+            get => alphaValue;
+            set => alphaValue = value;
         }
     }
 }

@@ -1,24 +1,24 @@
 // Stand-in for UnityEngine.UI.Image: holds a sprite and a fill amount (kept in 0..1); draws nothing.
 namespace UnityEngine.UI
 {
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField]
-        private Sprite m_Sprite;
+        private Sprite spriteValue;
 
         [SerializeField]
-        private float m_FillAmount = 1f;
+        private float fillAmountValue = 1f;
 
         public Sprite sprite
         {
-            get => m_Sprite;
-            set => m_Sprite = value;
+            get => spriteValue;
+            set => spriteValue = value;
         }
 
         public float fillAmount
         {
-            get => m_FillAmount;
-            set => m_FillAmount = value < 0f ? 0f : (value > 1f ? 1f : value);
+            get => fillAmountValue;
+            set => fillAmountValue = value < 0f ? 0f : (value > 1f ? 1f : value);
         }
     }
 }

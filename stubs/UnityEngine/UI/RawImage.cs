@@ -1,15 +1,15 @@
 // Stand-in for UnityEngine.UI.RawImage: holds a texture; draws nothing.
 namespace UnityEngine.UI
 {
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         [SerializeField]
-        private Texture m_Texture;
+        private Texture textureValue;
 
         public Texture texture
         {
-            get => m_Texture;
-            set => m_Texture = value;
+            get => textureValue;
+            set => textureValue = value;
         }
     }
 }

@@ -4,12 +4,12 @@ namespace UnityEngine.UI
     public class Selectable : MonoBehaviour
     {
         [SerializeField]
-        private bool m_Interactable = true;
+        private bool interactableValue = true;
 
         public bool interactable
         {
-            get => m_Interactable;
-            set => m_Interactable = value;
+            get => interactableValue;
+            set => interactableValue = value;
         }
     }
 }

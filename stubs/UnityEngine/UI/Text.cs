@@ -1,15 +1,15 @@
 // Stand-in for UnityEngine.UI.Text: holds a label's string; draws nothing.
 namespace UnityEngine.UI
 {
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField]
-        protected string m_Text = string.Empty;
+        private string textValue = string.Empty;
 
         public virtual string text
         {
-            get => m_Text;
-            set => m_Text = value;
+            get => textValue;
+            set => textValue = value;
         }
     }
 }

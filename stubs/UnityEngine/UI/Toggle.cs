@@ -14,15 +14,15 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         [SerializeField]
-        private bool m_IsOn;
+        private bool isOnValue;
 
         public bool isOn
         {
-            get => m_IsOn;
+            get => isOnValue;
             set
             {
-                if (m_IsOn == value) return;
-                m_IsOn = value;
+                if (isOnValue == value) return;
+                isOnValue = value;
                 onValueChanged.Invoke(value);
             }
         }

@@ -4,33 +4,28 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-    [Serializable]
-    public abstract class UnityEventBase
-    {
-    }
-
     // Listeners added in code are not serialized, so a copy made by Instantiate starts with none.
     [Serializable]
-    public class UnityEvent : UnityEventBase
+    public class UnityEvent
     {
         [NonSerialized]
-        private List<UnityAction> m_Listeners;
+        private List<UnityAction> listeners;
 
         public void AddListener(UnityAction call)
         {
-            if (m_Listeners == null) m_Listeners = new List<UnityAction>();
-            m_Listeners.Add(call);
+            if (listeners == null) listeners = new List<UnityAction>();
+            listeners.Add(call);
         }
 
         public void RemoveAllListeners()
         {
-            m_Listeners = null;
+            listeners = null;
         }
 
         public void Invoke()
         {
-            if (m_Listeners == null) return;
-            foreach (UnityAction call in m_Listeners.ToArray())
+            if (listeners == null) return;
+            foreach (UnityAction call in listeners.ToArray())
             {
                 if (call != null) call();
             }
@@ -38,21 +33,21 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public abstract class UnityEvent<T0> : UnityEventBase
+    public abstract class UnityEvent<T0>
     {
         [NonSerialized]
-        private List<UnityAction<T0>> m_Listeners;
+        private List<UnityAction<T0>> listeners;
 
         public void AddListener(UnityAction<T0> call)
         {
-            if (m_Listeners == null) m_Listeners = new List<UnityAction<T0>>();
-            m_Listeners.Add(call);
+            if (listeners == null) listeners = new List<UnityAction<T0>>();
+            listeners.Add(call);
         }
 
         public void Invoke(T0 arg0)
         {
-            if (m_Listeners == null) return;
-            foreach (UnityAction<T0> call in m_Listeners.ToArray())
+            if (listeners == null) return;
+            foreach (UnityAction<T0> call in listeners.ToArray())
             {
                 if (call != null) call(arg0);
             }

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine.Quaternion: a rotation with the engine's Euler convention (Z, then X, then Y).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -64,7 +63,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex * Rad2Deg), Wrap(ey * Rad2Deg), Wrap(ez * Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         private static float Wrap(double degrees)
@@ -114,11 +112,7 @@ namespace UnityEngine
 
         public static bool operator !=(Quaternion lhs, Quaternion rhs) => !(lhs == rhs);
 
-        public bool Equals(Quaternion other) => x == other.x && y == other.y && z == other.z && w == other.w;
-        public override bool Equals(object obj) => obj is Quaternion other && Equals(other);
+        public override bool Equals(object obj) => obj is Quaternion other && x == other.x && y == other.y && z == other.z && w == other.w;
         public override int GetHashCode() => HashCode.Combine(x, y, z, w);
-
-        public override string ToString() =>
-            string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
     }
 }

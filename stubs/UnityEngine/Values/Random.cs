@@ -5,16 +5,16 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random s_Random = new System.Random();
+        private static System.Random generator = new System.Random();
 
         // Seeds the generator, so a run can be repeated.
         public static void InitState(int seed)
         {
-            s_Random = new System.Random(seed);
+            generator = new System.Random(seed);
         }
 
         // 0..1, both ends included.
-        public static float value => (float)(s_Random.Next(0, 16777217) / 16777216.0);
+        public static float value => (float)(generator.Next(0, 16777217) / 16777216.0);
 
         // min..max, both ends included.
         public static float Range(float min, float max) => min + (max - min) * value;
@@ -23,8 +23,8 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             if (min == max) return min;
-            if (min < max) return s_Random.Next(min, max);
-            return max + 1 + s_Random.Next(0, min - max);
+            if (min < max) return generator.Next(min, max);
+            return max + 1 + generator.Next(0, min - max);
         }
     }
 }
