@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// A banner shown briefly over a run; its text, the word art's name, stands in for the art. One at a time: a new banner
-/// replaces the one still up.
+/// A banner shown briefly over a run; its text, the word art's name, stands in for the art. One
+/// at a time: a new banner replaces the one still up.
 /// </summary>
 public class GameplayWordArtViewController : ViewController
 {
