@@ -40,6 +40,8 @@ public class CountingAnimation : MonoBehaviour {
 			countingTweener = null;
 		}
 
+		// Each count reports its first value, even one equal to where the last count ended.
+		previousCount = -999;
 		countingTweener = DOTween.To (delegate(float x) {
 			currentFloatCount = x;
 		}, start, end, duration).OnUpdate (delegate() {

@@ -48,6 +48,8 @@ public class CurrencyButton : MonoBehaviour
 	}
 
 	public void SetCurrency(int coins, int gems, bool animated = false) {
+		// A count still running would later write its older end value over this one.
+		StopAllCoroutines ();
 		if (!animated) {
 			coinsText.text = FormatCount(coins);
 			gemsText.text = FormatCount(gems);
@@ -57,8 +59,6 @@ public class CurrencyButton : MonoBehaviour
 			int startCoin = coinsVal;
 			int startGem = gemsVal;
 
-			// Starting a new animation does not stop a running one; overlapping calls can both
-			// write the same text until the older one ends.
 			StartCoroutine (CountAnimation (startCoin, coins, coinsText));
 			StartCoroutine (CountAnimation (startGem, gems, gemsText));
 		}

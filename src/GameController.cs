@@ -621,7 +621,7 @@ public class GameController : MonoBehaviour
         if (isFullySet && !superSawActive)
         {
             player.SetSuperSawModeActive(true);
-            uiController.SetSuperSawActive(false);
+            uiController.SetSuperSawActive(true);
 
             // show SUPERSAW!
             GameplayWordArtViewController.ShowPopup(WordArt.SuperSaw);

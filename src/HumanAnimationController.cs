@@ -43,9 +43,8 @@ public class HumanAnimationController : WorldElementAnimation
 
         if (gameObject.activeSelf)
         {
-            // An unassigned serialized string is empty rather than null, so this branch is the one
-            // normally taken.
-            if (triggerAnimation != null)
+            // An unassigned serialized string is empty rather than null; such a human idles.
+            if (!string.IsNullOrEmpty(triggerAnimation))
             { 
                 // When jumping, movement waits for the jump to finish (0.2 s) before running
                 // begins. Otherwise running starts on the same frame.

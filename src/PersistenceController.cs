@@ -55,8 +55,11 @@ public class PersistenceController : MonoBehaviour
 		if (File.Exists(filePath)) {
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open(filePath, FileMode.Open);
-			data = bf.Deserialize (file);
-			file.Close ();
+			try {
+				data = bf.Deserialize (file);
+			} finally {
+				file.Close ();
+			}
 		}
 
 		return data;
@@ -65,9 +68,10 @@ public class PersistenceController : MonoBehaviour
 	public static void SaveData(string filePath, object data) {
 		SetEnvironmentVariable ();
 		BinaryFormatter bf = new BinaryFormatter();
-		FileStream file = File.Create(filePath);
-		bf.Serialize(file, data);
-		file.Close();
+		// Serialized in memory first, so a failure leaves the saved file as it was.
+		MemoryStream buffer = new MemoryStream();
+		bf.Serialize(buffer, data);
+		File.WriteAllBytes(filePath, buffer.ToArray());
 	}
 
 	public static void DeleteFile(string filePath) {

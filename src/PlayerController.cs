@@ -132,7 +132,7 @@ public class PlayerController : MonoBehaviour, IPauseListener {
 
     void Awake() {
         if (instance != null) {
-            Destroy(instance);
+            Destroy(gameObject);
             return;
         }
         instance = this;
@@ -886,7 +886,7 @@ public class PlayerController : MonoBehaviour, IPauseListener {
     }
 
     public void PlaySawModeEndEffects() {
-        GameObject particleFab = Singleton<PrefabFetcher>.Instance.particleFabs.sawModeStartParticles;
+        GameObject particleFab = Singleton<PrefabFetcher>.Instance.particleFabs.sawModeEndParticles;
         PlayParticleEffect(particleFab);
     }
 

@@ -21,11 +21,12 @@ public class PowerUpItemController : MonoBehaviour {
         PlayerGameplayModeUpdate(PlayerController.Instance(), currentPlayerMode);
 	}
 
-    void OnEnable() {
+    // Listens for its whole life, since a hidden pickup must still hear the mode that shows it again.
+    void Awake() {
         PlayerController.OnPlayerGameplayModeUpdate += PlayerGameplayModeUpdate;
     }
 
-    void OnDisable() {
+    void OnDestroy() {
         PlayerController.OnPlayerGameplayModeUpdate -= PlayerGameplayModeUpdate;
     }
 

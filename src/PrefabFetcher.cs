@@ -454,12 +454,15 @@ public class PrefabFetcher : Singleton<PrefabFetcher> {
 
     /// <summary>
     /// Keys are the tag's full string name; if two prefabs share a name the later field wins.
-    /// Untagged prefabs are left out, and a null entry throws.
+    /// Untagged prefabs and unassigned fields are left out.
     /// </summary>
     Dictionary<string, GameObject> ReloadGameObjectTemplateDictionary() {
         var fabs = GetAllPrefabProperties().ToArray();
         var groupDictionary = new Dictionary<string, GameObject>();
         foreach (var prefab in fabs) {
+            if (prefab == null) {
+                continue;
+            }
             var taggedPrefab = prefab.GetComponent<TaggedPrefab>();
             if (taggedPrefab != null && taggedPrefab.nestedTag.fullStringValue != null) {
                 groupDictionary[taggedPrefab.nestedTag.fullStringValue] = taggedPrefab.gameObject;

@@ -105,6 +105,8 @@ public class PregamePowerUpsViewController : ViewController
 			if (selectedSpecialPowers.Contains(item))
 			{
 				button.GetComponent<Image>().sprite = buttonBackgroundSelected;
+				// A reload before it was selected may have greyed this button out.
+				button.GetComponent<Image>().color = Color.white;
 				textImage.color = selectedColor;
 			}
 			else 

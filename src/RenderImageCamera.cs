@@ -130,6 +130,10 @@ public class RenderImageCamera : MonoBehaviour
 	{
 		RenderLayerManager.RecycleLayer(layer);
 		ReleaseRenderTexture();
+		if (renderTexture != null)
+		{
+			Destroy(renderTexture);
+		}
 	}
 
 	public void ReleaseRenderTexture()

@@ -18,6 +18,8 @@ public class ReviveViewController : ViewController {
 
     private bool cancelledCountdown;
 
+    private Coroutine countDown;
+
 	public override void OnStartComplete() {
         SetListener(currencyButton, CurrencyButtonTouched);
         SetListener(reviveButton, ReviveButtonTouched);
@@ -77,12 +79,12 @@ public class ReviveViewController : ViewController {
     }
 
     private void StartCountdown() {
-        StartCoroutine(CountDownRoutine());
+        countDown = StartCoroutine(CountDownRoutine());
     }
 
     private void StopCountDown() {
         cancelledCountdown = true;
-        StopCoroutine(CountDownRoutine());
+        StopCoroutine(countDown);
     }
 
     /// <summary>

@@ -128,11 +128,11 @@ public class SawBlade : EntityWithID<SawBlade> {
     }
 
     /// <summary>
-    /// The last match in allValues wins. Returns null for ranks outside 0 to 6.
+    /// Looks among the non-gold saws, whose index is the rank. Returns null for ranks outside 0 to 6.
     /// </summary>
     public static SawBlade GetSawWithRank(int rank) {
         SawBlade returnable = null;
-        foreach (SawBlade saw in allValues) {
+        foreach (SawBlade saw in GetAllNonGoldSaws()) {
             if (saw.Rank() == rank) {
                 returnable = saw;
             }

@@ -270,6 +270,9 @@ public class FinalScoreTally {
             } else if (bonus.type == ScoreBonus.BonusTypeGemCollect) {
                 tally.gemCount++;
                 tally.gemScore += bonus.amount;
+            } else if (bonus.type == ScoreBonus.BonusTypeSpecial) {
+                tally.specialBonusCount++;
+                tally.specialBonusScore += bonus.amount;
             }
         }
 

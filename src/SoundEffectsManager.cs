@@ -87,6 +87,8 @@ public class SoundEffectsManager : Singleton<SoundEffectsManager>
 	AudioSource soundEffectsAudioSource;
 	AudioSource previousMusicAudioSource;
 	AudioSource currentMusicAudioSource;
+	// The fade running on each music source; a new fade on a source stops the one before it.
+	Dictionary<AudioSource, Coroutine> musicFades = new Dictionary<AudioSource, Coroutine>();
 
 	private AudioClip currentGameplayMusic;
 
@@ -333,14 +335,24 @@ public class SoundEffectsManager : Singleton<SoundEffectsManager>
 		// This is the source volume, separate from the mixer's music level; the fade rises to
 		// musicVolume.
 		audioSource.volume = 0.0f;
-		StartCoroutine(Fade(audioSource, musicVolume, duration));
+		StartMusicFade(audioSource, Fade(audioSource, musicVolume, duration));
 	}
 
 	public void FadeOut(AudioSource audioSource, float duration)
 	{
-		StartCoroutine(Fade(audioSource, 0.0f, duration, () => {
+		StartMusicFade(audioSource, Fade(audioSource, 0.0f, duration, () => {
 			audioSource.Stop();
 		}));
+	}
+
+	void StartMusicFade(AudioSource audioSource, IEnumerator fade)
+	{
+		Coroutine running;
+		if (musicFades.TryGetValue(audioSource, out running) && running != null)
+		{
+			StopCoroutine(running);
+		}
+		musicFades[audioSource] = StartCoroutine(fade);
 	}
 
 	public IEnumerator Fade(AudioSource source, float endVolume, float duration, AudioCallback onComplete = null)
@@ -429,7 +441,7 @@ public class SoundEffectsManager : Singleton<SoundEffectsManager>
 	#region Delayed Sound Callback
 	public void PlaySoundWithCallback(AudioSource source, AudioClip clip, AudioCallback callback, float delay = 0)
 	{
-		source.PlayOneShot(clip);
+		// DelayedCallback plays the clip once the delay is over.
 		StartCoroutine(DelayedCallback(source, clip, callback, delay));
 	}
 

@@ -21,6 +21,7 @@ public class TutorialController : MonoBehaviour {
     public Vector3 positionAtLastRestartPoint;
     private float stepStartTime;
     private TutorialStep currentStep;
+    private Coroutine waitForMovementCoroutine;
 
     List<TutorialStep> shownSteps = new List<TutorialStep>();
 
@@ -122,7 +123,7 @@ public class TutorialController : MonoBehaviour {
         {
         });
 
-        StartCoroutine(WaitForMovement(desiredMovement, () => {
+        waitForMovementCoroutine = StartCoroutine(WaitForMovement(desiredMovement, () => {
             CompleteCurrentStep();
         }));
 
@@ -149,8 +150,10 @@ public class TutorialController : MonoBehaviour {
         }
         
         elapsedTime = Time.unscaledTime - stepStartTime;
-        // Skips completion if the player already finished the step, which nulls currentStep.
+        // Skips completion if the player already finished the step, which nulls currentStep. A
+        // timed-out step stops waiting for its gesture, so a later one can't complete another step.
         if (currentStep != null && elapsedTime >= delay) {
+            StopCoroutine(waitForMovementCoroutine);
             CompleteCurrentStep();
         }
     }

@@ -80,7 +80,7 @@ using DG.Tweening;
 			visibleColor.a = 1.0f;
 			whiteOverlay.color = invisibleColor;
 
-			Sequence seq = DOTween.Sequence();
+			Sequence seq = DOTween.Sequence().SetUpdate(true);
 			// A zero-length tween makes the overlay opaque at once, then it fades out over the
 			// second half of the duration.
 			seq.Append(whiteOverlay.DOColor(visibleColor, 0).IgnoreTimeScale());
@@ -104,9 +104,9 @@ using DG.Tweening;
 
 				RectTransform rectTransform = lumberjackRenderImage.GetComponent<RectTransform>();
 				
-				// The sequence is kept alive, so later shows replay it forward instead of building
-				// a new one.
-				if (showLumberjackTween != null && !showLumberjackTween.IsPlaying()) {
+				// The sequence is kept alive, so later shows replay it forward, even from midway
+				// through a hide, instead of building a new one.
+				if (showLumberjackTween != null) {
 					showLumberjackTween.PlayForward();
 				} else {
 					Sequence seq = DOTween.Sequence().SetAutoKill(false).SetUpdate(true);
@@ -134,7 +134,7 @@ using DG.Tweening;
 
 			lumberJackCameraLightModel.SetActive(true);
 
-			Sequence seq = DOTween.Sequence().SetAutoKill(false).SetUpdate(true);
+			Sequence seq = DOTween.Sequence().SetUpdate(true);
 
 			if (showPopupTween == null) {
 				Sequence sequence = DOTween.Sequence().SetAutoKill(false).SetUpdate(true);
@@ -204,7 +204,7 @@ using DG.Tweening;
 			if (showLumberjackTween != null && showingModel) {
 				showingModel = false;
 
-				disableGameObjectTween = DOTween.Sequence();
+				disableGameObjectTween = DOTween.Sequence().SetUpdate(true);
 				// The light model is turned off only after the reverse slide has had its full
 				// duration to finish.
 				disableGameObjectTween.AppendInterval(showLumberjackTween.Duration());

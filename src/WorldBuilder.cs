@@ -39,6 +39,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
     private Dictionary<WorldSegmentEnvironmentTag.Value, GameObject> environmentTemplateDictionary = new Dictionary<WorldSegmentEnvironmentTag.Value, GameObject>();
 
     private GameObject world;
+    private Coroutine updateWorldCoroutine;
 
     public bool PauseUpdateCheck = false;
 
@@ -124,9 +125,9 @@ public class WorldBuilder : Singleton<WorldBuilder>
         // Listners
         GameData.OnGameLevelChanged += OnSelectedLevelChanged;
 
-        // The update loop coroutine is started on every enable. Unity stops a MonoBehaviour's
-        // coroutines when it is disabled.
-        StartCoroutine(CheckUpdateWorld());
+        // The update loop coroutine is started on every enable. Disabling the component doesn't
+        // stop a coroutine, so OnDisable stops this one.
+        updateWorldCoroutine = StartCoroutine(CheckUpdateWorld());
     }
 
     void CheckInitialLevelLoad() {
@@ -140,6 +141,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
     {
         // Listners
         GameData.OnGameLevelChanged -= OnSelectedLevelChanged;
+        StopCoroutine(updateWorldCoroutine);
     }
 
     private bool RunningTestWorldSequence()
@@ -253,6 +255,8 @@ public class WorldBuilder : Singleton<WorldBuilder>
                     }
                 }
 
+                // A start segment is not in the plan, so the rebuilt segment keeps its own index.
+                sequenceIDX = lastCrossedCheckpointSequenceIDX;
                 WorldSegment previousSegment = generateWorldSegmentFromTemplate(templateForPreviousSegment).GetComponent<WorldSegment>();
                 // The checkpoint in the rebuilt segment is disabled, both its trigger collider and
                 // its checkpoint elements, so crossing it again does not fire a checkpoint.
@@ -354,6 +358,8 @@ public class WorldBuilder : Singleton<WorldBuilder>
         // already attached more than instantiationLimit, or when the previous frame spent more
         // than 0.02 s attaching. force bypasses both limits but still needs a non-empty queue.
         bool shouldGenerate = force || !(numInstantiatedCurrentFrame > instantiationLimit || lastFrameInstantiationDuration > frameInstantiationDurationLimit);
+        // Segments destroyed while still queued (by a reset or the passed-segment cleanup) are dropped.
+        environmentQueue.RemoveAll(queued => queued == null);
         shouldGenerate = shouldGenerate && environmentQueue.Count > 0;
 
         if (!shouldGenerate) {

@@ -70,17 +70,18 @@ public class WorldSegmentTransitions {
 				int numSegments = sequence.segmentsPerCheckpoint;
 				// Draws segmentsPerCheckpoint weighted picks. A value of 0 adds no segments, but
 				// the checkpoint segment is still added.
+				WorldSegmentTag.Value lastSegment = WorldSegmentTag.Value.Tutorial;
 				for (int n = 0; n < numSegments; n++) {
 					bool foundValidSegment = false;
-					WorldSegmentTag.Value lastSegment = WorldSegmentTag.Value.Tutorial;
 					WorldSegmentTag.Value nextSegment = WorldSegmentTag.Value.Tutorial;
 
 					// Keeps redrawing until foundValidSegment is true, so it depends on
-					// GetWeightedRandomSegment eventually returning an accepted tag.
+					// GetWeightedRandomSegment eventually returning an accepted tag. A tag equal to the
+					// one drawn just before it is drawn again.
 					while (!foundValidSegment) {
 						nextSegment = sequence.GetWeightedRandomSegment();
 
-						foundValidSegment = i == 0 || lastSegment != nextSegment;
+						foundValidSegment = n == 0 || lastSegment != nextSegment;
 					}
 
 					lastSegment = nextSegment;

@@ -45,6 +45,12 @@ public class RunTests
         GameData.Instance.gameSessions.Add(earlier);
         GameData.Instance.Save();
         PlayerController player = StartRun(dir);
+        // The rebuilt world follows the plan: each segment after the start segment holds its planned tag.
+        WorldBuilder builder = WorldBuilder.Instance;
+        List<WorldSegmentTag.Value> plan = (List<WorldSegmentTag.Value>)typeof(WorldBuilder).GetField("segmentSequence", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(builder);
+        List<WorldSegment> built = (List<WorldSegment>)typeof(WorldBuilder).GetField("segments", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(builder);
+        Assert.Equal(WorldSegmentTag.Value.StartSegment, built[0].GetSegmentTag());
+        Assert.All(built.Skip(1), segment => Assert.Equal(plan[segment.sequenceIDX], segment.GetSegmentTag()));
         FieldInfo field = typeof(GameController).GetField("sessionCheckpoints", BindingFlags.NonPublic | BindingFlags.Instance);
         List<Checkpoint> crossed = (List<Checkpoint>)field.GetValue(UnityEngine.Object.FindObjectOfType<GameController>());
         List<float> crossedAt = new List<float>();

@@ -37,6 +37,20 @@ public class StartTests
         Commands.Frames(120);
         Assert.True(Time.timeScale > 0f && PlayerController.Instance().IsPlaying);
 
+        // A death in the tutorial flashes the screen white for half a second, though time stands still, and the
+        // run goes on from the restart point.
+        GameObject moose = Object.Instantiate(PrefabFetcher.Instance.enemies.moose);
+        moose.transform.position = PlayerController.Instance().transform.position + new Vector3(0f, 0f, 2f);
+        for (int i = 0; i < 120 && !tutorial.whiteOverlay.gameObject.activeSelf; i++)
+        {
+            Commands.Frames(1);
+        }
+        Assert.Equal(0f, Time.timeScale);
+        Commands.Frames(36);
+        Assert.False(tutorial.whiteOverlay.gameObject.activeSelf);
+        Assert.True(PlayerController.Instance().IsPlaying);
+        Object.Destroy(moose);
+
         // The tutorial segment's triggers bring each step; the player does what it asks.
         OnStep(tutorial, TutorialStep.swipeLeft, () => Commands.Swipe("left"));
         Assert.Equal(1, PlayerController.Instance().GetCurrentLane());
@@ -44,7 +58,11 @@ public class StartTests
         OnStep(tutorial, TutorialStep.swipeUp, () => Commands.Swipe("up"));
         OnStep(tutorial, TutorialStep.sawMode, () => { Commands.Hold(); Commands.Release(); });
         OnStep(tutorial, TutorialStep.coins, () => Assert.True(Commands.Tap("nextButton")));
-        OnStep(tutorial, TutorialStep.sawMode2, () => { Commands.Hold(); Commands.Release(); });
+        // Left undone, the second saw prompt closes by itself; a hold at the next prompt doesn't close that one.
+        OnStep(tutorial, TutorialStep.sawMode2, () => Commands.Frames(60 * 7));
+        OnStep(tutorial, TutorialStep.nuts, () => { Commands.Hold(); Commands.Release(); });
+        Commands.Frames(40);
+        Assert.Equal(0f, Time.timeScale);
         foreach (TutorialStep step in new[] { TutorialStep.nuts, TutorialStep.upgradeAbilities, TutorialStep.final })
         {
             Assert.False(GameData.Instance.HasShownTutorial);

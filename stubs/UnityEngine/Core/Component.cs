@@ -142,5 +142,10 @@ namespace UnityEngine
         {
             Coroutines.Stop(this, routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Coroutines.StopAll(this);
+        }
     }
 }
