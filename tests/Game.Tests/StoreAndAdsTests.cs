@@ -58,6 +58,14 @@ public class StoreAndAdsTests
         PersistedDateTime later = new PersistedDateTime { value = ad.date.value.AddSeconds(1) };
         GameData.Instance.AppendGameSession(new GameSession { startTime = later });
         Assert.Equal(1, ad.GamesPlayedSinceAd());
+
+        // A day and an hour later the shop offers the ad again.
+        ad.date.value = System.DateTime.Now.AddHours(-25);
+        Assert.True(Commands.Tap("backButton"));
+        Commands.Frames(30);
+        Assert.True(Commands.Tap("coinsButton"));
+        Commands.Frames(30);
+        Assert.True(Commands.Tap("watchAdButton"));
     }
 
     [Fact]
