@@ -1,87 +1,97 @@
+using System;
 using UnityEngine;
 
 /// <summary>
-/// Every access goes straight to SafePlayerPrefs, with no cached copy. defaultVal is passed as the
-/// fallback on every read.
+/// Static wrappers over PlayerPrefs. Each getter returns the caller's default only when the key is
+/// absent. A value stored with a different type is not detected here.
 /// </summary>
-public class PersistedBool {
-    /// <summary>
-    /// key is public and mutable. Changing it sends later reads and writes to a different entry.
-    /// </summary>
-    public string key;
-    private bool defaultVal;
-
-    public PersistedBool(string key, bool defaultValue) {
-        this.key = key;
-        this.defaultVal = defaultValue;
+public class SafePlayerPrefs
+{
+    public static void SetInt(string key, int value)
+    {
+        PlayerPrefs.SetInt(key, value);
     }
 
-    public bool value {
-        get {
-            return SafePlayerPrefs.GetBool(key, defaultVal);
-        }
-        set {
-            SafePlayerPrefs.SetBool(key, value);
-        }
-    }
-}
-
-/// <summary>
-/// Same pattern as PersistedBool, for int, string and float values.
-/// </summary>
-public class PersistedInt {
-    public string key;
-    private int defaultVal;
-
-    public PersistedInt(string key, int defaultValue) {
-        this.key = key;
-        this.defaultVal = defaultValue;
+    public static void SetFloat(string key, float value)
+    {
+        PlayerPrefs.SetFloat(key, value);
     }
 
-    public int value {
-        get {
-            return SafePlayerPrefs.GetInt(key, defaultVal);
-        }
-        set {
-            SafePlayerPrefs.SetInt(key, value);
-        }
-    }
-}
-
-public class PersistedString {
-    public string key;
-    private string defaultVal;
-
-    public PersistedString(string key, string defaultValue) {
-        this.key = key;
-        this.defaultVal = defaultValue;
+    public static void SetString(string key, string value)
+    {
+        PlayerPrefs.SetString(key, value);
     }
 
-    public string value {
-        get {
-            return SafePlayerPrefs.GetString(key, defaultVal);
+    public static int GetInt(string key, int defaultValue)
+    {
+        int retValue = defaultValue;
+        if (PlayerPrefs.HasKey(key))
+        {
+            retValue = PlayerPrefs.GetInt(key);
         }
-        set {
-            SafePlayerPrefs.SetString(key, value);
-        }
-    }
-}
-
-public class PersistedFloat {
-    public string key;
-    private float defaultVal;
-
-    public PersistedFloat(string key, float defaultValue) {
-        this.key = key;
-        this.defaultVal = defaultValue;
+        return retValue;
     }
 
-    public float value {
-        get {
-            return SafePlayerPrefs.GetFloat(key, defaultVal);
+    public static bool GetBool(string key, bool defaultValue)
+    {
+        bool retValue = defaultValue;
+        if (PlayerPrefs.HasKey(key))
+        {
+            int intValue = PlayerPrefs.GetInt(key);
+            // Only a stored 1 reads as true. 0, 2 or -1 all read as false.
+            retValue = intValue == 1;
         }
-        set {
-            SafePlayerPrefs.SetFloat(key, value);
+        return retValue;
+    }
+
+    public static void SetBool(string key, bool value)
+    {
+        int intValue = ((!value) ? 0 : 1);
+        PlayerPrefs.SetInt(key, intValue);
+        // Written to disk at once. SetInt, SetFloat and SetString wait for a later
+        // PlayerPrefs.Save or a normal quit.
+        PlayerPrefs.Save();
+    }
+
+    public static float GetFloat(string key, float defaultValue)
+    {
+        float retValue = defaultValue;
+        if (PlayerPrefs.HasKey(key))
+        {
+            retValue = PlayerPrefs.GetFloat(key);
         }
+        return retValue;
+    }
+
+    public static string GetString(string key, string defaultValue)
+    {
+        string retValue = defaultValue;
+        if (PlayerPrefs.HasKey(key))
+        {
+            retValue = PlayerPrefs.GetString(key);
+        }
+        return retValue;
+    }
+
+    public static void SetDateTime(string key, DateTime dateTime)
+    {
+        string value = DateTimeExtension.FormattedString(dateTime);
+        PlayerPrefs.SetString(key, value);
+        PlayerPrefs.Save();
+    }
+
+    public static DateTime? SafePlayerPrefsGetDateTime(string key, DateTime? defaultValue)
+    {
+        // A null default lets a missing key be told apart from a stored empty string.
+        string storedValue = GetString(key, null);
+        DateTime? result = defaultValue;
+        if (storedValue != null)
+        {
+            // If the text does not parse, parsedValue is default(DateTime), and that value is
+            // returned rather than defaultValue.
+            DateTime.TryParse(storedValue, out var parsedValue);
+            result = parsedValue;
+        }
+        return result;
     }
 }
