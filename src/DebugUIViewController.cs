@@ -24,23 +24,23 @@ public class DebugUIViewController : MonoBehaviour
 
 		//Gameplay Modifiers
 
-		AddToggle("God Mode", debugging.gameplayModifiers.godMode, (arg0) =>
+		AddToggle("God Mode", debugging.gameplayModifiers.godMode, (isOn) =>
 		{
-			debugging.gameplayModifiers.godMode = arg0;
+			debugging.gameplayModifiers.godMode = isOn;
 		});
 
 
 		//Logging
-		AddToggle("Show FPS", debugging.logging.showFramesPerSecond, (arg0) =>
+		AddToggle("Show FPS", debugging.logging.showFramesPerSecond, (isOn) =>
 		{
-			debugging.logging.showFramesPerSecond = arg0;
+			debugging.logging.showFramesPerSecond = isOn;
 		});
 
 		AddToggle("World Curve",
 				Singleton<CurvedWorldSettings>.Instance.curvedWorldEnabled,
-		(arg0) =>
+		(isOn) =>
 		{
-			Singleton<CurvedWorldSettings>.Instance.curvedWorldEnabled = arg0;
+			Singleton<CurvedWorldSettings>.Instance.curvedWorldEnabled = isOn;
 		});
 	}
 

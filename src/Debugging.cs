@@ -220,10 +220,10 @@ public class Debugging : Singleton<Debugging>
     /// </summary>
     void UpdateCameraOptions()
     {
-        bool old = debuggingCamera;
+        bool wasDebuggingCamera = debuggingCamera;
         debuggingCamera = cameraOptions.debugCamera;
 
-        bool cameraFlagChanged = old != debuggingCamera;
+        bool cameraFlagChanged = wasDebuggingCamera != debuggingCamera;
         bool didChangeCamera = false;
 
         // Turning debugCamera off sets no view, so the last debug view stays on the camera.

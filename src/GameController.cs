@@ -65,7 +65,7 @@ public class GameController : MonoBehaviour
 
     #region Events
 
-    public delegate void GameplayStateUpdate(GameController GameController, GameplayState state);
+    public delegate void GameplayStateUpdate(GameController gameController, GameplayState state);
     public static event GameplayStateUpdate OnGameplayStateUpdate;
 
     #endregion
@@ -243,8 +243,8 @@ public class GameController : MonoBehaviour
         PauseManager.Resume();
 
         // kick off the game with a nice little jump if you've played a game already
-        bool skipJumpStart = GameData.Instance.HasShownTutorial && !Debugging.Instance.launchOptions.skipPregameAnimation;
-        if (skipJumpStart)
+        bool playJumpStart = GameData.Instance.HasShownTutorial && !Debugging.Instance.launchOptions.skipPregameAnimation;
+        if (playJumpStart)
         {
             PlayerController.Instance().PerformStartJumpAnimation();
         }
@@ -379,11 +379,11 @@ public class GameController : MonoBehaviour
 
     #region UI Updates
 
-    void OnDebuggingEvent (Debugging d, DebuggingEvent e)
+    void OnDebuggingEvent (Debugging debugging, DebuggingEvent debugEvent)
     {
-        if (e == DebuggingEvent.ShowTextPopup)
+        if (debugEvent == DebuggingEvent.ShowTextPopup)
         {
-            uiController.ShowTextPopup(d.gameplayTriggers.popupText);
+            uiController.ShowTextPopup(debugging.gameplayTriggers.popupText);
         }
     }
 
@@ -428,10 +428,10 @@ public class GameController : MonoBehaviour
 
         // record the kill
         EnemyType type = enemy.EnemyType();
-        session.AddEnemyKill(enemy.EnemyType().m_EnumValueAsString);
+        session.AddEnemyKill(type.m_EnumValueAsString);
         // Bonus uses comboCount after it has been incremented, so the kill that extends a chain
         // already gets the higher multiplier.
-        gameScore.AddEnemyKilledBonus(enemy.EnemyType().value, comboCount);
+        gameScore.AddEnemyKilledBonus(type.value, comboCount);
 
         // fancy stuff!
 		if (uiController != null && uiController.gameObject != null)

@@ -80,12 +80,8 @@ public class NestedTag : ISerializationCallbackReceiver
         return stringName;
     }
 
-    /// <summary>
-    /// The parameter names are swapped relative to the arguments passed: the first is the type
-    /// name, the second the value.
-    /// </summary>
-    public static string GetStringName(string propValue, string propType) {
-        return propValue + "." + propType;
+    public static string GetStringName(string valueType, string propValue) {
+        return valueType + "." + propValue;
     }
     
 public void OnBeforeSerialize() {    

@@ -5,43 +5,43 @@ using UnityEngine;
 
 public class PersistenceController : MonoBehaviour 
 {
-	private static string soundEnabled = "sound";
-	private static string musicEnabled = "music";
-	private static string qualitySettings = "qualitySettings";
+	private static string soundEnabledKey = "sound";
+	private static string musicEnabledKey = "music";
+	private static string qualitySettingsKey = "qualitySettings";
 
 
 	public static bool SoundEnabled() 
 	{
 		bool soundMightBeEnabled = !Application.isEditor;
-		return PlayerPrefs.GetString(soundEnabled, soundMightBeEnabled.ToString()) == true.ToString();
+		return PlayerPrefs.GetString(soundEnabledKey, soundMightBeEnabled.ToString()) == true.ToString();
 	}
 	
 	public static string GetQualitySettings()
 	{
-		return PlayerPrefs.GetString(qualitySettings, QualitySettingsManager.QualitySettingsUnset);
+		return PlayerPrefs.GetString(qualitySettingsKey, QualitySettingsManager.QualitySettingsUnset);
 	}
 	
 	public static bool MusicEnabled()
 	{
 		bool musicMightBeEnabled = !Application.isEditor;
-		return PlayerPrefs.GetString(musicEnabled, musicMightBeEnabled.ToString()) == true.ToString();
+		return PlayerPrefs.GetString(musicEnabledKey, musicMightBeEnabled.ToString()) == true.ToString();
 	}
 
 	public static void SetSoundEnabled(bool enabled)
 	{
-		PlayerPrefs.SetString(soundEnabled, enabled.ToString());
+		PlayerPrefs.SetString(soundEnabledKey, enabled.ToString());
 		PlayerPrefs.Save();
 	}
 
 	public static void SetMusicEnabled(bool enabled)
 	{
-		PlayerPrefs.SetString(musicEnabled, enabled.ToString());
+		PlayerPrefs.SetString(musicEnabledKey, enabled.ToString());
 		PlayerPrefs.Save();
 	}
 	
 	public static void SetQualitySettings(string settings)
 	{
-		PlayerPrefs.SetString(qualitySettings, settings);
+		PlayerPrefs.SetString(qualitySettingsKey, settings);
 		PlayerPrefs.Save();
 	}
 

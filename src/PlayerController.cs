@@ -30,7 +30,7 @@ public class PlayerController : MonoBehaviour, IPauseListener {
     public delegate void PlayerMovementUpdate(PlayerController player, PlayerMovement movement);
 
     public static event PlayerMovementUpdate OnPlayerMoved;
-    public delegate void PlayerHealthChange(PlayerController PlayerBlobShadow, PlayerHealth health, EnemyType enemyType);
+    public delegate void PlayerHealthChange(PlayerController player, PlayerHealth health, EnemyType enemyType);
 
     public static event PlayerHealthChange OnPlayerHealthChange;
 
@@ -1281,18 +1281,18 @@ public class PlayerController : MonoBehaviour, IPauseListener {
         }
         Vector3 currentRotation = CurrentRotation();
         gameObject.transform.rotation = Quaternion.Euler(currentRotation);
-        Vector3 currentPodition = transform.position;
+        Vector3 currentPosition = transform.position;
         float floorY = latestFloorHit.point.y;
         // Super saw ignores gravity and is glued to the floor hit each step.
-        currentPodition.y = floorY;
-        JAAlignUsingColliders.AlignToPosition(this.transform, ColliderAlignmentTag.Value.yMin, currentPodition, _collider, false, 0f);
-        currentPodition = transform.position;
+        currentPosition.y = floorY;
+        JAAlignUsingColliders.AlignToPosition(this.transform, ColliderAlignmentTag.Value.yMin, currentPosition, _collider, false, 0f);
+        currentPosition = transform.position;
 
         // Movement follows the player's own forward, which is pitched to the floor, so it climbs
         // and descends slopes.
         Vector3 delta = gameObject.transform.rotation * Vector3.forward * RunningSpeed() * Time.deltaTime;
-        currentPodition += delta;
-        transform.position = currentPodition;
+        currentPosition += delta;
+        transform.position = currentPosition;
     }
 
     void AlignVerticalPositionToFloor(float heightAbove = 0, float maxHeight = Mathf.Infinity) {
@@ -1803,8 +1803,8 @@ public class PlayerController : MonoBehaviour, IPauseListener {
     private void UpdateSuperSawMeter() {
         bool superSawDidDeactivate = false;
         if (superSawModeActive) {
-            float secondsPerFrame = Time.deltaTime / SuperSawDrainTime();
-            float newSuperSawMeter = superSawMeter - secondsPerFrame;
+            float drainThisFrame = Time.deltaTime / SuperSawDrainTime();
+            float newSuperSawMeter = superSawMeter - drainThisFrame;
             newSuperSawMeter = Mathf.Max(0, newSuperSawMeter);
             superSawMeter = newSuperSawMeter;
             // When super saw runs out, it ends and the normal saw meter is refilled, clearing any

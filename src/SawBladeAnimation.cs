@@ -13,7 +13,7 @@ public class SawBladeAnimation : MonoBehaviour {
     /// </summary>
     void Update () {
         SuperSawBladeAnimationParams parameters = Singleton<GameVariables>.Instance.superSawAnimationParams;
-        float z = -parameters.rotationsPerSecond * Time.deltaTime * 360;
-        sawBlade.Rotate(new Vector3(z, 0f, 0f));
+        float angle = -parameters.rotationsPerSecond * Time.deltaTime * 360;
+        sawBlade.Rotate(new Vector3(angle, 0f, 0f));
     }
 }

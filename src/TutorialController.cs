@@ -99,20 +99,18 @@ public class TutorialController : MonoBehaviour {
 
         shownSteps.Add(step);
 
-        // This local shadows the field; WaitForMovement is what stores the expected movement on
-        // the field.
-        PlayerMovement desiredMovement = PlayerMovement.none;
+        PlayerMovement expectedMovement = PlayerMovement.none;
 
         if (step == TutorialStep.swipeLeft) {
-            desiredMovement = PlayerMovement.movedLeft;
+            expectedMovement = PlayerMovement.movedLeft;
         } else if (step == TutorialStep.swipeRight) {
-            desiredMovement = PlayerMovement.movedRight;
+            expectedMovement = PlayerMovement.movedRight;
         } else if (step == TutorialStep.sawMode) {
-            desiredMovement = PlayerMovement.enteredSawMode;
+            expectedMovement = PlayerMovement.enteredSawMode;
         } else if (step == TutorialStep.sawMode2) {
-            desiredMovement = PlayerMovement.enteredSawMode;
+            expectedMovement = PlayerMovement.enteredSawMode;
         } else if (step == TutorialStep.swipeUp) {
-            desiredMovement = PlayerMovement.jumped;
+            expectedMovement = PlayerMovement.jumped;
         }
 
         tutorialViewController.ShowPopup();
@@ -123,7 +121,7 @@ public class TutorialController : MonoBehaviour {
         {
         });
 
-        waitForMovementCoroutine = StartCoroutine(WaitForMovement(desiredMovement, () => {
+        waitForMovementCoroutine = StartCoroutine(WaitForMovement(expectedMovement, () => {
             CompleteCurrentStep();
         }));
 
@@ -210,7 +208,7 @@ public class TutorialController : MonoBehaviour {
     void OnPlayerMoved(PlayerController playerController, PlayerMovement movement) {
         // Any movement other than the expected one keeps waiting, so only the matching gesture
         // ends the step.
-        waitingForMovement = (desiredMovement == movement) ? false : true;
+        waitingForMovement = desiredMovement != movement;
     }
 
     IEnumerator WaitForMovement(PlayerMovement movement, UnityAction completion) {

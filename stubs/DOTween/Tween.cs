@@ -77,9 +77,9 @@ namespace DG.Tweening
                 local = duration;
                 return;
             }
-            double l = Math.Floor(full / duration);
-            loop = l > int.MaxValue - 1 ? int.MaxValue - 1 : (int)l;
-            local = (float)(full - l * duration);
+            double wholeLoops = Math.Floor(full / duration);
+            loop = wholeLoops > int.MaxValue - 1 ? int.MaxValue - 1 : (int)wholeLoops;
+            local = (float)(full - wholeLoops * duration);
             if (local < 0f) local = 0f;
             if (local > duration) local = duration;
         }
