@@ -93,7 +93,7 @@ public class PowerUpController : Singleton<PowerUpController> {
                 coinGo.transform.AlignWithCollider(ColliderAlignmentTag.Value.yCenter, enemyCollider, ColliderAlignmentTag.Value.yCenter);
             }
             var enterParticles = GameObject.Instantiate(PrefabFetcher.Instance.particleFabs.goldRushEnter);
-            enterParticles.transform.position = enemy.transform.transform.position;
+            enterParticles.transform.position = enemy.transform.position;
             enemy.SetGoldRush(true);
             goldEnemies.Add(enemy);
         }

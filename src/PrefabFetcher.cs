@@ -15,8 +15,7 @@ public class PrefabGroup {
             } else if (typeof(PrefabGroup).IsAssignableFrom(field.FieldType)) {
                 PrefabGroup group = (PrefabGroup)field.GetValue(this);
                 // A null nested group throws here.
-                List<GameObject> groupPrefabs = group.GetPrefabs();
-                list.AddRange(groupPrefabs);
+                list.AddRange(group.GetPrefabs());
             }
         }
         return list;
@@ -445,8 +444,7 @@ public class PrefabFetcher : Singleton<PrefabFetcher> {
                 PrefabGroup group = (PrefabGroup)field.GetValue(this);
                 prefabs.AddRange(group.GetPrefabs());
             } else if(typeof(GameObject) == field.FieldType){
-                GameObject go = (GameObject)field.GetValue(this);
-                prefabs.Add(go);
+                prefabs.Add((GameObject)field.GetValue(this));
             }
         }
         return prefabs;

@@ -34,8 +34,7 @@ public class QualitySettingsManager : Singleton<QualitySettingsManager>
 	//----------STATIC----------
 	static bool isEditorPlayer()
 	{
-		bool returnValue = false;
-		return returnValue;
+		return false;
 	}
 
 	//----------METHODS----------
@@ -53,10 +52,7 @@ public class QualitySettingsManager : Singleton<QualitySettingsManager>
 
 	string GetDefaultQuality()
 	{
-		string startingQuality = null;
-		startingQuality = QualitySettingMedium;
-
-		return startingQuality;
+		return QualitySettingMedium;
 	}
 
 	//----------STATIC----------
@@ -140,9 +136,7 @@ public class QualitySettingsManager : Singleton<QualitySettingsManager>
 		}
 
 		// An unknown name such as "Unset" throws KeyNotFoundException.
-		GraphicsQualitySettings graphicsSettings = settingsDict[qualitySettingString];
-
-		return graphicsSettings;
+		return settingsDict[qualitySettingString];
 	}
 
 	public static PostProcessingSettings GetPostProcessingSettings(string qualitySettingString)

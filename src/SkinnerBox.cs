@@ -25,7 +25,7 @@ public class SkinnerBox
 
 		// Random.Range with ints excludes the maximum, so this is 0 or 1 step: the reward is 20 or
 		// 30 coins.
-		int coins = 20 + ((UnityEngine.Random.Range(0, minSteps) * step));
+		int coins = 20 + (UnityEngine.Random.Range(0, minSteps) * step);
 		return coins;
 	}
 

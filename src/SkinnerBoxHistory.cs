@@ -34,9 +34,7 @@ public class SkinnerBoxHistory
 		{
 			lastOpened = lastBox.dateOpened.value;
 		}
-		var add = lastOpened.Add(SkinnerBox.TimeSpanBetweenBoxes());
-
-		return add;
+		return lastOpened.Add(SkinnerBox.TimeSpanBetweenBoxes());
 	}
 
 }

@@ -78,11 +78,9 @@ public class SkinnerBoxViewController : ViewController
 		particleObj.SetLayer(toolBox.layer, true);
 		particleObj.transform.SetParent(toolBox.transform.parent, false);
 		particleObj.transform.localScale = toolBox.transform.localScale;
-		Vector3 pos = particleObj.transform.position;
 		// Parenting used worldPositionStays false, so the world position is set only after
 		// reparenting.
-		pos = particlePos.position;
-		particleObj.transform.position = pos;
+		particleObj.transform.position = particlePos.position;
 	}
 
 	private void HomeButtonTouched()

@@ -257,7 +257,6 @@ using DG.Tweening;
                     }
                 }
             }
-			TutorialStep sectionStep = TutorialStep.allSteps[idx];
-			ShowStep(sectionStep);
+			ShowStep(TutorialStep.allSteps[idx]);
 		}
 	}

@@ -219,7 +219,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
 
             if (RunningTestWorldSequence())
             {
-                TestWorldSequence sequence = (Debugging.Instance).enabledSequence;
+                TestWorldSequence sequence = Debugging.Instance.enabledSequence;
                 LoadSegmentSequence(sequence.sequence.ToValueArray());
                 if (sequence.loops)
                 {
@@ -346,10 +346,10 @@ public class WorldBuilder : Singleton<WorldBuilder>
     }
     public GameObject generateWorldSegmentFromTemplate(GameObject template)
     {
-        GameObject world = Instantiate(template) as GameObject;
-        UpdateElementsWithProbability(world);
-        environmentQueue.Add(world);
-        return world;
+        GameObject segment = Instantiate(template);
+        UpdateElementsWithProbability(segment);
+        environmentQueue.Add(segment);
+        return segment;
     }
 
     public void GenerateNextEnvironment(bool force = false)
@@ -405,7 +405,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
         foreach (WorldSegmentEnvironmentTag environmentTag in environmentTags)
         {
             GameObject template = EnvironmentTemplateForTag(environmentTag.value);
-            GameObject environment = Instantiate(template) as GameObject;
+            GameObject environment = Instantiate(template);
             environment.transform.SetParent(segment.transform);
             // Scenery is placed at the segment's origin, so it follows the segment's alignment.
             environment.transform.localPosition = Vector3.zero;
@@ -415,7 +415,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
     public static GameObject BakedWorldSegment(GameObject inputSegment)
     {
         // Duplicate and go around calling InstantiateWorldElement on all children
-        GameObject gameObject = Instantiate(inputSegment) as GameObject;
+        GameObject gameObject = Instantiate(inputSegment);
 
         // Copy over componenents to new root
         WorldSegment originalWorldSegment = inputSegment.GetComponent<WorldSegment>();
@@ -433,7 +433,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
     public static GameObject BakedEnvironment(GameObject inputEnvironment)
     {
         // Duplicate and go around calling InstantiateWorldElement on all children
-        GameObject gameObject = Instantiate(inputEnvironment) as GameObject;
+        GameObject gameObject = Instantiate(inputEnvironment);
 
         // Copy over componenents to new root
         WorldEnvironment originalEnvironment = inputEnvironment.GetComponent<WorldEnvironment>();
@@ -581,7 +581,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
     private static void DisableInactiveBoundingBoxes(GameObject parent)
     {
         Collider[] allColliders = parent.GetComponentsInChildren<Collider>();
-        LayerMask ignoreAllValue = (LayerMask)LayerMask.NameToLayer(Layers.ignoreAll);
+        int ignoreAllValue = LayerMask.NameToLayer(Layers.ignoreAll);
         foreach (Collider collider in allColliders)
         {
             if (collider.gameObject.layer == ignoreAllValue)
@@ -620,7 +620,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
             {
                 // If it is randomized - normally this would take place in instantiate, however we're baking the world so we need to do work up front.
                 GameObject actualElement = PrefabFetcher.Instance.prefabForGameObjectTemplate(gameElement.gameElementProperties, true);
-                GameObject newElement = Instantiate(actualElement) as GameObject;
+                GameObject newElement = Instantiate(actualElement);
                 GameElementInstance instance = newElement.GetOrAddComponent<GameElementInstance>();
                 instance.gameElementProperties = gameElement.gameElementProperties;
 
@@ -665,7 +665,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
                 templateForElement = PrefabFetcher.Instance.prefabForGameObjectTemplate(buildingElement.gameElementProperties, true);
                 if (templateForElement != null)
                     {
-                    actualElementToInstantiate = Instantiate(templateForElement) as GameObject;
+                    actualElementToInstantiate = Instantiate(templateForElement);
                 }
             }
             
@@ -818,7 +818,7 @@ public class WorldBuilder : Singleton<WorldBuilder>
     private bool ShouldCheckForUpdate()
     {
         // In test-sequence mode, updates run only for looping sequences.
-        return PlayerController.Instance().IsPlaying && !PauseUpdateCheck && (!RunningTestWorldSequence() || (RunningTestWorldSequence() && (Debugging.Instance).enabledSequence.loops));
+        return PlayerController.Instance().IsPlaying && !PauseUpdateCheck && (!RunningTestWorldSequence() || (RunningTestWorldSequence() && Debugging.Instance.enabledSequence.loops));
     }
 
     private void DestroyAllSegments()
@@ -928,14 +928,14 @@ public class WorldBuilder : Singleton<WorldBuilder>
         GenerateSegmentsIfNecessary();
         // GenerateSegmentsIfNecessary runs first, so sequenceIDX should have planned tags ahead of
         // it.
-        WorldSegmentTag.Value segment = segmentSequence[sequenceIDX];
-        GameObject segmentData = SegmentForTag(segment);
+        WorldSegmentTag.Value segmentTag = segmentSequence[sequenceIDX];
+        GameObject segmentData = SegmentForTag(segmentTag);
         pushSegment(segmentData.GetComponent<WorldSegment>());
     }
 
     private void AddSegmentsLoopingTestSequence()
     {
-        TestWorldSequence testSequence = (Debugging.Instance).enabledSequence;
+        TestWorldSequence testSequence = Debugging.Instance.enabledSequence;
         LoadSegmentSequence(testSequence.sequence.ToValueArray());
     }
 
