@@ -655,7 +655,7 @@ public class GameController : MonoBehaviour
         if (messageEvent.messageTag == MessageEvent.tagCheckpoint && GameDuration() > 2.0f)
         {
             OnCheckpointCrossed();
-            GameObject checkpointParticle = Instantiate(PrefabFetcher.Instance.particleFabs.checkpointCrossParticles) as GameObject;
+            GameObject checkpointParticle = Instantiate(PrefabFetcher.Instance.particleFabs.checkpointCrossParticles);
             checkpointParticle.transform.position = PlayerController.Instance().transform.position;
             checkpointParticle.transform.SetParent(PlayerController.Instance().transform, true);
             GameObject sender = messageEvent.sender;
@@ -872,7 +872,7 @@ public class GameController : MonoBehaviour
 			CameraController.Main().StartNukeDeathShake ();
             PlayerController.Instance().NuclearExplosion();
             Vector3 explosionPosition = PlayerController.Instance().transform.position;
-            GameObject explosion = Instantiate(PrefabFetcher.Instance.particleFabs.nuclearDeathExplosionParticles) as GameObject;
+            GameObject explosion = Instantiate(PrefabFetcher.Instance.particleFabs.nuclearDeathExplosionParticles);
             explosion.transform.position = explosionPosition;
 			List<EnemyController> enemies = EnemyController.GetAllEnemiesWithinDistance(playerPos, GameVariables.Instance.nuclearDeathDistance);
 			foreach (EnemyController enemy in enemies) {

@@ -33,7 +33,7 @@ public class GameOverViewController : ViewController
         tallyText.text = string.Format(
             "Enemies: {0} ({1})\nCoins: {2} ({3})\nNuts: {4} ({5})\nDeforestation: {6} ({7})\nMissions: {8} ({9})\nSpecial: {10} ({11})\nCheckpoints: {12} ({13})\nCostume bonus: {14}",
             tally.enemyCount, tally.enemyScore.FormattedInt(),
-            tally.coinCoint, tally.coinScore.FormattedInt(),
+            tally.coinCount, tally.coinScore.FormattedInt(),
             tally.gemCount, tally.gemScore.FormattedInt(),
             tally.deforestationCount, tally.deforestationScore.FormattedInt(),
             tally.missionCompleteCount, tally.missionCompleteScore.FormattedInt(),

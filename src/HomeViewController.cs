@@ -93,7 +93,7 @@ public class HomeViewController : ViewController
             GameSceneController.Instance.ShowSkinnerBox();
         else
         {
-            ModalViewController.ShowAdModel("Watch a video to refresh skinner box?", "Heck No", delegate(bool donePressed, bool cancelPressed)
+            ModalViewController.ShowAdModal("Watch a video to refresh skinner box?", "Heck No", delegate(bool donePressed, bool cancelPressed)
             {
                 if (donePressed)
                 {

@@ -42,7 +42,7 @@ public class ModalViewController : ViewController
     /// <summary>
     /// A yes/no dialog with the watch-ad look: done means watch, cancel carries cancelTitle.
     /// </summary>
-    public static ModalViewController ShowAdModel(string message, string cancelTitle, ModalCompletion completion)
+    public static ModalViewController ShowAdModal(string message, string cancelTitle, ModalCompletion completion)
     {
         var modal = CreateModal(message, ModalStyle.watchAd, defaultSortingOrder);
         modal.cancelButtonText.text = cancelTitle;

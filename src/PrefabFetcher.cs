@@ -475,7 +475,7 @@ public class PrefabFetcher : Singleton<PrefabFetcher> {
     /// </summary>
     public GameObject prefabForGameObjectTemplate(GameElementProperties gameElementProperties, bool allowRandomPick = true) {
         if (gameElementProperties.isRandomizedElement) {
-            var variants = RandomizedType.VariantsForRandizedType(gameElementProperties.randomizedType.value);
+            var variants = RandomizedType.VariantsForRandomizedType(gameElementProperties.randomizedType.value);
             var chosenVariant = variants[0];
             if (allowRandomPick) {
                 chosenVariant = variants.PickRandom();

@@ -56,7 +56,7 @@ public static List<System.Enum> WoodsTreeVariants = new List<System.Enum>() { Tr
 /// Indexes the dictionary directly, so a RandomizedTypeValue without an entry throws
 /// KeyNotFoundException.
 /// </summary>
-public static List<System.Enum> VariantsForRandizedType(RandomizedTypeValue type) {
+public static List<System.Enum> VariantsForRandomizedType(RandomizedTypeValue type) {
     // The map is rebuilt on every call, but the lists it returns are the shared static ones, so
     // changing them affects every caller.
     return new Dictionary<RandomizedTypeValue, List<System.Enum>>() {

@@ -214,7 +214,7 @@ public class FinalScoreTally {
     public int enemyCount;
     public int enemyScore;
 
-    public int coinCoint;
+    public int coinCount;
     public int coinScore;
 
     public int gemCount;
@@ -262,10 +262,10 @@ public class FinalScoreTally {
                 tally.missionCompleteCount++;
                 tally.missionCompleteScore += bonus.amount;
             } else if (bonus.type == ScoreBonus.BonusTypeCoinCollect) {
-                tally.coinCoint++;
+                tally.coinCount++;
                 tally.coinScore += bonus.amount;
             } else if (bonus.type == ScoreBonus.BonusTypeCoinBoxCollect) {
-                tally.coinCoint += ScoreCalculator.Shared().CoinValue(bonus);
+                tally.coinCount += ScoreCalculator.Shared().CoinValue(bonus);
                 tally.coinScore += bonus.amount;
             } else if (bonus.type == ScoreBonus.BonusTypeGemCollect) {
                 tally.gemCount++;
@@ -294,7 +294,7 @@ public class FinalScoreTally {
         // totalScore applies last, to the whole sum: 1300 with 0.5 becomes 1950.
         tally.finalScore += (int)Mathf.Round(tally.modifier.totalScore * tally.finalScore);
 
-        // Coins paid out come from the final score, not from coinCoint: 1950 at 0.1 gives 195.
+        // Coins paid out come from the final score, not from coinCount: 1950 at 0.1 gives 195.
         tally.totalCoinsEarned = (int)Mathf.Round(tally.finalScore*ScoreCalculator.Shared().coinsPerPoint);
 
         return tally;
