@@ -97,7 +97,7 @@ public class GameController : MonoBehaviour
         PlayerController.OnPlayerGameplayModeUpdate += OnGameplayModeUpdate;
         PlayerController.OnPlayerHealthChange += OnPlayerHealthChange;
 
-        CollectibleController.OnCollected += OnCollectibelCollected;
+        CollectibleController.OnCollected += OnCollectibleCollected;
         MessageEventTrigger.OnMessageTriggerEvent += OnMessageTriggerEvent;
         EnterWorldSegmentTrigger.OnEnterWorldSegment += OnEnteredWorldSegment;
         Debugging.OnDebuggingEvent += OnDebuggingEvent;
@@ -128,7 +128,7 @@ public class GameController : MonoBehaviour
         PlayerController.OnPlayerHealthChange -= OnPlayerHealthChange;
 
 
-        CollectibleController.OnCollected -= OnCollectibelCollected;
+        CollectibleController.OnCollected -= OnCollectibleCollected;
         MessageEventTrigger.OnMessageTriggerEvent -= OnMessageTriggerEvent;
 		EnterWorldSegmentTrigger.OnEnterWorldSegment -= OnEnteredWorldSegment;
         Debugging.OnDebuggingEvent -= OnDebuggingEvent;
@@ -483,7 +483,7 @@ public class GameController : MonoBehaviour
         }
     }
 
-    void OnCollectibelCollected (CollectibleController collectible)
+    void OnCollectibleCollected (CollectibleController collectible)
     {
         PickupTypeValue pickupType = collectible.GetPickupType();
 

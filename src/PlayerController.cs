@@ -1077,7 +1077,7 @@ public class PlayerController : MonoBehaviour, IPauseListener {
         GetSpeedUpController().StartSpeedUp();
     }
 
-    private float SpeedModifer() {
+    private float SpeedModifier() {
         return GetSpeedUpController().GetSpeedModifier();
     }
     

@@ -7,10 +7,6 @@ using UnityEngine;
 // Can be used with Timescale = 0, since it measures real time.
 public class TimingHelper : MonoBehaviour
 {
-    /// <summary>
-    /// Each call makes its own GameObject, which destroys itself after firing or after being
-    /// cancelled.
-    /// </summary>
     private bool waitingToFire;
     private bool cancelled;
 
@@ -25,6 +21,10 @@ public class TimingHelper : MonoBehaviour
         return waitingToFire;
     }
 
+    /// <summary>
+    /// Each call makes its own GameObject, which destroys itself after firing or after being
+    /// cancelled.
+    /// </summary>
     public static TimingHelper PerformAction(float delay, bool realtime, Action action)
     {
         GameObject gameObject = new GameObject();
